@@ -1,0 +1,10 @@
+/// <summary>
+/// State passed between steps of the lexer's state machine.
+/// </summary>
+class FsmContext
+{
+    public bool Return = false;
+    public int NextState = 0;
+    public Lexer L = null;
+    public int StateStack;
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares an empty component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class GCLogin : MonoBehaviour {
+}

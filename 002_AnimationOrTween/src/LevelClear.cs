@@ -1,0 +1,59 @@
+/*
+ * Decides whether a level's goal is met from its LevelType: deletepass needs no gdesc cell holding
+ * 6, 7 or 8, collectpass needs the passed count at zero, steppass needs Board.MoveNum at zero, and
+ * any other type returns false.
+ */
+using UnityEngine;
+
+public class LevelClear : MonoBehaviour
+{
+
+    public static bool CheckOver(LevelType levelStyle,int rows,int columns,int hexapodNum)
+    {
+        switch (levelStyle)
+        {
+            case LevelType.deletepass:
+                return overOne(rows,columns);
+            case LevelType.collectpass:
+                return overTwo(hexapodNum);
+            case LevelType.steppass:
+                return overThree();
+            default:
+                return false;
+        }
+
+    }
+
+    static bool overOne(int rows,int columns)
+    {
+        // Indexes gdesc as [column,row], matching the board layout.
+        for (int i = 0; i < rows; i++)
+        {
+            for (int j = 0; j < columns; j++)
+            {
+                if (Board.gdesc[j,i] == 6 || Board.gdesc[j, i] == 7 || Board.gdesc[j, i] == 8)
+                {
+                    return false;
+                }
+            }
+        }
+        return true;
+    }
+    static bool overTwo(int hexapodNum)
+    {
+        if (hexapodNum == 0)
+        {
+            return true;
+        }
+        return false;
+    }
+    static bool overThree()
+    {
+        if (Board.MoveNum == 0)
+        {
+            return true;
+        }
+        return false;
+    }
+
+}
