@@ -8,3 +8,10 @@ class FsmContext
     public Lexer L = null;
     public int StateStack;
 }
+
+/// <summary>
+/// The lexer whose state FsmContext carries; nothing reads its members.
+/// </summary>
+class Lexer
+{
+}

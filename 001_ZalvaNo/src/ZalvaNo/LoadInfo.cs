@@ -5,7 +5,25 @@ using UnityEngine;
 namespace ZalvaNo
 {
     /// <summary>
-    /// Options for one download request. Most of them can only be read from outside this class.
+    /// What a download is turned into before it reaches the callback.
+    /// </summary>
+    public enum WWWEnum
+    {
+        TEXT,
+        BYTES,
+        TEXTURE,
+        ASSETBUNDLE,
+        MAIN_ASSET,
+    }
+
+    /// <summary>
+    /// Receives a download's result (null when it failed) with the request's param.
+    /// </summary>
+    public delegate void LoadCallback(object obj, object param);
+
+    /// <summary>
+    /// Options for one download request, given to the constructor. Most of them can only be read from
+    /// outside this class.
     /// </summary>
     public class LoadInfo
     {
@@ -34,6 +52,25 @@ namespace ZalvaNo
         private bool assetBundleFromLocalFile;//加载AssetBundle的时候，是从本地文件加载还是从wwwcache文件加载。
 
         private bool insertQueue;//放在队头里
+
+        public LoadInfo(string url, WWWEnum type, LoadCallback callback, object param = null, int category = 0,
+            bool needDecode = false, WWWForm form = null, bool isChangeCategory = false, bool clearStillCallback = false,
+            bool forceLoadOriginURL = false, bool downloadNow = false, bool assetBundleFromLocalFile = false, bool insertQueue = false)
+        {
+            this.url = url;
+            this.type = type;
+            this.callback = callback;
+            this.param = param;
+            this.category = category;
+            this.needDecode = needDecode;
+            this.form = form;
+            this.isChangeCategory = isChangeCategory;
+            this.clearStillCallback = clearStillCallback;
+            this.forceLoadOriginURL = forceLoadOriginURL;
+            this.downloadNow = downloadNow;
+            this.assetBundleFromLocalFile = assetBundleFromLocalFile;
+            this.insertQueue = insertQueue;
+        }
 
         public string Url
         {
