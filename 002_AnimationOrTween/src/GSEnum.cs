@@ -18,5 +18,6 @@ public enum GSSendType
 
 public enum GSUICrtrMoment: int{
 	Start,
-	Custom
+	Custom,
+	AfterStart
 }

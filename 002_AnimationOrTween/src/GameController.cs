@@ -3,6 +3,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using ZalvaNo;
+using LitJson;
 
 public class GameController : MonoBehaviour {
 	

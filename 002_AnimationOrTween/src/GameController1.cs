@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using ZalvaNo.UI;
+using LitJson;
 using ZalvaNo;
 public	class	GameController1:	MonoBehaviour
 {
@@ -271,7 +271,7 @@ public	class	GameController1:	MonoBehaviour
 												UIController_Game.out_BoyBomb();
 												
 												
-												MsgDispatch.SendMsg(MsgEnum.ET_HttpRequestOnIxdaNix_setlife);//更新版心图标
+												MsgDispatch.SendMsg(MsgEnum.ET_HttpRequestOnIxdaNix_setlife, null);//更新版心图标
 										}
 								}
 								break;

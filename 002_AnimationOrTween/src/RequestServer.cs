@@ -581,6 +581,10 @@ public class SeverInfo
         PROPS_SHOWPROP = 9, //道具展示
         PROPS_COINSAWARD = 10, //金币奖励
         SHOW_ADMOB = 11, //展示Admob
+        NETWORK = SEND_LOCAL_MSG, //发给RequestServer的请求
+        USER_GOLD = RECIEVE_LOCAL_MSG, //服务器返回
+        SDK_LOGIN_SUCCESS = SDK_LOGIN_SUCCESS_LOCAL_MSG, //SDK登陆成功
+        UPDATE_TOOL = 0x1005, //道具数量更新
     }
     #endregion
 
@@ -623,6 +627,18 @@ public class SeverInfo
     public const int JIAOHUANGONGJU_LIBAO = 2101707;
     public const int MOSHUSHUA_LIBAO = 2101708;
     public const int JIN_BI = 2101700;
+
+    public static class MsgProps
+    {
+        public const int king = WANGZI_GUI_LAI;
+        public const int life = SHENGMING_LIBAO;
+        public const int bomb = ZHADANTANG_LIBAO;
+        public const int color = CAISETANGGUO_LIBAO;
+        public const int full = ZUHETANG_LIBAO;
+        public const int addMove = TAIKONGBU_LIBAO;
+        public const int change = JIAOHUANGONGJU_LIBAO;
+        public const int brush = MOSHUSHUA_LIBAO;
+    }
 
     #endregion
 

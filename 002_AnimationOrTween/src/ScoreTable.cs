@@ -7,3 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 [Serializable]
 class ScoreTable : System.Collections.Generic.Dictionary<string, gameState> { }
+
+[Serializable]
+class gameState { }

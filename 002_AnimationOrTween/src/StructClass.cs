@@ -5,11 +5,6 @@
  */
 using UnityEngine;
 
-/// <summary>
-/// 定义变形金刚的种类
-/// </summary>
-enum PieceColour {Yellow, Grey, Purple, Green, Blue}; //Each piece has a color
-
 //Class to contain data for individual pieces
 class PlayingPiece {
 	internal bool Active = false; //Not Being destroyed
@@ -85,14 +80,6 @@ class PlayingPiece {
 		}
 	}
 }
-
-
-/// <summary>
-/// 棋盘装饰格子类型
-/// stotype修饰石头类型(用于木头)
-/// </summary>
-enum TileType { TodoNormal, GostTileParentTop, GostTileParentNoTop, GostTileLeft, GostTileRight, GostTileMidden, 
-    Wood, WoodNoReset, Snow_1, Snow_2, Cloud,Purple,OpenPurple/*紫色Caching下的物体*/ };
 
 
 /// <summary>

@@ -70,7 +70,8 @@ public enum LevelType
 	steppass,
 	timepass,
 	collectpass,
-	deletepass
+	deletepass,
+	defined
 }
 public enum TileType
 {
@@ -111,6 +112,7 @@ public enum spclSta
 public enum spclType
 {
 	spTypeNormal,
+	spTypenull = spTypeNormal,
 	spTypeXstriped,
 	spTypeYstriped,
 	spTypewrapped,

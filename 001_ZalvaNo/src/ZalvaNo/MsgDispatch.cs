@@ -4,6 +4,17 @@ namespace ZalvaNo
 {
     public class MsgDispatch
     {
+        /// <summary>
+        /// Ids of the managers that listen for requests.
+        /// </summary>
+        public static class ManagerName
+        {
+            /// <summary>
+            /// The game's RequestServer (SeverInfo.SEND_LOCAL_MSG).
+            /// </summary>
+            public const int NetWork = 1;
+        }
+
         static MsgModule _instance;
         /// <summary>
         /// Creates the module the first time it is needed, starting the engine first if required.
