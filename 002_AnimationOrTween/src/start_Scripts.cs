@@ -52,6 +52,7 @@ public class start_Scripts : MonoBehaviour {
 
     private void Awake()
     {
+        ParseXML();
         // Registered in Awake so an SDK login that arrives before Start still reaches
         // SDKLoginSucess; OnDestroy removes it again.
         MsgDispatch.AddListener((int)SeverInfo.MsgType.SDK_LOGIN_SUCCESS, SDKLoginSucess);

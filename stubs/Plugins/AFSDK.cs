@@ -1,8 +1,8 @@
 // Stand-in for the device SDK class com.brivania.library.AFSDK (sign-in, adverts, billing), which
 // the game reaches through AndroidJavaClass. Nothing is signed in, shown or charged: each call
 // answers as the device does, by UnitySendMessage to the object AF_Recieve at the next frame.
-// The account signed in is the environment variable AFSDK_ACCOUNT ("player" when unset); billing
-// always answers unpaid.
+// The account signed in is the environment variable AFSDK_ACCOUNT (unset: the sign-in answers with
+// no account, and the title's test account is the way in); billing always answers unpaid.
 using System;
 using System.Collections.Generic;
 using com.unity3d.player;
@@ -16,11 +16,7 @@ namespace com.brivania.library
 
         static string Account
         {
-            get
-            {
-                string account = Environment.GetEnvironmentVariable("AFSDK_ACCOUNT");
-                return string.IsNullOrEmpty(account) ? "player" : account;
-            }
+            get { return Environment.GetEnvironmentVariable("AFSDK_ACCOUNT") ?? ""; }
         }
 
         static void Answer(string method, string message)

@@ -94,16 +94,21 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object of the scene, kept ones too, and forgets timers: a fresh start.</summary>
+        /// <summary>
+        /// Clears the scene between runs: every object not kept on load goes at once, with pending
+        /// destroys, level loads and posted messages.
+        /// </summary>
         public static void Reset()
         {
             foreach (GameObject go in Scene.objects.ToArray())
             {
-                Scene.DestroyNow(go);
+                if (!go.destroyed && go.transform.parentTransform == null && !go.keepOnLoad)
+                {
+                    Scene.DestroyNow(go);
+                }
             }
             Scene.destroyQueue.Clear();
             Scene.pendingLevel = -1;
-            behaviours.Clear();
             lock (posted)
             {
                 posted.Clear();
