@@ -44,6 +44,7 @@ static class GameHost
         {
             UnityEngine.Object.DestroyImmediate(recieve);
         }
+        ZalvaNo.Engine.Instance.GetGameObject().GetComponent<ZalvaNo.MsgModule>()?.ClearMsg();
         PlayerPrefs.DeleteAll();
         Recieve.isFirstLogin = true;
         myglobal.isInitSuccess = false;

@@ -211,7 +211,7 @@ public class RequestServer : MonoBehaviour
                         //parse unlock max and cur level
                         player_cur = levelok;
                         is_open_over = 0;
-                        if (player_cur > myglobal.maxLevel) {
+                        if (player_cur >= myglobal.maxLevel) {
                             is_open_over = 1;
                             player_cur = myglobal.maxLevel;
                         }

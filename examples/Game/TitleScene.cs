@@ -36,9 +36,10 @@ public static class TitleScene
     {
         GameObject camera = Add("Main Camera", null, typeof(Camera), typeof(AudioSource));
         camera.tag = "MainCamera";
-        GameObject main = Add("MainPanel", null, typeof(UIPanel), typeof(AudioSource));
         GameObject controller = Add("GameController", null);
         start_Scripts start = controller.AddComponent<start_Scripts>();
+        // The panels' buttons send their taps up to the controller, so the UI sits under it.
+        GameObject main = Add("MainPanel", controller, typeof(UIPanel), typeof(AudioSource));
 
         Add("Bottom_Left", main);
         start.MainPanel = main;
@@ -116,7 +117,6 @@ public static class TitleScene
         panel.tipShowPos = Add("TipShowPos", signLogic.panel).transform;
 
         camera.SetActive(true);
-        main.SetActive(true);
         controller.SetActive(true);
     }
 }

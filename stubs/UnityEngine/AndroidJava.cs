@@ -2,6 +2,7 @@
 // C# stand-in class whose full name is the Java class name; UnityPlayer.UnitySendMessage delivers a
 // device's answer to a named object at the start of the next frame, as the device does.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
@@ -46,11 +47,21 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
+        /// <summary>The class in these assemblies or in those they reference, loaded as needed.</summary>
+        static Type Find(string className, IEnumerable<Assembly> assemblies, HashSet<string> seen)
+        {
+            foreach (Assembly a in assemblies)
+            {
+                if (!seen.Add(a.FullName)) continue;
+                Type type = a.GetType(className) ?? Find(className, a.GetReferencedAssemblies().Select(Assembly.Load), seen);
+                if (type != null) return type;
+            }
+            return null;
+        }
+
         public AndroidJavaClass(string className)
         {
-            javaClass = AppDomain.CurrentDomain.GetAssemblies()
-                .Select(a => a.GetType(className))
-                .FirstOrDefault(t => t != null);
+            javaClass = Find(className, AppDomain.CurrentDomain.GetAssemblies(), new HashSet<string>());
             if (javaClass == null)
             {
                 throw new TypeLoadException("java.lang.ClassNotFoundException: " + className);

@@ -100,15 +100,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in Scene.objects.ToArray())
-            {
-                if (!go.destroyed && go.transform.parentTransform == null && !go.keepOnLoad)
-                {
-                    Scene.DestroyNow(go);
-                }
-            }
-            Scene.destroyQueue.Clear();
-            Scene.pendingLevel = -1;
+            Scene.Unload();
             lock (posted)
             {
                 posted.Clear();

@@ -229,8 +229,18 @@ namespace UnityEngine
             }
             int level = pendingLevel;
             AsyncOperation op = pendingLoad;
-            pendingLevel = -1;
-            pendingLoad = null;
+            Unload();
+            Application.loadedLevel = level;
+            if (Application.levelLoaded != null)
+            {
+                Application.levelLoaded(level);
+            }
+            op.done = true;
+        }
+
+        /// <summary>Destroys every root not kept on load; a pending level load is dropped.</summary>
+        internal static void Unload()
+        {
             foreach (GameObject go in objects.ToArray())
             {
                 if (!go.destroyed && go.transform.parentTransform == null && !go.keepOnLoad)
@@ -238,12 +248,8 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
-            Application.loadedLevel = level;
-            if (Application.levelLoaded != null)
-            {
-                Application.levelLoaded(level);
-            }
-            op.done = true;
+            pendingLevel = -1;
+            pendingLoad = null;
         }
 
         internal static Object Clone(Object original, Transform parent)

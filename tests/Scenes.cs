@@ -1,0 +1,168 @@
+using System;
+using UnityEngine;
+using Xunit;
+using ZalvaNo;
+
+/// <summary>
+/// The scenes the screen tests open, built as the host builds a scene (scene files are not written):
+/// the root objects and the fields the scripts use, made inactive, then woken together.
+/// </summary>
+static class SceneBuilder
+{
+    internal static GameObject Add(string name, GameObject parent, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        if (parent == null)
+        {
+            go.SetActive(false);
+        }
+        else
+        {
+            go.transform.parent = parent.transform;
+        }
+        foreach (Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
+
+    internal static T Add<T>(string name, GameObject parent) where T : Component
+    {
+        return Add(name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    internal static GameObject Button(string name, GameObject parent, GameObject target, string function)
+    {
+        GameObject go = Add(name, parent, typeof(BoxCollider));
+        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        return go;
+    }
+
+    /// <summary>A button whose click goes up its parents, as GSUIClick buttons under a screen's controller do.</summary>
+    internal static GameObject Upward(string name, GameObject parent, string method)
+    {
+        GameObject go = Add(name, parent, typeof(BoxCollider));
+        GSUIClick click = go.AddComponent<GSUIClick>();
+        click.MethodName = method;
+        click.SendType = GSSendType.Upwards;
+        return go;
+    }
+
+    internal static GameObject Hidden(GameObject go)
+    {
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject At(string name, GameObject parent, float x, float y)
+    {
+        GameObject go = Add(name, parent);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        return go;
+    }
+
+    /// <summary>Logged in on the title screen: the SDK's sign-in and the init from the server are done.</summary>
+    internal static void LoggedIn(string account)
+    {
+        GameHost.Title(account);
+        Assert.True(Loop.Until(() => myglobal.isInitSuccess), "init");
+        myglobal.openNext = myglobal.openNext_2 = false;
+    }
+
+    /// <summary>Sends a request to RequestServer, as the screens do, and runs frames until its reply is in.</summary>
+    internal static void Ask(SeverInfo.MsgData request)
+    {
+        bool answered = false;
+        Action<object> reply = p => answered |= ((SeverInfo.SeverData)p).type == request.type;
+        MsgDispatch.AddListener(SeverInfo.RECIEVE_LOCAL_MSG, reply);
+        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, request, false);
+        Assert.True(Loop.Until(() => answered), "reply to " + request.type);
+        MsgDispatch.RemoveListener(SeverInfo.RECIEVE_LOCAL_MSG, reply);
+    }
+
+    /// <summary>The map (scene 1): GameController above MainPanel, whose views' buttons send upwards to it.</summary>
+    internal static GameController Map()
+    {
+        Loop.Reset();
+        GameObject camera = Add("Main Camera", null, typeof(Camera), typeof(AudioSource));
+        camera.tag = "MainCamera";
+        GameObject root = Add("GameController", null);
+        GameController gc = root.AddComponent<GameController>();
+        GameObject main = Add("MainPanel", root, typeof(UIPanel));
+        UIController ui = main.AddComponent<UIController>();
+        gc.UIController = ui;
+        ui.gameController = gc;
+        gc._camera = camera.GetComponent<Camera>();
+        ui.Sound_in = Add("sound_in", root, typeof(AudioSource));
+        ui.sound_Move = Add("sound_Move", root, typeof(AudioSource));
+        gc.box = Add("box", root);
+        Add("Bottom_Left", main);
+        Add("Lifebg", main);
+        Add("leftTime", Button("lifePanel", main, root, "time_Panel_Click"), typeof(UILabel));
+        Button("StoreButton", main, root, "Store_Click");
+
+        GameObject set = ui.setButtonPanel = Add("SetButtonPanel", main);
+        ui.setButton = Button("SetButton", set, root, "Set_Click");
+        gc.SetPanel = Add("SetPanel", set);
+        gc.SetSprite = Hidden(Add("SetSprite", set));
+        gc.soundButton = Hidden(Button("SoundButton", set, root, "sound_effect"));
+        ui.soundButton = Add<UISprite>("SoundBg", gc.soundButton);
+        gc.explainButton = Hidden(Button("ExplainButton", set, root, "explain_Click"));
+        gc.pingfen = Hidden(Button("BrivaNiaButton", set, root, "BrivaNia_Click"));
+        gc.ExitButton = Hidden(Button("ExitButton", set, root, "start_screen"));
+        gc.quitPanel = Hidden(Add("quitPanel", main));
+        Button("QuitBack", gc.quitPanel, root, "BackBtn");
+        Button("QuitSure", gc.quitPanel, root, "BackStartUI");
+        gc.tipsPanel = Hidden(Add("tipsPanel", main));
+        gc.tipsText = Add<UILabel>("tipsText", gc.tipsPanel);
+
+        GameObject levels = ui.Level1Panel = gc.levelPanel = Add("LevelPanel", main, typeof(UIDraggablePanel));
+        ui.player = Add("player", levels, typeof(player_pos));
+        gc.x_Min = At("x_Min", levels, -5000, 0).transform;
+        gc.x_Max = At("x_Max", levels, 5000, 0).transform;
+        gc.y_Min = At("y_Min", levels, 0, -5000).transform;
+        gc.y_Max = At("y_Max", levels, 0, 5000).transform;
+        ui.levelOpenEffectObj = Add("levelOpenEffectObj", levels);
+        ui.levelOpenEffect = GameObject.CreateAsset("levelOpenEffect");
+        ui.levelEffectObj = GameObject.CreateAsset("levelEffect");
+        ui.ButtonPanel = Add("ButtonPanel", main);
+        ui.databg = Hidden(Add("Databg", main, typeof(UISprite)));
+
+        GameObject data = ui.dataLevel = Add("dataLevel", main, typeof(AudioSource));
+        ui.levelSprite = Add<UISprite>("levelSprite", data);
+        ui.LevelNumLabel = Add("LevelNumLabel", data, typeof(UILabel));
+        ui.Score_Label = Add<UILabel>("Score_Label", data);
+        ui._Score_Sprite = Add<UISprite>("Score_Sprite", data);
+        ui._one_Sprite = Add<UISprite>("one_Sprite", data);
+        ui.oneLabel_Label = Add<UILabel>("oneLabel", data);
+        ui._two_Sprite = Add<UISprite>("two_Sprite", data);
+        ui.twoLabel_Label = Add<UILabel>("twoLabel", data);
+        ui.threeLabel_Label = Add<UILabel>("threeLabel", data);
+        gc.Star_Gold = Add("Star_Gold", data);
+        gc.Star_Silver = Add("Star_Silver", data);
+        gc.Star_Copper = Add("Star_Copper", data);
+        ui.KingButton = Booster("King", data, root, out ui.King_num_bg_spr, out ui.King_num_La);
+        ui.ColorButton = Booster("Color", data, root, out ui.Color_num_bg_spr, out ui.Color_num_La);
+        ui.BottledButton = Booster("Bottled", data, root, out ui.Bottled_num_bg_spr, out ui.Bottled_num_La);
+        ui.Continue = Button("Continue", data, root, "playerGame");
+        ui.OutLevel = Button("OutLevel", data, root, "level_Click");
+
+        camera.SetActive(true);
+        root.SetActive(true);
+        return gc;
+    }
+
+    /// <summary>A booster's button in the level panel: its picture, its tick and its count.</summary>
+    static GameObject Booster(string name, GameObject parent, GameObject target, out UISprite countBg, out UILabel count)
+    {
+        GameObject button = Button(name + "Button", parent, target, name + "_Click");
+        Add(name + "bg", button, typeof(UISprite));
+        Add<UISprite>(name + "True", button).enabled = false;
+        countBg = Add<UISprite>(name + "_num_bg", button);
+        count = Add<UILabel>(name + "_num", countBg.gameObject);
+        return button;
+    }
+}

@@ -1,0 +1,587 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using ZalvaNo;
+
+/// <summary>The screens that open views and data by name: settings, map, boosters and shops, story, loading.</summary>
+public class ScreenTests
+{
+    static int level = -1;
+
+    static void WatchLevels()
+    {
+        level = -1;
+        Application.levelLoaded = n => level = n;
+    }
+
+    static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        Assert.True(go != null, "no " + path);
+        return go;
+    }
+
+    static void Tap(string path)
+    {
+        UICamera.Click(Find(path));
+    }
+
+    static void TapAndWait(string path, float seconds = 1f)
+    {
+        Tap(path);
+        Loop.Frames((int)(seconds / Time.deltaTime) + 1);
+    }
+
+    static bool On(string path)
+    {
+        return Find(path).GetComponent<Collider>().enabled;
+    }
+
+    static string Text(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
+    }
+
+    // ---- 1. settings ----
+
+    [Fact]
+    public void TitleSettingsToggleSoundPageThroughHelpAndOpenAbout()
+    {
+        SceneBuilder.LoggedIn("title_set");
+        Camera camera = Find("Main Camera").GetComponent<Camera>();
+
+        TapAndWait("SetButton", 0.6f);
+        Assert.True(Find("SetSprite").activeSelf);
+        TapAndWait("SoundButton");
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(0f, camera.GetComponent<AudioSource>().volume);
+        Assert.Equal("soundOff", Find("SoundButton_bg").GetComponent<UISprite>().spriteName);
+        TapAndWait("SoundButton");
+        Assert.Equal(1f, AudioListener.volume);
+        Assert.Equal("soundOn", Find("SoundButton_bg").GetComponent<UISprite>().spriteName);
+
+        TapAndWait("ExplainButton");
+        Assert.False(On("Start_Button"));
+        Assert.False(ItemUIManager.canSign);
+        foreach (string page in new[] { "one", "two", "three", "four" })
+        {
+            TapAndWait("explainPanel(Clone)/" + page, 0.6f);
+        }
+        Assert.Null(GameObject.Find("explainPanel(Clone)"));
+        Assert.True(ItemUIManager.canSign);
+        Assert.True(On("Start_Button"));
+
+        TapAndWait("BrivaNiaButton");
+        Assert.False(On("SetButton"));
+        Assert.Equal(new Vector3(0, 0, -200), Find("MainPanel/BrivaNiaPanel(Clone)").transform.localPosition);
+        TapAndWait("BrivaNiaPanel(Clone)/Back");
+        Assert.Null(GameObject.Find("BrivaNiaPanel(Clone)"));
+        Assert.True(On("SetButton"));
+    }
+
+    [Fact]
+    public void MapSettingsToggleSoundPageThroughHelpOpenAboutAndConfirmQuit()
+    {
+        SceneBuilder.LoggedIn("map_set");
+        SceneBuilder.Map();
+        Loop.Frames(260);
+
+        TapAndWait("SetButton", 0.6f);
+        TapAndWait("SoundButton");
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal("soundOff", Find("SoundBg").GetComponent<UISprite>().spriteName);
+        TapAndWait("SoundButton");
+        Assert.Equal(1f, AudioListener.volume);
+        Assert.Equal("soundOn", Find("SoundBg").GetComponent<UISprite>().spriteName);
+
+        TapAndWait("ExplainButton");
+        Assert.False(On("Level0"));
+        foreach (string page in new[] { "one", "two", "three", "four" })
+        {
+            TapAndWait("explainPanel(Clone)/" + page, 0.6f);
+        }
+        Assert.Null(GameObject.Find("explainPanel(Clone)"));
+        Assert.True(On("Level0"));
+
+        TapAndWait("BrivaNiaButton");
+        Assert.False(On("StoreButton"));
+        TapAndWait("BrivaNiaPanel(Clone)/Back");
+        Assert.Null(GameObject.Find("BrivaNiaPanel(Clone)"));
+        Assert.True(On("StoreButton"));
+
+        TapAndWait("lifePanel");
+        Assert.Equal(new Vector3(0, -55, -150), Find("MainPanel/TimePanel(Clone)").transform.localPosition);
+        Assert.False(On("StoreButton"));
+        TapAndWait("TimePanel(Clone)/OutButton");
+        Assert.Null(GameObject.Find("TimePanel(Clone)"));
+        Assert.True(On("lifePanel"));
+
+        Tap("ExitButton");
+        Tap("QuitBack");
+        Assert.False(Find("GameController").GetComponent<GameController>().quitPanel.activeSelf);
+        Tap("ExitButton");
+        WatchLevels();
+        Tap("QuitSure");
+        Loop.Frame();
+        Assert.Equal(3, level);
+        Assert.Equal(0, myglobal.loadScenes);
+    }
+
+    [Fact]
+    public void LevelSettingsPauseTheClockToggleSoundPageHelpOpenAboutAndConfirmQuitting()
+    {
+        GameScene s = GameScene.Open(2, "level_set");
+        GameObject main = Find("MainPanel");
+        s.gc.setShowOver = s.ui.setButton;
+        s.gc.SetPanel = SceneBuilder.Add("SetPanel", main);
+        s.gc.setSprite = SceneBuilder.Hidden(SceneBuilder.Add("setSprite", main));
+        s.gc.stopButton = SceneBuilder.Upward("stopButton", main, "stop_Click");
+        s.gc.soundButton_Bg = SceneBuilder.Add<UISprite>("soundBg", s.gc.soundButton);
+        SceneBuilder.Upward("BrivaNiaButton", main, "BrivaNia_Click");
+
+        TapAndWait("setButton", 0.6f);
+        Assert.True(s.gc.setSprite.activeSelf);
+        TapAndWait("stopButton");
+        string clock = Text("MoveNum");
+        Assert.True(s.Pieces().All(p => p.dragflag));
+        Loop.Frames(100);
+        Assert.Equal(clock, Text("MoveNum"));
+        TapAndWait("stopButton", 2);
+        Assert.NotEqual(clock, Text("MoveNum"));
+
+        TapAndWait("soundButton");
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal("soundOff", s.gc.soundButton_Bg.spriteName);
+        TapAndWait("soundButton");
+        Assert.Equal(1f, AudioListener.volume);
+
+        TapAndWait("explainButton");
+        Assert.False(s.board.timeStop);
+        Assert.False(On("BombButton"));
+        foreach (string page in new[] { "one", "two", "three", "four" })
+        {
+            TapAndWait("explainPanel(Clone)/" + page, 0.4f);
+        }
+        Assert.Null(GameObject.Find("explainPanel(Clone)"));
+        Assert.True(s.board.timeStop);
+        Assert.True(On("BombButton"));
+
+        TapAndWait("BrivaNiaButton");
+        Assert.False(On("setButton"));
+        TapAndWait("BrivaNiaPanel(Clone)/Back");
+        Assert.Null(GameObject.Find("BrivaNiaPanel(Clone)"));
+        Assert.True(On("setButton"));
+
+        TapAndWait("exitButton", 0.5f);
+        Assert.Equal("2", Text("OutPanel(Clone)/Level_num"));
+        Assert.False(On("BombButton"));
+        TapAndWait("OutPanel(Clone)/back_Game", 0.5f);
+        Assert.Null(GameObject.Find("OutPanel(Clone)"));
+        Assert.True(On("BombButton"));
+        Assert.Null(GameObject.Find("exitButton"));
+        TapAndWait("setButton", 0.6f);
+        TapAndWait("exitButton", 0.5f);
+        WatchLevels();
+        Tap("OutPanel(Clone)/OKout");
+        Loop.Frame();
+        Assert.Equal(3, level);
+        Assert.Equal(1, myglobal.loadScenes);
+    }
+
+    // ---- 2. the map ----
+
+    /// <summary>Logged in with these levels passed on the server, then on the map.</summary>
+    static void OnMap(string account, params int[] scores)
+    {
+        SceneBuilder.LoggedIn(account);
+        for (int i = 0; i < scores.Length; i++)
+        {
+            SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PASS_LEVEL, customs = i + 1, score = scores[i] });
+        }
+        SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.INIT_DATA });
+        SceneBuilder.Map();
+    }
+
+    static Vector3 Seat(int slot, float z)
+    {
+        Vector3 p = Find("player").GetComponent<player_pos>()._arr[slot];
+        return new Vector3(p.x - 18, p.y - 22.5f, z);
+    }
+
+    static void OpenLevel(string button)
+    {
+        Tap(button);
+        Assert.True(Loop.Until(() => Text("LevelNumLabel") == button.Substring(5)), "level panel");
+        Loop.Frames(60);
+    }
+
+    [Fact]
+    public void MapStarsItsButtonsWalksToTheUnlockedLevelAndOpensItsPanelOrOverTime()
+    {
+        OnMap("map1", 600, 3500);
+        Assert.Equal(Seat(2, -30), Find("player").transform.localPosition);
+        Assert.Null(GameObject.Find("Level0/star"));
+        Assert.Equal("xing03", Find("Level1/star").GetComponent<UISprite>().spriteName);
+        Assert.Equal("xing04", Find("Level2/star").GetComponent<UISprite>().spriteName);
+        Assert.Equal("2", Text("Level2/level_NumLabel"));
+        Assert.Null(GameObject.Find("Level3"));
+        Assert.False(On("Level1"));
+
+        Assert.True(Loop.Until(() => GameObject.Find("Level3") != null && On("Level3")), "unlock");
+        Assert.Equal(Seat(3, -33), Find("player").transform.localPosition);
+        Assert.Equal(3, PlayerPrefs.GetInt("player_now"));
+        Assert.Equal(1, PlayerPrefs.GetInt("open_over"));
+
+        OpenLevel("Level3");
+        Assert.Equal("2500", Text("Score_Label"));
+        Assert.Equal("0/2", Text("oneLabel"));
+        Assert.Equal("0/1", Text("twoLabel"));
+        Assert.Equal("teshu3", Find("one_Sprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal(" ", Text("King_num"));
+        Assert.Equal("shuzi01", Find("King_num_bg").GetComponent<UISprite>().spriteName);
+        Assert.True(On("KingButton") && On("Continue"));
+        Assert.False(On("Level1"));
+
+        TapAndWait("OutLevel", 0.6f);
+        Assert.True(On("Level1"));
+        OpenLevel("Level2");
+        Assert.Equal("3500", Text("Score_Label"));
+        Assert.True(Find("Star_Silver").activeSelf);
+        Assert.False(Find("oneLabel").GetComponent<UILabel>().enabled);
+        TapAndWait("OutLevel", 0.6f);
+
+        PlayerPrefs.SetInt("map1life", 0);
+        Tap("Level1");
+        Assert.True(Loop.Until(() => GameObject.Find("MainPanel/overTimePanel(Clone)") != null), "over time");
+        Loop.Frames(5);
+        Assert.NotNull(GameObject.Find("overTimePanel(Clone)/Tear(Clone)"));
+        Assert.Equal("2", Text("LevelNumLabel"));
+        TapAndWait("overTimePanel(Clone)/OutButton");
+        Assert.Null(GameObject.Find("overTimePanel(Clone)"));
+        Assert.True(On("Level1"));
+    }
+
+    // ---- 3. boosters and the shops ----
+
+    [Fact]
+    public void BoostersAreBoughtInTheStorePanelPickedAndDeductedBeforeTheLevelLoads()
+    {
+        OnMap("boost1", 600);
+        Assert.True(Loop.Until(() => GameObject.Find("Level2") != null && On("Level2")), "unlock");
+        OpenLevel("Level2");
+
+        TapAndWait("KingButton", 0.8f);
+        Assert.Equal("5000", Text("_storePanel(Clone)/buyButton/buyLabel"));
+        Assert.False(On("Continue"));
+        Tap("_storePanel(Clone)/buyButton");
+        Assert.True(Find("_storePanel(Clone)/coinbuzu_tip").activeSelf);
+        Assert.Null(GameObject.Find("_storePanel(Clone)/buyButton"));
+        TapAndWait("_storePanel(Clone)/OutbuyButton", 0.4f);
+        Assert.Null(GameObject.Find("_storePanel(Clone)"));
+        Assert.True(On("Continue"));
+
+        TapAndWait("BottledButton", 0.8f);
+        Assert.Equal("1000", Text("_storePanel(Clone)/buyButton/buyLabel"));
+        Tap("_storePanel(Clone)/buyButton");
+        Assert.True(Loop.Until(() => PlayerPrefs.GetInt("Bottled_num") == 3), "bought");
+        Loop.Frames(20);
+        Assert.Equal("3", Text("Bottled_num"));
+        Assert.Equal(0, PlayerPrefs.GetInt("coinNum"));
+        Assert.Null(GameObject.Find("_storePanel(Clone)"));
+        Tap("BottledButton");
+        Assert.True(Find("BottledTrue").GetComponent<UISprite>().enabled);
+
+        WatchLevels();
+        Tap("Continue");
+        Assert.True(Loop.Until(() => level == 3), "level load");
+        Assert.Equal(2, myglobal.loadBoardNum);
+        Assert.Equal(2, myglobal.loadScenes);
+        Assert.Equal(new[] { 0, 1, 0 }, myglobal.Tool_arr);
+        SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.INIT_DATA });
+        Assert.Equal(2, PlayerPrefs.GetInt("Bottled_num"));
+    }
+
+    static void Swipe(GameObject go, float from, float to)
+    {
+        Input.mousePosition = new Vector3(from, 0, 0);
+        UICamera.Notify(go, "OnPress", true);
+        Input.mousePosition = new Vector3(to, 0, 0);
+        UICamera.Notify(go, "OnPress", false);
+    }
+
+    [Fact]
+    public void StoreSwitchesTabsTurnsItsCarouselPagesItsGridsAndBuysWithCoins()
+    {
+        SceneBuilder.LoggedIn("store1");
+        SceneBuilder.Map();
+        Loop.Frames(260);
+        TapAndWait("StoreButton", 0.1f);
+        Assert.False(On("Level0"));
+        Assert.Equal("1000", Text("Store(Clone)/totalCoin"));
+        Assert.Equal("1000", Text("item1.3/coin/Label"));
+
+        Tap("Tabs/Tab3");
+        Assert.True(Find("Store(Clone)/Coins").activeSelf);
+        Assert.Null(GameObject.Find("Store(Clone)/Props"));
+        Assert.Equal("tab3_on", Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
+        Assert.Equal("tab1_off", Find("Tabs/Tab1").GetComponent<UISprite>().spriteName);
+
+        Tap("Tabs/Tab2");
+        GameObject packs = Find("Store(Clone)/Packs");
+        Loop.Frame();
+        Swipe(packs, 300, 100);
+        Assert.True(Find("Packs/ListB").activeSelf);
+        Swipe(packs, 300, 100);
+        Loop.Frames(20);
+        Assert.True(Find("Packs/ListB").activeSelf);
+        Assert.Equal(new Vector3(200, 0, 0), Find("Packs/A").transform.localPosition);
+        Assert.Equal(new Vector3(1.5f, 1.5f, 1), Find("Packs/C").transform.localScale);
+        Swipe(packs, 100, 300);
+        Assert.True(Find("Packs/ListA").activeSelf);
+        Assert.Null(GameObject.Find("Packs/ListB"));
+
+        Tap("Tabs/Tab1");
+        GameObject grid = Find("Props/Panel/Grid");
+        Loop.Frames(60);
+        Assert.InRange(Find("Props/Panel").transform.localPosition.x, -203f, -197f);
+        for (int i = 0; i < 3; i++)
+        {
+            Swipe(grid, 300, 100);
+            Loop.Frames(60);
+        }
+        Assert.InRange(Find("Props/Panel").transform.localPosition.x, -403f, -397f);
+
+        Tap("item1.2/coin");
+        Assert.True(Loop.Until(() => GameObject.Find("Store(Clone)/BugText2") != null));
+        Assert.Equal("金币不足!", Text("BugText2/Label"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Color_num"));
+        Tap("BugText2/Cancel");
+        Tap("item1.3/coin");
+        Assert.True(Loop.Until(() => PlayerPrefs.GetInt("Bottled_num") == 3));
+        Loop.Frame();
+        Assert.Equal("0", Text("Store(Clone)/totalCoin"));
+        Assert.True(Find("BugText/succeed").activeSelf);
+        Tap("BugText/back");
+        Assert.Null(GameObject.Find("Store(Clone)/BugText"));
+
+        TapAndWait("Store(Clone)/Back", 0.1f);
+        Assert.Null(GameObject.Find("Store(Clone)"));
+        Assert.True(On("Level0"));
+        Assert.False(Find("GameController").GetComponent<GameController>().Store_open);
+    }
+
+    [Fact]
+    public void TheLevelShopSellsAMissingToolForCoinsOrSaysTheyAreShort()
+    {
+        GameScene s = GameScene.Open(1, "level_shop");
+        GameObject main = Find("MainPanel");
+        GameObject shop = s.ui.buyBomb_Panel = SceneBuilder.Add("buyBomb_Panel", main, typeof(AudioSource));
+        shop.transform.localPosition = new Vector3(-31.79f, 800, -300);
+        s.ui.buy_PanelSpr = SceneBuilder.Add("buy_PanelSpr", shop, typeof(UISprite));
+        s.ui.Buy_sum_Label = SceneBuilder.Add("Buy_sum_Label", shop, typeof(UILabel));
+        s.ui.BuyButton = SceneBuilder.Upward("BuyButton", shop, null);
+        s.ui.buyButtonLabel = SceneBuilder.Add("buyButtonLabel", s.ui.BuyButton, typeof(UILabel));
+        s.ui.outBuyBomb_Panel = SceneBuilder.Upward("outBuyBomb_Panel", shop, null);
+        s.ui.returnBuyButton = SceneBuilder.Add("returnBuyButton", shop);
+        s.ui.UseAddMove = SceneBuilder.Add("UseAddMove", shop);
+        s.ui.returnBuyLabel = SceneBuilder.Add("returnBuyLabel", shop);
+        s.ui.returnBuyLabels = SceneBuilder.Add("returnBuyLabels", shop);
+        s.ui.Buy_fruit_Sprite = SceneBuilder.Add("Buy_fruit_Sprite", shop);
+        s.ui.coinbuzu_Label = SceneBuilder.Add("coinbuzu_Label", shop);
+        s.gc.buy_label = SceneBuilder.Add("buy_label", shop);
+
+        TapAndWait("BombButton");
+        Assert.Equal(48f, shop.transform.localPosition.y, 2);
+        Assert.Equal("1000", Text("buyButtonLabel"));
+        Assert.False(On("BombButton"));
+        Tap("BuyButton");
+        Assert.True(Loop.Until(() => PlayerPrefs.GetInt("Bomb_num") == 3), "bought");
+        Assert.Equal(0, PlayerPrefs.GetInt("coinNum"));
+        Loop.Frames(45);
+        Assert.Equal(800f, shop.transform.localPosition.y, 2);
+        Assert.True(On("BombButton"));
+
+        TapAndWait("EcChangeButton");
+        Assert.Equal("2000", Text("buyButtonLabel"));
+        Tap("BuyButton");
+        Assert.Null(GameObject.Find("BuyButton"));
+        Assert.True(s.ui.coinbuzu_Label.activeSelf);
+        TapAndWait("outBuyBomb_Panel");
+        Assert.Equal(800f, shop.transform.localPosition.y, 2);
+        Assert.True(On("EcChangeButton"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Exchange_num"));
+    }
+
+    // ---- 4. story ----
+
+    static void RunUntil(float seconds)
+    {
+        while (Time.time < seconds)
+        {
+            Loop.Frame();
+        }
+    }
+
+    [Fact]
+    public void IntroTypesItsStoryLinesInTurnThroughFiveBackgroundsThenLoadsTheTitle()
+    {
+        Loop.Reset();
+        GameObject root = SceneBuilder.Add("Intro", null);
+        animation intro = root.AddComponent<animation>();
+        GameObject Part(string name, params System.Type[] components) => SceneBuilder.Add(name, root, components);
+        intro.Dar_Spr = Part("Dar_Spr");
+        intro.Dar_Panel = Part("Dar_Panel", typeof(UIPanel));
+        intro.MainPanel = Part("Cover", typeof(UISprite));
+        intro.bg_Panel = Part("bg_Panel", typeof(UIPanel)).GetComponent<UIPanel>();
+        intro.Dialogue_Label = Part("Dialogue_Label", typeof(UILabel));
+        intro.WhiteBg = Part("WhiteBg", typeof(UISprite));
+        intro.logo = Part("logo", typeof(UIPanel));
+        intro.logo.GetComponent<UIPanel>().clipRange = new Vector4(-532.6f, 0, 872.9f, 300);
+        intro.logo.SetActive(false);
+        intro.star = Part("star");
+        intro.body = Part("body");
+        intro.king = Part("king");
+        intro.bg1 = Part("bg1");
+        intro.bg2 = Part("bg2");
+        intro.bg2_effect = Part("bg2_effect");
+        intro.bg3 = Part("bg3");
+        intro.bg3_1 = Part("bg3_1");
+        intro.bg4 = Part("bg4");
+        intro.bg4_Pieces = Part("bg4_Pieces", typeof(UIPanel));
+        intro.bg5 = Part("bg5");
+        intro.bg5_efffect = Part("bg5_efffect");
+        intro.bg_sound = Part("bg_sound", typeof(AudioSource));
+        Part("sound2", typeof(AudioSource));
+        Part("sound3", typeof(AudioSource));
+        foreach (GameObject bg in new[] { intro.bg2, intro.bg3, intro.bg3_1, intro.bg4, intro.bg5, intro.king, intro.star })
+        {
+            bg.SetActive(false);
+        }
+        myglobal.isOneAnimation = true;
+        WatchLevels();
+        float start = Time.time;
+        root.SetActive(true);
+
+        RunUntil(start + 10);
+        Assert.Equal("糖果王国里，大家过着甜甜的日子。", Text("Dialogue_Label"));
+        RunUntil(start + 20);
+        Assert.Equal("一天夜里，贪吃的怪兽闯进了王国。", Text("Dialogue_Label"));
+        Assert.False(intro.bg1.activeSelf);
+        Assert.True(intro.bg2.activeSelf);
+        RunUntil(start + 90);
+        Assert.Equal("冒险开始了！", Text("Dialogue_Label"));
+        Assert.True(intro.bg5.activeSelf);
+        Assert.Equal(-1, level);
+        RunUntil(start + 120);
+        Assert.Equal(3, level);
+        Assert.Equal(0, myglobal.loadScenes);
+    }
+
+    [Fact]
+    public void ChapterDialogueAlternatesItsSpeakersByClickOrTimeThenHandsBackTheButtons()
+    {
+        GameScene s = GameScene.Open(1);
+        myglobal.loadBoardNum = 10;
+        GameObject panel = s.ui.DialoguePanel;
+        panel.AddComponent<BoxCollider>();
+        Dialogue dialogue = panel.AddComponent<Dialogue>();
+        dialogue.Dialogue_label = SceneBuilder.Add("Dialogue_label", panel, typeof(UILabel));
+        dialogue.King_sprite = SceneBuilder.Add("King_sprite", panel);
+        dialogue.Monsters_sprite = SceneBuilder.Add("Monsters_sprite", panel);
+        s.ui.NextButton.GetComponent<Collider>().enabled = false;
+
+        s.ui.SendMessage("_Dialogue");
+        Loop.Frames(30);
+        Assert.Equal("把糖果还回来！", Text("Dialogue_label"));
+        Assert.Equal(-88.5f, dialogue.King_sprite.transform.localPosition.x, 2);
+        Loop.Frames(200);
+        Assert.Equal("想要糖果？先赢过我们吧！", Text("Dialogue_label"));
+        Assert.Equal(-412f, dialogue.King_sprite.transform.localPosition.x, 2);
+        Tap("DialoguePanel");
+        Assert.Equal("我们走着瞧。", Text("Dialogue_label"));
+        Assert.False(s.ui.NextButton.GetComponent<Collider>().enabled);
+        Tap("DialoguePanel");
+        Assert.True(s.ui.NextButton.GetComponent<Collider>().enabled);
+        Loop.Frames(20);
+        Assert.False(panel.activeSelf);
+    }
+
+    // ---- 5. loading screen ----
+
+    [Fact]
+    public void LoadingScreenBouncesTheCandiesThenLoadsTheSceneAsked()
+    {
+        Loop.Reset();
+        GameObject root = SceneBuilder.Add("Loading", null);
+        Map_loading loading = root.AddComponent<Map_loading>();
+        loading.loadingPanel = SceneBuilder.Add<UIPanel>("LoadingPanel", root);
+        loading.loadingPanel.alpha = 0;
+        loading_a candies = SceneBuilder.Add<loading_a>("Candies", root);
+        candies.Center = SceneBuilder.Add("Center", root).transform;
+        candies.loadingController = loading;
+        candies.Red = SceneBuilder.Add("Red", root);
+        candies.Orange = SceneBuilder.Add("Orange", root);
+        candies.Yellow = SceneBuilder.Add("Yellow", root);
+        candies.Green = SceneBuilder.Add("Green", root);
+        candies.Blue = SceneBuilder.Add("Blue", root);
+        candies.Purple = SceneBuilder.Add("Purple", root);
+        myglobal.loadScenes = 2;
+        WatchLevels();
+        root.SetActive(true);
+
+        Loop.Frames(70);
+        Assert.Equal(-1, level);
+        Assert.Equal(1f, loading.loadingPanel.alpha);
+        Loop.Frames(20);
+        Assert.Equal(2, level);
+        Assert.Equal(0f, candies.Purple.transform.localPosition.y, 3);
+    }
+
+    // ---- the lose panel a level opens at its end ----
+
+    [Fact]
+    public void ALostLevelListsItsGoalsOnHexLosePanelAndGoesBackToTheMap()
+    {
+        GameScene s = GameScene.Open(3);
+        s.ui.ShowOverPanel(3, 0, false);
+        Loop.Frames(30);
+        Assert.Equal("3", Text("HexLosePanel(Clone)/LevelLabel"));
+        Assert.Equal("0/2500", Text("hex_one_Label"));
+        Assert.Equal("0/2", Text("hex_two_Label"));
+        Assert.Equal("0/1", Text("hex_three_Label"));
+        WatchLevels();
+        Tap("HexLosePanel(Clone)/Out_Button");
+        Assert.True(Loop.Until(() => level == 3), "map load");
+        Assert.Equal(1, myglobal.loadScenes);
+    }
+
+    // ---- rules those screens rest on ----
+
+    [Fact]
+    public void AfterTheLastLevelTheMapKeepsEveryLevelTappableAndNoMore()
+    {
+        OnMap("map2", 100, 100, 100, 100);
+        Loop.Frames(120);
+        Assert.Equal(4, PlayerPrefs.GetInt("LevelOK"));
+        Assert.Equal(Seat(4, -30), Find("player").transform.localPosition);
+        Assert.True(new[] { "Level0", "Level1", "Level2", "Level3", "Level4" }.All(On));
+        Assert.Null(GameObject.Find("Level5"));
+    }
+
+    [Fact]
+    public void ABoosterTheServerCannotDeductKeepsTheLevelFromStarting()
+    {
+        OnMap("boost2", 600);
+        Assert.True(Loop.Until(() => GameObject.Find("Level2") != null && On("Level2")), "unlock");
+        OpenLevel("Level2");
+        PlayerPrefs.SetInt("King_num", 1);
+        Tap("KingButton");
+        Assert.True(Find("KingTrue").GetComponent<UISprite>().enabled);
+        WatchLevels();
+        Tap("Continue");
+        Assert.True(Loop.Until(() => GameObject.Find("MainPanel/zhadanNum") != null), "alert");
+        Assert.Contains("道具数量不足", Text("MainPanel/zhadanNum"));
+        Loop.Frames(10);
+        Assert.Equal(-1, level);
+    }
+}
