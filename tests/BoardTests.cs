@@ -110,6 +110,8 @@ class GameScene
         gc.exitButton = Click("exitButton", main, "Exit_Click");
         gc.soundButton = Click("soundButton", main, "sound_effect");
         gc.tipsPanel = Hidden(Add("tipsPanel", main));
+        gc.tipsText = Add<UILabel>("tipsText", gc.tipsPanel);
+        gc.btnText = Add<UILabel>("btnText", gc.tipsPanel);
         gc.box = Add("box", main);
         gc.PrompaddMoveEffect = GameObject.CreateAsset("PrompaddMoveEffect");
 
