@@ -5,6 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using ZalvaNo;
+using static SceneBuilder;
+using static TitleScene;
 
 /// <summary>
 /// The game scene (a level) as the host builds it: Game (GameController1) holding the board
@@ -18,36 +20,6 @@ class GameScene
     internal UIControllerGame ui;
     internal GameController1 gc;
     Camera cam;
-
-    static GameObject Add(string name, GameObject parent, params Type[] components)
-    {
-        GameObject go = new GameObject(name);
-        if (parent == null) go.SetActive(false);
-        else go.transform.parent = parent.transform;
-        foreach (Type type in components) go.AddComponent(type);
-        return go;
-    }
-
-    static T Add<T>(string name, GameObject parent) where T : Component
-    {
-        return Add(name, parent, typeof(T)).GetComponent<T>();
-    }
-
-    static GameObject Hidden(GameObject go)
-    {
-        go.SetActive(false);
-        return go;
-    }
-
-    /// <summary>A button whose click goes up to Game, as the scene's GSUIClick buttons do.</summary>
-    static GameObject Click(string name, GameObject parent, string method)
-    {
-        GameObject go = Add(name, parent, typeof(BoxCollider));
-        GSUIClick click = go.AddComponent<GSUIClick>();
-        click.MethodName = method;
-        click.SendType = GSSendType.Upwards;
-        return go;
-    }
 
     /// <summary>Level n for the account; with an account it first signs in on the title screen, as the game does.</summary>
     internal static GameScene Open(int level, string account = null, int seed = 1)
@@ -105,10 +77,10 @@ class GameScene
         ui.DialoguePanel = Hidden(Add("DialoguePanel", main, typeof(UIPanel)));
         Add("Bottom_Left", main);
         ui.setPanel = Add("setPanel", main);
-        ui.setButton = Click("setButton", main, "Set_Click");
-        gc.explainButton = Click("explainButton", main, "explain_Click");
-        gc.exitButton = Click("exitButton", main, "Exit_Click");
-        gc.soundButton = Click("soundButton", main, "sound_effect");
+        ui.setButton = Upward("setButton", main, "Set_Click");
+        gc.explainButton = Upward("explainButton", main, "explain_Click");
+        gc.exitButton = Upward("exitButton", main, "Exit_Click");
+        gc.soundButton = Upward("soundButton", main, "sound_effect");
         gc.tipsPanel = Hidden(Add("tipsPanel", main));
         gc.tipsText = Add<UILabel>("tipsText", gc.tipsPanel);
         gc.btnText = Add<UILabel>("btnText", gc.tipsPanel);
@@ -116,12 +88,12 @@ class GameScene
         gc.PrompaddMoveEffect = GameObject.CreateAsset("PrompaddMoveEffect");
 
         GameObject tools = Add("ToolPanel", main);
-        ui.BombButton = Click("BombButton", tools, "Bomb_Click");
-        ui.BrushButton = Click("BrushButton", tools, "Brush_Click");
-        ui.EcChangeButton = Click("EcChangeButton", tools, "Exchange_Click");
+        ui.BombButton = Upward("BombButton", tools, "Bomb_Click");
+        ui.BrushButton = Upward("BrushButton", tools, "Brush_Click");
+        ui.EcChangeButton = Upward("EcChangeButton", tools, "Exchange_Click");
         gc._toolPanel = Hidden(Add("_toolPanel", main));
         Add("_toolSprite", gc._toolPanel, typeof(UISprite));
-        gc.start_toolButton = Click("start_toolButton", gc._toolPanel, "start_tool");
+        gc.start_toolButton = Upward("start_toolButton", gc._toolPanel, "start_tool");
         gc.tool_Light = Hidden(Add("tool_Light", main));
 
         ui.BarPanel = Add("BarPanel", main);
@@ -140,9 +112,9 @@ class GameScene
         ui.spSprite = Add("spSprite", ui.spPanel, typeof(UISprite));
 
         GameObject result = ui.result_Panel = Hidden(Add("result_Panel", main));
-        ui.NextButton = Click("NextButton", result, "Next_Click");
-        ui.levelButton = Click("levelButton", result, "Level_Click");
-        ui.ShowAdButton = Click("ShowAdButton", result, "awardCoin1000");
+        ui.NextButton = Upward("NextButton", result, "Next_Click");
+        ui.levelButton = Upward("levelButton", result, "Level_Click");
+        ui.ShowAdButton = Upward("ShowAdButton", result, "awardCoin1000");
         ui.levelSprite = Add<UISprite>("levelSprite", result);
         ui.LevelNumLabel = Add("LevelNumLabel", result, typeof(UILabel));
         ui.over_Score = Add("over_Score", result, typeof(UILabel));

@@ -56,6 +56,15 @@ static class GameHost
         TitleScene.Build();
     }
 
+    internal static int level = -1;
+
+    /// <summary>From now on, level holds the level the game asks to load (-1: none yet).</summary>
+    internal static void WatchLevels()
+    {
+        level = -1;
+        Application.levelLoaded = n => level = n;
+    }
+
     internal static void Click(string name)
     {
         GameObject go = GameObject.Find(name);

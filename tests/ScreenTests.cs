@@ -6,14 +6,6 @@ using ZalvaNo;
 /// <summary>The screens that open views and data by name: settings, map, boosters and shops, story, loading.</summary>
 public class ScreenTests
 {
-    static int level = -1;
-
-    static void WatchLevels()
-    {
-        level = -1;
-        Application.levelLoaded = n => level = n;
-    }
-
     static GameObject Find(string path)
     {
         GameObject go = GameObject.Find(path);
@@ -120,10 +112,10 @@ public class ScreenTests
         Tap("QuitBack");
         Assert.False(Find("GameController").GetComponent<GameController>().quitPanel.activeSelf);
         Tap("ExitButton");
-        WatchLevels();
+        GameHost.WatchLevels();
         Tap("QuitSure");
         Loop.Frame();
-        Assert.Equal(3, level);
+        Assert.Equal(3, GameHost.level);
         Assert.Equal(0, myglobal.loadScenes);
     }
 
@@ -133,8 +125,8 @@ public class ScreenTests
         GameScene s = GameScene.Open(2, "level_set");
         GameObject main = Find("MainPanel");
         s.gc.setShowOver = s.ui.setButton;
-        s.gc.SetPanel = SceneBuilder.Add("SetPanel", main);
-        s.gc.setSprite = SceneBuilder.Hidden(SceneBuilder.Add("setSprite", main));
+        s.gc.SetPanel = TitleScene.Add("SetPanel", main);
+        s.gc.setSprite = SceneBuilder.Hidden(TitleScene.Add("setSprite", main));
         s.gc.stopButton = SceneBuilder.Upward("stopButton", main, "stop_Click");
         s.gc.soundButton_Bg = SceneBuilder.Add<UISprite>("soundBg", s.gc.soundButton);
         SceneBuilder.Upward("BrivaNiaButton", main, "BrivaNia_Click");
@@ -181,10 +173,10 @@ public class ScreenTests
         Assert.Null(GameObject.Find("exitButton"));
         TapAndWait("setButton", 0.6f);
         TapAndWait("exitButton", 0.5f);
-        WatchLevels();
+        GameHost.WatchLevels();
         Tap("OutPanel(Clone)/OKout");
         Loop.Frame();
-        Assert.Equal(3, level);
+        Assert.Equal(3, GameHost.level);
         Assert.Equal(1, myglobal.loadScenes);
     }
 
@@ -291,9 +283,9 @@ public class ScreenTests
         Tap("BottledButton");
         Assert.True(Find("BottledTrue").GetComponent<UISprite>().enabled);
 
-        WatchLevels();
+        GameHost.WatchLevels();
         Tap("Continue");
-        Assert.True(Loop.Until(() => level == 3), "level load");
+        Assert.True(Loop.Until(() => GameHost.level == 3), "level load");
         Assert.Equal(2, myglobal.loadBoardNum);
         Assert.Equal(2, myglobal.loadScenes);
         Assert.Equal(new[] { 0, 1, 0 }, myglobal.Tool_arr);
@@ -375,20 +367,20 @@ public class ScreenTests
     {
         GameScene s = GameScene.Open(1, "level_shop");
         GameObject main = Find("MainPanel");
-        GameObject shop = s.ui.buyBomb_Panel = SceneBuilder.Add("buyBomb_Panel", main, typeof(AudioSource));
+        GameObject shop = s.ui.buyBomb_Panel = TitleScene.Add("buyBomb_Panel", main, typeof(AudioSource));
         shop.transform.localPosition = new Vector3(-31.79f, 800, -300);
-        s.ui.buy_PanelSpr = SceneBuilder.Add("buy_PanelSpr", shop, typeof(UISprite));
-        s.ui.Buy_sum_Label = SceneBuilder.Add("Buy_sum_Label", shop, typeof(UILabel));
+        s.ui.buy_PanelSpr = TitleScene.Add("buy_PanelSpr", shop, typeof(UISprite));
+        s.ui.Buy_sum_Label = TitleScene.Add("Buy_sum_Label", shop, typeof(UILabel));
         s.ui.BuyButton = SceneBuilder.Upward("BuyButton", shop, null);
-        s.ui.buyButtonLabel = SceneBuilder.Add("buyButtonLabel", s.ui.BuyButton, typeof(UILabel));
+        s.ui.buyButtonLabel = TitleScene.Add("buyButtonLabel", s.ui.BuyButton, typeof(UILabel));
         s.ui.outBuyBomb_Panel = SceneBuilder.Upward("outBuyBomb_Panel", shop, null);
-        s.ui.returnBuyButton = SceneBuilder.Add("returnBuyButton", shop);
-        s.ui.UseAddMove = SceneBuilder.Add("UseAddMove", shop);
-        s.ui.returnBuyLabel = SceneBuilder.Add("returnBuyLabel", shop);
-        s.ui.returnBuyLabels = SceneBuilder.Add("returnBuyLabels", shop);
-        s.ui.Buy_fruit_Sprite = SceneBuilder.Add("Buy_fruit_Sprite", shop);
-        s.ui.coinbuzu_Label = SceneBuilder.Add("coinbuzu_Label", shop);
-        s.gc.buy_label = SceneBuilder.Add("buy_label", shop);
+        s.ui.returnBuyButton = TitleScene.Add("returnBuyButton", shop);
+        s.ui.UseAddMove = TitleScene.Add("UseAddMove", shop);
+        s.ui.returnBuyLabel = TitleScene.Add("returnBuyLabel", shop);
+        s.ui.returnBuyLabels = TitleScene.Add("returnBuyLabels", shop);
+        s.ui.Buy_fruit_Sprite = TitleScene.Add("Buy_fruit_Sprite", shop);
+        s.ui.coinbuzu_Label = TitleScene.Add("coinbuzu_Label", shop);
+        s.gc.buy_label = TitleScene.Add("buy_label", shop);
 
         TapAndWait("BombButton");
         Assert.Equal(48f, shop.transform.localPosition.y, 2);
@@ -426,9 +418,9 @@ public class ScreenTests
     public void IntroTypesItsStoryLinesInTurnThroughFiveBackgroundsThenLoadsTheTitle()
     {
         Loop.Reset();
-        GameObject root = SceneBuilder.Add("Intro", null);
+        GameObject root = TitleScene.Add("Intro", null);
         animation intro = root.AddComponent<animation>();
-        GameObject Part(string name, params System.Type[] components) => SceneBuilder.Add(name, root, components);
+        GameObject Part(string name, params System.Type[] components) => TitleScene.Add(name, root, components);
         intro.Dar_Spr = Part("Dar_Spr");
         intro.Dar_Panel = Part("Dar_Panel", typeof(UIPanel));
         intro.MainPanel = Part("Cover", typeof(UISprite));
@@ -458,7 +450,7 @@ public class ScreenTests
             bg.SetActive(false);
         }
         myglobal.isOneAnimation = true;
-        WatchLevels();
+        GameHost.WatchLevels();
         float start = Time.time;
         root.SetActive(true);
 
@@ -471,9 +463,9 @@ public class ScreenTests
         RunUntil(start + 90);
         Assert.Equal("冒险开始了！", Text("Dialogue_Label"));
         Assert.True(intro.bg5.activeSelf);
-        Assert.Equal(-1, level);
+        Assert.Equal(-1, GameHost.level);
         RunUntil(start + 120);
-        Assert.Equal(3, level);
+        Assert.Equal(3, GameHost.level);
         Assert.Equal(0, myglobal.loadScenes);
     }
 
@@ -485,9 +477,9 @@ public class ScreenTests
         GameObject panel = s.ui.DialoguePanel;
         panel.AddComponent<BoxCollider>();
         Dialogue dialogue = panel.AddComponent<Dialogue>();
-        dialogue.Dialogue_label = SceneBuilder.Add("Dialogue_label", panel, typeof(UILabel));
-        dialogue.King_sprite = SceneBuilder.Add("King_sprite", panel);
-        dialogue.Monsters_sprite = SceneBuilder.Add("Monsters_sprite", panel);
+        dialogue.Dialogue_label = TitleScene.Add("Dialogue_label", panel, typeof(UILabel));
+        dialogue.King_sprite = TitleScene.Add("King_sprite", panel);
+        dialogue.Monsters_sprite = TitleScene.Add("Monsters_sprite", panel);
         s.ui.NextButton.GetComponent<Collider>().enabled = false;
 
         s.ui.SendMessage("_Dialogue");
@@ -512,28 +504,28 @@ public class ScreenTests
     public void LoadingScreenBouncesTheCandiesThenLoadsTheSceneAsked()
     {
         Loop.Reset();
-        GameObject root = SceneBuilder.Add("Loading", null);
+        GameObject root = TitleScene.Add("Loading", null);
         Map_loading loading = root.AddComponent<Map_loading>();
         loading.loadingPanel = SceneBuilder.Add<UIPanel>("LoadingPanel", root);
         loading.loadingPanel.alpha = 0;
         loading_a candies = SceneBuilder.Add<loading_a>("Candies", root);
-        candies.Center = SceneBuilder.Add("Center", root).transform;
+        candies.Center = TitleScene.Add("Center", root).transform;
         candies.loadingController = loading;
-        candies.Red = SceneBuilder.Add("Red", root);
-        candies.Orange = SceneBuilder.Add("Orange", root);
-        candies.Yellow = SceneBuilder.Add("Yellow", root);
-        candies.Green = SceneBuilder.Add("Green", root);
-        candies.Blue = SceneBuilder.Add("Blue", root);
-        candies.Purple = SceneBuilder.Add("Purple", root);
+        candies.Red = TitleScene.Add("Red", root);
+        candies.Orange = TitleScene.Add("Orange", root);
+        candies.Yellow = TitleScene.Add("Yellow", root);
+        candies.Green = TitleScene.Add("Green", root);
+        candies.Blue = TitleScene.Add("Blue", root);
+        candies.Purple = TitleScene.Add("Purple", root);
         myglobal.loadScenes = 2;
-        WatchLevels();
+        GameHost.WatchLevels();
         root.SetActive(true);
 
         Loop.Frames(70);
-        Assert.Equal(-1, level);
+        Assert.Equal(-1, GameHost.level);
         Assert.Equal(1f, loading.loadingPanel.alpha);
         Loop.Frames(20);
-        Assert.Equal(2, level);
+        Assert.Equal(2, GameHost.level);
         Assert.Equal(0f, candies.Purple.transform.localPosition.y, 3);
     }
 
@@ -549,9 +541,9 @@ public class ScreenTests
         Assert.Equal("0/2500", Text("hex_one_Label"));
         Assert.Equal("0/2", Text("hex_two_Label"));
         Assert.Equal("0/1", Text("hex_three_Label"));
-        WatchLevels();
+        GameHost.WatchLevels();
         Tap("HexLosePanel(Clone)/Out_Button");
-        Assert.True(Loop.Until(() => level == 3), "map load");
+        Assert.True(Loop.Until(() => GameHost.level == 3), "map load");
         Assert.Equal(1, myglobal.loadScenes);
     }
 
@@ -577,11 +569,11 @@ public class ScreenTests
         PlayerPrefs.SetInt("King_num", 1);
         Tap("KingButton");
         Assert.True(Find("KingTrue").GetComponent<UISprite>().enabled);
-        WatchLevels();
+        GameHost.WatchLevels();
         Tap("Continue");
         Assert.True(Loop.Until(() => GameObject.Find("MainPanel/zhadanNum") != null), "alert");
         Assert.Contains("道具数量不足", Text("MainPanel/zhadanNum"));
         Loop.Frames(10);
-        Assert.Equal(-1, level);
+        Assert.Equal(-1, GameHost.level);
     }
 }

@@ -16,19 +16,6 @@ public class TitleTests
         Loop.Frames(2);
     }
 
-    static int Level = -1;
-
-    static bool LevelRequested()
-    {
-        return Level >= 0;
-    }
-
-    static void WatchLevels()
-    {
-        Level = -1;
-        Application.levelLoaded = n => Level = n;
-    }
-
     static string AlertText()
     {
         return GameObject.Find("MainPanel").transform.Cast<Transform>().Last(t => t.name == "zhadanNum").GetComponent<UILabel>().text;
@@ -46,11 +33,11 @@ public class TitleTests
         Assert.Equal(4, myglobal.maxLevel);
         Assert.False(myglobal.isSign);
 
-        WatchLevels();
+        GameHost.WatchLevels();
         GameHost.Click("Start_Button");
         Loop.Frames(30);
         Assert.True(SignLogicController.hasShow);
-        Assert.False(LevelRequested());
+        Assert.Equal(-1, GameHost.level);
     }
 
     [Fact]
@@ -59,11 +46,11 @@ public class TitleTests
         GameHost.Title("");
         Loop.Frames(5);
         Assert.False(myglobal.isInitSuccess);
-        WatchLevels();
+        GameHost.WatchLevels();
         GameHost.Click("Start_Button");
         Assert.Contains("初始化中", AlertText());
         Assert.False(SignLogicController.hasShow);
-        Assert.False(LevelRequested());
+        Assert.Equal(-1, GameHost.level);
     }
 
     [Fact]
@@ -101,19 +88,19 @@ public class TitleTests
         Assert.Equal(1, myglobal.success_sign);
 
         Assert.True(Loop.Until(() => GameObject.Find("DoubleAutoButton") != null));
-        WatchLevels();
+        GameHost.WatchLevels();
         GameHost.Click("DoubleAutoButton");
         Assert.True(Loop.Until(() => PlayerPrefs.GetInt("coinNum") == 2000));
-        Assert.True(Loop.Until(LevelRequested));
-        Assert.Equal(3, Level);
+        Assert.True(Loop.Until(() => GameHost.level >= 0));
+        Assert.Equal(3, GameHost.level);
 
         LoggedIn("sign1");
         Assert.True(myglobal.isSign);
-        WatchLevels();
+        GameHost.WatchLevels();
         GameHost.Click("Start_Button");
         Loop.Frames(3);
         Assert.False(SignLogicController.hasShow);
-        Assert.Equal(3, Level);
+        Assert.Equal(3, GameHost.level);
     }
 
     [Fact]
@@ -197,9 +184,9 @@ public class TitleTests
         Loop.Frames(20);
         Assert.Equal("uid7", Recieve.Instance.uid);
 
-        WatchLevels();
+        GameHost.WatchLevels();
         recieve.SendMessage("U3D_TryLogin", "broken");
-        Assert.True(Loop.Until(LevelRequested));
+        Assert.True(Loop.Until(() => GameHost.level >= 0));
         Assert.Equal("", Recieve.account);
         Assert.True(myglobal.isSwitchAccount);
     }

@@ -5,7 +5,8 @@ using UnityEngine;
 
 public static class TitleScene
 {
-    static GameObject Add(string name, GameObject parent, params Type[] components)
+    /// <summary>An object of the scene under parent; a root starts inactive, to wake with the scene.</summary>
+    public static GameObject Add(string name, GameObject parent, params Type[] components)
     {
         GameObject go = new GameObject(name);
         if (parent == null)
@@ -23,7 +24,8 @@ public static class TitleScene
         return go;
     }
 
-    static GameObject Button(string name, GameObject parent, GameObject target, string function)
+    /// <summary>An NGUI button whose tap calls function on target.</summary>
+    public static GameObject Button(string name, GameObject parent, GameObject target, string function)
     {
         GameObject go = Add(name, parent, typeof(BoxCollider));
         UIButtonMessage message = go.AddComponent<UIButtonMessage>();
