@@ -47,19 +47,9 @@ namespace UnityEngine
             return Scene.pendingLoad;
         }
 
-        public static void LoadLevel(int index)
-        {
-            LoadLevelAsync(index);
-        }
-
         public static void ExternalCall(string functionName, params object[] args)
         {
             Debug.Log("Application.ExternalCall " + functionName);
-        }
-
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
         }
     }
 
@@ -103,11 +93,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -195,7 +180,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -203,13 +187,6 @@ namespace UnityEngine
             string s;
             int v;
             return Values.TryGetValue(key, out s) && int.TryParse(s, out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string s;
-            float v;
-            return Values.TryGetValue(key, out s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -309,11 +286,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
     {
     }
 }

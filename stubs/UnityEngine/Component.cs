@@ -38,7 +38,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
-        public bool CompareTag(string tag) { return gameObjectValue.CompareTag(tag); }
 
         public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
@@ -194,11 +193,6 @@ namespace UnityEngine
             localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
-        public void Translate(Vector3 v)
-        {
-            localPosition += v;
-        }
-
         public Transform GetChild(int index)
         {
             return children[index];
@@ -223,20 +217,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == other) return true;
-            }
-            return false;
         }
 
         public IEnumerator GetEnumerator()

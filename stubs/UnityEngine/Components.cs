@@ -62,12 +62,6 @@ namespace UnityEngine
             get { return materialValue ?? (materialValue = new Material((Shader)null)); }
             set { materialValue = value; }
         }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
     }
 
     public class MeshRenderer : Renderer

@@ -233,11 +233,6 @@ namespace UnityEngine
             return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         /// <summary>By name, or by path ("Panel/Button", "/Root/Child"); active objects only.</summary>
         public static GameObject Find(string name)
         {
@@ -268,11 +263,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Scene.objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public void SendMessage(string methodName)

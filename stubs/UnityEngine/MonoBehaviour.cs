@@ -183,11 +183,6 @@ namespace UnityEngine
             return invokes.Exists(i => i.name == methodName);
         }
 
-        public bool IsInvoking()
-        {
-            return invokes.Count > 0;
-        }
-
         /// <summary>One frame of this script's coroutines and due Invoke calls.</summary>
         internal void Tick()
         {
@@ -210,11 +205,6 @@ namespace UnityEngine
                 else invokes.Remove(i);
                 Call(i.name);
             }
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -300,9 +290,5 @@ namespace UnityEngine
         {
             this.seconds = seconds;
         }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
     }
 }
