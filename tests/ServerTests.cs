@@ -77,4 +77,31 @@ public class ServerTests
         Assert.True(Loop.Until(() => GameObject.Find("Store(Clone)/BugText") != null), "owned notice");
         Assert.Equal(1000, PlayerPrefs.GetInt("coinNum"));
     }
+
+    [Fact]
+    public void WhileAPurchaseIsConfirmedTheStoreTabsWaitUntilItsResultCloses()
+    {
+        SceneBuilder.LoggedIn("confirm1");
+        SceneBuilder.Map();
+        Loop.Frames(260);
+        UICamera.Click(GameObject.Find("StoreButton"));
+        Loop.Frames(10);
+        UIView2 store = UnityEngine.Object.FindObjectOfType<UIView2>();
+        StoreKitEventListener.propTag = "bugCoin";
+        StoreKitEventListener.ID = "coinNum6";
+        store.buy.gameObject.SetActive(true);
+        store.buy.ShowLabel();
+        Assert.Equal("是否购买 \"12000金币\"", store.buy.lable.text);
+        UICamera.Click(GameObject.Find("Buying/Buy"));
+        Assert.Equal(6, StoreKitEventListener.Stata);
+        UICamera.Click(GameObject.Find("Tabs/Tab3"));
+        Assert.NotEqual("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
+
+        store.bugText.gameObject.SetActive(true);
+        store.bugText.Show(2);
+        store.bugText.SendMessage("Hide");
+        Assert.Equal(0, StoreKitEventListener.Stata);
+        UICamera.Click(GameObject.Find("Tabs/Tab3"));
+        Assert.Equal("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
+    }
 }
