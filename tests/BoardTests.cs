@@ -26,8 +26,7 @@ class GameScene
     {
         if (account != null)
         {
-            GameHost.Title(account);
-            Assert.True(Loop.Until(() => myglobal.isInitSuccess), "init");
+            LoggedIn(account);
         }
         Loop.Reset();
         UnityEngine.Random.InitState(seed);
@@ -243,16 +242,7 @@ class GameScene
     /// <summary>Asks the server stand-in through RequestServer, as the screens do, and waits for the answer.</summary>
     internal static void Ask(SeverInfo.MsgType type, int prop, int num)
     {
-        bool answered = false;
-        Action<object> reply = p => answered |= ((SeverInfo.SeverData)p).type == type;
-        MsgDispatch.AddListener(SeverInfo.RECIEVE_LOCAL_MSG, reply);
-        SeverInfo.MsgData data = new SeverInfo.MsgData();
-        data.type = type;
-        data.props_id = prop;
-        data.num = num;
-        MsgDispatch.SendMsg(SeverInfo.SEND_LOCAL_MSG, data, false);
-        Assert.True(Loop.Until(() => answered), "answer to " + type);
-        MsgDispatch.RemoveListener(SeverInfo.RECIEVE_LOCAL_MSG, reply);
+        SceneBuilder.Ask(new SeverInfo.MsgData { type = type, props_id = prop, num = num });
         Loop.Frame();
     }
 
@@ -424,8 +414,7 @@ public class BoardTests
         Assert.Equal(2, PlayerPrefs.GetInt("LevelOK"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Data", "1.xml")), "writeXML");
         // PASS_LEVEL reached the server before LEVEL_RANK: the ranking has this score
-        ItemHandler row = s.ui.rankPerant.GetChild(0).GetComponent<ItemHandler>();
-        Assert.Equal("board4", row.IDObj.GetComponent<UILabel>().text);
+        ItemHandler row = s.ui.rankPerant.GetComponentsInChildren<ItemHandler>().Single(r => r.IDObj.GetComponent<UILabel>().text == "board4");
         Assert.Equal(score.ToString(), row.scoreObj.GetComponent<UILabel>().text);
 
         // out of moves: +5 from the server's add-move prop, then +5 from the advert, then give up
@@ -438,7 +427,7 @@ public class BoardTests
             Assert.True(Loop.Until(() => GameObject.Find("MoveOverPanel") != null), "out of moves");
             Assert.False(s.board.win2);
             Loop.Frames(2);
-            UICamera.Click(GameObject.Find("MoveOverPanel/" + button));
+            GameHost.Click("MoveOverPanel/" + button);
             if (button != "stopGameButton")
             {
                 Assert.True(Loop.Until(() => Board.MoveNum == 5 && GameObject.Find("MoveOverPanel") == null), "+5 moves");
@@ -456,7 +445,7 @@ public class BoardTests
     public void ToolsWorkAfterTheServersYesAndChangeNothingOnItsNo()
     {
         GameScene s = GameScene.Open(1, "board5");
-        Action<string> click = name => { UICamera.Click(GameObject.Find(name)); Loop.Frames(15); };
+        Action<string> click = name => { GameHost.Click(name); Loop.Frames(15); };
         Action<int, int, string> touch = (x, y, message) => { s.At(x, y).SendMessage(message); Loop.Frame(); };
         int replies = 0;
         Action<object> count = p => replies++;

@@ -15,7 +15,7 @@ public class ScreenTests
 
     static void Tap(string path)
     {
-        UICamera.Click(Find(path));
+        GameHost.Click(path);
     }
 
     static void TapAndWait(string path, float seconds = 1f)

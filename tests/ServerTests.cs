@@ -43,10 +43,10 @@ public class ServerTests
             Assert.True(Loop.Until(() => map.tipsPanel.activeSelf), "map");
             Assert.Equal("网络异常,请连接网络再试!", map.tipsText.text);
 
-            UICamera.Click(GameObject.Find("StoreButton"));
+            GameHost.Click("StoreButton");
             Loop.Frames(10);
             UIView2 store = UnityEngine.Object.FindObjectOfType<UIView2>();
-            UICamera.Click(GameObject.Find("item1.3/coin"));
+            GameHost.Click("item1.3/coin");
             Assert.True(Loop.Until(() => store.networkAnomalyPanel.activeSelf), "store");
 
             GameScene level = GameScene.Open(1);
@@ -70,10 +70,10 @@ public class ServerTests
         SceneBuilder.LoggedIn("restore1");
         SceneBuilder.Map();
         Loop.Frames(260);
-        UICamera.Click(GameObject.Find("StoreButton"));
+        GameHost.Click("StoreButton");
         Loop.Frames(10);
         SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PROPS_RECOVERY, props_id = SeverInfo.MOSHUSHUA_LIBAO, num = 1 });
-        UICamera.Click(GameObject.Find("Store(Clone)/ReBuy"));
+        GameHost.Click("Store(Clone)/ReBuy");
         Assert.True(Loop.Until(() => GameObject.Find("Store(Clone)/BugText") != null), "owned notice");
         Assert.Equal(1000, PlayerPrefs.GetInt("coinNum"));
     }
@@ -84,7 +84,7 @@ public class ServerTests
         SceneBuilder.LoggedIn("confirm1");
         SceneBuilder.Map();
         Loop.Frames(260);
-        UICamera.Click(GameObject.Find("StoreButton"));
+        GameHost.Click("StoreButton");
         Loop.Frames(10);
         UIView2 store = UnityEngine.Object.FindObjectOfType<UIView2>();
         StoreKitEventListener.propTag = "bugCoin";
@@ -92,16 +92,16 @@ public class ServerTests
         store.buy.gameObject.SetActive(true);
         store.buy.ShowLabel();
         Assert.Equal("是否购买 \"12000金币\"", store.buy.lable.text);
-        UICamera.Click(GameObject.Find("Buying/Buy"));
+        GameHost.Click("Buying/Buy");
         Assert.Equal(6, StoreKitEventListener.Stata);
-        UICamera.Click(GameObject.Find("Tabs/Tab3"));
+        GameHost.Click("Tabs/Tab3");
         Assert.NotEqual("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
 
         store.bugText.gameObject.SetActive(true);
         store.bugText.Show(2);
         store.bugText.SendMessage("Hide");
         Assert.Equal(0, StoreKitEventListener.Stata);
-        UICamera.Click(GameObject.Find("Tabs/Tab3"));
+        GameHost.Click("Tabs/Tab3");
         Assert.Equal("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
     }
 }

@@ -11,8 +11,7 @@ public class TitleTests
 {
     static void LoggedIn(string account)
     {
-        GameHost.Title(account);
-        Assert.True(Loop.Until(() => myglobal.isInitSuccess), "init");
+        SceneBuilder.LoggedIn(account);
         Loop.Frames(2);
     }
 

@@ -52,9 +52,10 @@ public class Board : MonoBehaviour {
     public bool win2 = true;                    //为false时等着加步数面板
     public bool PromptAddMove;                  //玩家不加步数了
     public int IceNum;                          //开局时冰块的个数
-    public int hexapod_one_start, hexapod_two_start, Hexapod_two;
+    public int hexapod_one_start, hexapod_two_start;
     public int hexapod_oneNum, hexapod_twoNum;  //还要收集的个数
     public string hex_oneStr, hex_twoStr;
+    public int Hexapod_two { get { return hexapod_two_start; } }
     public bool useBrush;
     public bool useExchange;
     public bool Exchange_Ready;
@@ -63,7 +64,7 @@ public class Board : MonoBehaviour {
     GameObject piecePrefab;
     UIControllerGame UIController_Game;
     GameController1 gameController;
-    UILabel moveLabel;
+    UILabel moveLabel, scoreLabel;
     int colours;                                //补充方块用的颜色数
     float timeLeft;
     bool slid, lifeCharged, teaching, over;
@@ -81,12 +82,14 @@ public class Board : MonoBehaviour {
         UIController_Game = GameObject.Find("MainPanel").GetComponent<UIControllerGame>();
         gameController = GameObject.Find("Game").GetComponent<GameController1>();
         moveLabel = GameObject.Find("MoveNum").GetComponent<UILabel>();
+        scoreLabel = ScoreLabel.GetComponent<UILabel>();
         piecePrefab = (GameObject)Resources.Load("Piece");
         boardNumber = myglobal.loadBoardNum;
         ScoresManager.CurrentPoints = 0;
         ActivePiece.x = -1;
         PlayerCanMove = BombOpen = count_bool = TimeOut = GamePaused = false;
         addHexapodRound = 0;
+        specialEffect.open = false;
         ReadLevel(boardNumber);
         UIController_Game.showData();
     }
@@ -107,7 +110,6 @@ public class Board : MonoBehaviour {
         string[] c = level.GetAttribute("collect").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
         hexapod_one_start = int.Parse(c[0]) > 0 ? int.Parse(c[1]) : 0;
         hexapod_two_start = int.Parse(c[0]) > 1 ? int.Parse(c[2]) : 0;
-        Hexapod_two = hexapod_two_start;
         hexapod_oneNum = hexapod_one_start;
         hexapod_twoNum = hexapod_two_start;
         hex_oneStr = "{0}/" + hexapod_one_start;
@@ -128,7 +130,7 @@ public class Board : MonoBehaviour {
             string piece = y < pieces.Count ? pieces[y].InnerText.Trim() : "";
             for (int x = 0; x < columns; x++) {
                 gdesc[x, y] = cell[x] == '-' ? -1 : cell[x] - '0';
-                if (gdesc[x, y] >= 6) {
+                if (gdesc[x, y] >= GameDesc.IceOne) {
                     IceNum++;
                 }
                 char p = x < piece.Length ? piece[x] : '.';
@@ -158,12 +160,7 @@ public class Board : MonoBehaviour {
                 if (gdesc[x, y] == -1 || PlayingPieces[x, y] != null) {
                     continue;
                 }
-                for (int i = 0; i < 20; i++) {
-                    PlayingPieces[x, y] = new PlayingPiece(null, (PieceColour)Random.Range(0, colours));
-                    if (Run(x, y, 1, 0) < 3 && Run(x, y, 0, 1) < 3) {
-                        break;
-                    }
-                }
+                NoLine(x, y, c => PlayingPieces[x, y] = new PlayingPiece(null, c));
             }
         }
         // 方块先放在棋盘上面, 开场时滑下来
@@ -214,7 +211,7 @@ public class Board : MonoBehaviour {
             return;
         }
         moveLabel.text = (levelStyle == LevelType.timepass ? (int)(timeLeft + 0.99f) : MoveNum).ToString();
-        ScoreLabel.GetComponent<UILabel>().text = ScoresManager.CurrentPoints.ToString();
+        scoreLabel.text = ScoresManager.CurrentPoints.ToString();
         if (levelStyle == LevelType.timepass && timeStop && !TimeOut && timeLeft > 0) {
             timeLeft -= Time.deltaTime;
         }
@@ -312,14 +309,19 @@ public class Board : MonoBehaviour {
         for (int i = 0; i < 100 && !HasMove(); i++) {
             ForEachPiece((x, y, p) => {
                 if (Matchable(p) && p.pieceScript.spcl_type == spclType.spTypenull) {
-                    for (int t = 0; t < 20; t++) {
-                        p.Type = p.pieceScript._color = (PieceColour)Random.Range(0, colours);
-                        if (Run(x, y, 1, 0) < 3 && Run(x, y, 0, 1) < 3) {
-                            break;
-                        }
-                    }
+                    NoLine(x, y, c => p.Type = p.pieceScript._color = c);
                 }
             });
+        }
+    }
+
+    /// <summary>Gives the cell random colours until it makes no line of 3 (20 tries at most).</summary>
+    void NoLine(int x, int y, System.Action<PieceColour> colour) {
+        for (int i = 0; i < 20; i++) {
+            colour((PieceColour)Random.Range(0, colours));
+            if (Run(x, y, 1, 0) < 3 && Run(x, y, 0, 1) < 3) {
+                break;
+            }
         }
     }
 
@@ -576,8 +578,8 @@ public class Board : MonoBehaviour {
     /// takes the piece off the board when des is set.
     /// </summary>
     public void checkScore(int column, int row, bool breakIce, bool des) {
-        if (breakIce && gdesc[column, row] >= 6) {
-            gdesc[column, row] = gdesc[column, row] == 6 ? 0 : gdesc[column, row] - 1;
+        if (breakIce && gdesc[column, row] >= GameDesc.IceOne) {
+            gdesc[column, row] = gdesc[column, row] == GameDesc.IceOne ? 0 : gdesc[column, row] - 1;
         }
         PlayingPiece p = PlayingPieces[column, row];
         if (des && p != null) {

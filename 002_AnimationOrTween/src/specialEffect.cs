@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// the pair clears when it clears the move.
 /// </summary>
 public static class specialEffect {
-    static bool open;
+    internal static bool open;
     static spclType one, two;
 
     public static void setEffect(int a, int b) {

@@ -25,7 +25,7 @@ using Microsoft.Extensions.Hosting;
 
 namespace GameServer
 {
-    public sealed class Server : IDisposable
+    public sealed class Server
     {
         // The protocol's AES-128-CBC/PKCS7 key and IV for the "sign" field (RequestServer.Request).
         const string AesKey = "AES_KEY_16_BYTES";
@@ -97,11 +97,6 @@ namespace GameServer
                     await running.DisposeAsync();
                 }).GetAwaiter().GetResult();
             }
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         sealed class PlainLifetime : IHostLifetime
@@ -488,23 +483,22 @@ namespace GameServer
         // RequestServer.InitDataMsg reads from the top level.
         static JsonObject Ok(JsonNode data)
         {
-            return new JsonObject
-            {
-                ["code"] = 1,
-                ["msg"] = "ok",
-                ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture),
-                ["data"] = data,
-            };
+            return Reply(1, "ok", data);
         }
 
         static JsonObject Fail(string msg)
         {
+            return Reply(0, msg, null);
+        }
+
+        static JsonObject Reply(int code, string msg, JsonNode data)
+        {
             return new JsonObject
             {
-                ["code"] = 0,
+                ["code"] = code,
                 ["msg"] = msg,
                 ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture),
-                ["data"] = null,
+                ["data"] = data,
             };
         }
 

@@ -51,32 +51,14 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>Forwards one of its object's touch events to a method on the target (its own object if none).</summary>
+/// <summary>Forwards a click on its object to a method on the target (its own object if none).</summary>
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger
-    {
-        OnClick,
-        OnPress,
-        OnRelease
-    }
-
     public GameObject target;
     public string functionName;
-    public Trigger trigger = Trigger.OnClick;
-
-    void OnClick()
-    {
-        if (trigger == Trigger.OnClick) Send();
-    }
-
-    void OnPress(bool isPressed)
-    {
-        if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
-    }
 
     /// <summary>target.SendMessage(functionName, this object), no error when nothing answers.</summary>
-    void Send()
+    void OnClick()
     {
         if (string.IsNullOrEmpty(functionName))
         {

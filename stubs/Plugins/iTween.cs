@@ -56,13 +56,13 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>Moves to "position" (Vector3 or Transform), or to "x"/"y"/"z", or along "path" (Vector3[] or Transform[]).</summary>
+    /// <summary>Moves to "position", or to "x"/"y"/"z", or along "path" (Vector3[], from where the object is).</summary>
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, "move", args); }
 
-    /// <summary>Scales to "scale" (Vector3 or Transform), or to "x"/"y"/"z".</summary>
+    /// <summary>Scales to "scale", or to "x"/"y"/"z".</summary>
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, "scale", args); }
 
-    /// <summary>Turns to the Euler angles "rotation" (Vector3 or Transform), or to "x"/"y"/"z", the short way round.</summary>
+    /// <summary>Turns to the Euler angles "rotation", or to "x"/"y"/"z", the short way round.</summary>
     public static void RotateTo(GameObject target, Hashtable args) { Launch(target, "rotate", args); }
 
     /// <summary>Runs "from" to "to" (floats or Vector3s), sending "onupdate" with each value to "onupdatetarget" (default the object).</summary>
@@ -170,17 +170,17 @@ public class iTween : MonoBehaviour
                 fromVector = local ? tr.localPosition : tr.position;
                 if (args["path"] != null)
                 {
-                    path = Points(args["path"], !(args["movetopath"] is bool) || (bool)args["movetopath"]);
+                    path = Points((Vector3[])args["path"]);
                 }
-                toVector = Axes(Target(args["position"], fromVector, t => local ? t.localPosition : t.position));
+                toVector = Axes(Target(args["position"], fromVector));
                 break;
             case "scale":
                 fromVector = tr.localScale;
-                toVector = Axes(Target(args["scale"], fromVector, t => t.localScale));
+                toVector = Axes(Target(args["scale"], fromVector));
                 break;
             case "rotate":
                 fromVector = local ? tr.localEulerAngles : tr.eulerAngles;
-                Vector3 to = Axes(Target(args["rotation"], fromVector, t => local ? t.localEulerAngles : t.eulerAngles));
+                Vector3 to = Axes(Target(args["rotation"], fromVector));
                 toVector = new Vector3(Turn(fromVector.x, to.x), Turn(fromVector.y, to.y), Turn(fromVector.z, to.z));
                 break;
             case "value":
@@ -286,30 +286,14 @@ public class iTween : MonoBehaviour
         return new Vector3(Number("x", v.x, args), Number("y", v.y, args), Number("z", v.z, args));
     }
 
-    static Vector3 Target(object value, Vector3 current, Func<Transform, Vector3> of)
+    static Vector3 Target(object value, Vector3 current)
     {
-        if (value is Vector3) return (Vector3)value;
-        if (value is Transform) return of((Transform)value);
-        return current;
+        return value is Vector3 ? (Vector3)value : current;
     }
 
-    /// <summary>The path's points, from where the object is unless movetopath is false.</summary>
-    Vector3[] Points(object value, bool fromHere)
+    /// <summary>The path's points, from where the object is.</summary>
+    Vector3[] Points(Vector3[] given)
     {
-        Vector3[] given = value as Vector3[];
-        if (given == null)
-        {
-            Transform[] ts = (Transform[])value;
-            given = new Vector3[ts.Length];
-            for (int i = 0; i < ts.Length; i++)
-            {
-                given[i] = local ? ts[i].localPosition : ts[i].position;
-            }
-        }
-        if (!fromHere)
-        {
-            return given;
-        }
         Vector3[] points = new Vector3[given.Length + 1];
         points[0] = fromVector;
         given.CopyTo(points, 1);

@@ -47,6 +47,8 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
+        static readonly Dictionary<string, Type> classes = new Dictionary<string, Type>();
+
         /// <summary>The class in these assemblies or in those they reference, loaded as needed.</summary>
         static Type Find(string className, IEnumerable<Assembly> assemblies, HashSet<string> seen)
         {
@@ -61,7 +63,10 @@ namespace UnityEngine
 
         public AndroidJavaClass(string className)
         {
-            javaClass = Find(className, AppDomain.CurrentDomain.GetAssemblies(), new HashSet<string>());
+            if (!classes.TryGetValue(className, out javaClass))
+            {
+                javaClass = classes[className] = Find(className, AppDomain.CurrentDomain.GetAssemblies(), new HashSet<string>());
+            }
             if (javaClass == null)
             {
                 throw new TypeLoadException("java.lang.ClassNotFoundException: " + className);

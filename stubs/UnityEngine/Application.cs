@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         /// <summary>Raised when a level is loaded: the host builds that level's objects (scene files are not written).</summary>
         public static Action<int> levelLoaded;
-        public static int loadedLevel;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static RuntimePlatform platform
@@ -175,8 +174,12 @@ namespace UnityEngine
 
         static void Set(string key, string value)
         {
-            Values[key] = value;
-            dirty = true;
+            string old;
+            if (!Values.TryGetValue(key, out old) || old != value)
+            {
+                Values[key] = value;
+                dirty = true;
+            }
         }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }

@@ -237,7 +237,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             string[] parts = name.Split('/');
-            foreach (GameObject go in Scene.objects.ToArray())
+            foreach (GameObject go in Scene.objects)
             {
                 if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
                 Transform t = go.transformValue;
@@ -328,23 +328,7 @@ namespace UnityEngine
             {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null || mb.destroyed) continue;
-                MethodInfo m = MonoBehaviour.FindMethod(mb.GetType(), methodName, value);
-                if (m == null) continue;
-                found = true;
-                object result;
-                try
-                {
-                    result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { value });
-                }
-                catch (TargetInvocationException e)
-                {
-                    Debug.LogException(e.InnerException);
-                    continue;
-                }
-                if (result is IEnumerator)
-                {
-                    mb.StartCoroutine((IEnumerator)result);
-                }
+                found |= mb.Call(methodName, value);
             }
             return found;
         }

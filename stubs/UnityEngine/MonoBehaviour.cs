@@ -35,7 +35,7 @@ namespace UnityEngine
             }
         }
 
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 
         /// <summary>
         /// The method Unity would call for a message: public or private, declared here or in a base
@@ -43,7 +43,7 @@ namespace UnityEngine
         /// </summary>
         internal static MethodInfo FindMethod(Type type, string name, object value)
         {
-            string key = type.FullName + ":" + name + ":" + (value == null ? "" : value.GetType().FullName);
+            var key = (type, name, value == null ? null : value.GetType());
             MethodInfo found;
             if (methods.TryGetValue(key, out found))
             {
@@ -65,14 +65,18 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>Runs one of the engine's messages (Awake, Start, Update...) if the script has it.</summary>
-        internal void Call(string name)
+        /// <summary>
+        /// Runs the script's method of that name (one of the engine's messages, or a SendMessage) with no
+        /// argument or the value; a method that returns IEnumerator is started as a coroutine. Says
+        /// whether the script has the method.
+        /// </summary>
+        internal bool Call(string name, object value = null)
         {
-            MethodInfo m = FindMethod(GetType(), name, null);
-            if (m == null) return;
+            MethodInfo m = FindMethod(GetType(), name, value);
+            if (m == null) return false;
             try
             {
-                object result = m.Invoke(this, null);
+                object result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
                 if (result is IEnumerator)
                 {
                     StartCoroutine((IEnumerator)result);
@@ -82,6 +86,7 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
             }
+            return true;
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

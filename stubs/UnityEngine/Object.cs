@@ -230,7 +230,6 @@ namespace UnityEngine
             int level = pendingLevel;
             AsyncOperation op = pendingLoad;
             Unload();
-            Application.loadedLevel = level;
             if (Application.levelLoaded != null)
             {
                 Application.levelLoaded(level);
