@@ -6,20 +6,16 @@ using UnityEngine;
 using Xunit;
 using ZalvaNo;
 using static SceneBuilder;
-using static TitleScene;
 
 /// <summary>
-/// The game scene (a level) as the host builds it: Game (GameController1) holding the board
-/// (Game/GameObject/board01) and MainPanel (UIControllerGame) with the widgets the scripts use,
-/// made inactive, then woken together. Open plays the level's intro: the goal banner, a tap, the
-/// pieces sliding in.
+/// The game scene (a level) as the start builds it (LevelScene): Open plays the level's intro, the
+/// goal banner, a tap, the pieces sliding in; then a finger's drags play it.
 /// </summary>
 class GameScene
 {
     internal Board board;
     internal UIControllerGame ui;
     internal GameController1 gc;
-    Camera cam;
 
     /// <summary>Level n for the account; with an account it first signs in on the title screen, as the game does.</summary>
     internal static GameScene Open(int level, string account = null, int seed = 1)
@@ -32,144 +28,20 @@ class GameScene
         UnityEngine.Random.InitState(seed);
         myglobal.loadBoardNum = level;
         GameScene s = new GameScene();
-        s.Build();
+        s.gc = LevelScene.Build();
+        s.board = s.gc.board;
+        s.ui = s.gc.UIController_Game;
         Assert.True(Loop.Until(() => s.ui.BarShowOver), "banner");
-        s.Press(Vector3.zero);
-        s.Release();
+        LevelScene.Tap();
         Assert.True(Loop.Until(() => Board.PlayerCanMove && s.board.slideDownFlag == 0), "pieces in");
         Loop.Frames(2);
         return s;
     }
 
-    void Build()
-    {
-        GameObject game = Add("Game", null);
-        gc = game.AddComponent<GameController1>();
-        GameObject holder = Add("GameObject", game);
-        board = Add<Board>("board01", holder);
-        board.GameTransform = board.transform;
-        board.pieceDestroyedEffect = GameObject.CreateAsset("FX");
-        board.timeBarMesh = Add("timeBarMesh", game);
-        board.TopBar = Add("TopBar", game);
-        cam = Add<Camera>("Main Camera", game);
-        cam.gameObject.AddComponent<CameraContrillers>();
-        cam.gameObject.AddComponent<AudioSource>();
-        cam.tag = "MainCamera";
-        cam.orthographicSize = 16;
-        foreach (string sound in new[] { "sound_back", "sound_in", "sound_win", "sound_lose", "sound_kingBg", "sound_tool", "sound_Bomb" })
-        {
-            Add(sound, game, typeof(AudioSource));
-        }
-        GameObject main = Add("MainPanel", game, typeof(UIPanel));
-        ui = main.AddComponent<UIControllerGame>();
-        OnTouchPiece touch = holder.AddComponent<OnTouchPiece>();
-        touch.board = ui.board = gc.board = board;
-        touch.UIController = gc.UIController_Game = ui;
-        ui.gameController1 = gc;
-        gc._camera = cam;
-        board.ScoreLabel = Add("ScoreLabel", main, typeof(UILabel), typeof(LabelShake));
-        Add("MoveNum", main, typeof(UILabel), typeof(LabelShake));
-        ui.ScorePanel = Add("ScorePanel", main, typeof(UIAnchor));
-        ui._PaiHangBang = Add("PaiHangBang", main).transform;
-        ui.buy_PanelLabel = Add("buy_PanelLabel", main, typeof(UILabel));
-        ui.Dark_bg = Hidden(Add("Dark_bg", main, typeof(UISprite)));
-        ui.DialoguePanel = Hidden(Add("DialoguePanel", main, typeof(UIPanel)));
-        Add("Bottom_Left", main);
-        ui.setPanel = Add("setPanel", main);
-        ui.setButton = Upward("setButton", main, "Set_Click");
-        gc.explainButton = Upward("explainButton", main, "explain_Click");
-        gc.exitButton = Upward("exitButton", main, "Exit_Click");
-        gc.soundButton = Upward("soundButton", main, "sound_effect");
-        gc.tipsPanel = Hidden(Add("tipsPanel", main));
-        gc.tipsText = Add<UILabel>("tipsText", gc.tipsPanel);
-        gc.btnText = Add<UILabel>("btnText", gc.tipsPanel);
-        gc.box = Add("box", main);
-        gc.PrompaddMoveEffect = GameObject.CreateAsset("PrompaddMoveEffect");
-
-        GameObject tools = Add("ToolPanel", main);
-        ui.BombButton = Upward("BombButton", tools, "Bomb_Click");
-        ui.BrushButton = Upward("BrushButton", tools, "Brush_Click");
-        ui.EcChangeButton = Upward("EcChangeButton", tools, "Exchange_Click");
-        gc._toolPanel = Hidden(Add("_toolPanel", main));
-        Add("_toolSprite", gc._toolPanel, typeof(UISprite));
-        gc.start_toolButton = Upward("start_toolButton", gc._toolPanel, "start_tool");
-        gc.tool_Light = Hidden(Add("tool_Light", main));
-
-        ui.BarPanel = Add("BarPanel", main);
-        ui.BarPanel.AddComponent<BarButton>().UIController_game = ui;
-        Add<UILabel>("BarLabel", ui.BarPanel).text = "{0}";
-        ui.BarLabel = ui.BarPanel.transform.Find("BarLabel").gameObject;
-        ui.renwuButton = Hidden(Add("renwuButton", main));
-        ui.collectPanel = Hidden(Add("collectPanel", main));
-        ui.Hexapod_two = Add("Hexapod_two", ui.collectPanel);
-        ui.deletePanel = Hidden(Add("deletePanel", main));
-        ui.timePanel = Hidden(Add("timePanel", main));
-        ui.timeLabel = Add("timeLabel", ui.timePanel, typeof(UILabel));
-        ui.timeLabel.GetComponent<UILabel>().text = "{0}";
-        ui.spPanel = Hidden(Add("spPanel", ui.BarPanel));
-        ui.spLabel = Add("spLabel", ui.spPanel, typeof(UILabel));
-        ui.spSprite = Add("spSprite", ui.spPanel, typeof(UISprite));
-
-        GameObject result = ui.result_Panel = Hidden(Add("result_Panel", main));
-        ui.NextButton = Upward("NextButton", result, "Next_Click");
-        ui.levelButton = Upward("levelButton", result, "Level_Click");
-        ui.ShowAdButton = Upward("ShowAdButton", result, "awardCoin1000");
-        ui.levelSprite = Add<UISprite>("levelSprite", result);
-        ui.LevelNumLabel = Add("LevelNumLabel", result, typeof(UILabel));
-        ui.over_Score = Add("over_Score", result, typeof(UILabel));
-        foreach (string n in new[] { "three", "two" })
-        {
-            Add(n + "Sprite", result);
-            Add(n + "_sp", result, typeof(UISprite));
-            Add(n + "_Label", result, typeof(UILabel));
-        }
-        ui.Star_Copper = Hidden(Add("Star_Copper", result, typeof(AudioSource)));
-        ui.Star_Gold = Hidden(Add("Star_Gold", result, typeof(AudioSource)));
-        ui.Star_Silver = Hidden(Add("Star_Silver", result, typeof(AudioSource)));
-        ui.Effect_Copper = Add("Effect_Copper", result, typeof(ParticleSystem));
-        ui.Effect_Gold = Add("Effect_Gold", result, typeof(ParticleSystem));
-        ui.Effect_Silver = Add("Effect_Silver", result, typeof(ParticleSystem));
-        ui.rankPerant = Add("ItemPanel", result, typeof(UIPanel), typeof(UIGrid)).transform;
-        GameObject item = ui.rankItem = GameObject.CreateAsset("rankItem");
-        item.AddComponent<BoxCollider>();
-        ItemHandler handler = item.AddComponent<ItemHandler>();
-        foreach (string n in new[] { "rank", "ID", "score" })
-        {
-            GameObject label = GameObject.CreateAsset(n);
-            label.AddComponent<UILabel>();
-            label.transform.SetParent(item.transform, false);
-        }
-        handler.rankObj = item.transform.Find("rank").gameObject;
-        handler.IDObj = item.transform.Find("ID").gameObject;
-        handler.scoreObj = item.transform.Find("score").gameObject;
-        game.SetActive(true);
-    }
-
-    // ---- touches ----
-
-    void Press(Vector3 world)
-    {
-        Input.mousePosition = cam.WorldToScreenPoint(world);
-        Input.mouseButtonDown[0] = Input.mouseButton[0] = true;
-        Loop.Frame();
-        Input.mouseButtonDown[0] = false;
-    }
-
-    void Release()
-    {
-        Input.mouseButton[0] = false;
-        Input.mouseButtonUp[0] = true;
-        Loop.Frame();
-        Input.mouseButtonUp[0] = false;
-    }
-
     /// <summary>A finger drags the piece of (x, y) one cell towards (x + dx, y + dy); then the board settles.</summary>
     internal void Drag(int x, int y, int dx, int dy, bool settle = true)
     {
-        Press(GridPositions.GetVector(x, y));
-        Input.mousePosition = cam.WorldToScreenPoint(GridPositions.GetVector(x + dx, y + dy));
-        Loop.Frame();
-        Release();
+        LevelScene.Drag(x, y, dx, dy);
         if (settle) Settle();
     }
 

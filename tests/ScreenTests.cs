@@ -123,13 +123,6 @@ public class ScreenTests
     public void LevelSettingsPauseTheClockToggleSoundPageHelpOpenAboutAndConfirmQuitting()
     {
         GameScene s = GameScene.Open(2, "level_set");
-        GameObject main = Find("MainPanel");
-        s.gc.setShowOver = s.ui.setButton;
-        s.gc.SetPanel = TitleScene.Add("SetPanel", main);
-        s.gc.setSprite = SceneBuilder.Hidden(TitleScene.Add("setSprite", main));
-        s.gc.stopButton = SceneBuilder.Upward("stopButton", main, "stop_Click");
-        s.gc.soundButton_Bg = SceneBuilder.Add<UISprite>("soundBg", s.gc.soundButton);
-        SceneBuilder.Upward("BrivaNiaButton", main, "BrivaNia_Click");
 
         TapAndWait("setButton", 0.6f);
         Assert.True(s.gc.setSprite.activeSelf);
@@ -366,21 +359,7 @@ public class ScreenTests
     public void TheLevelShopSellsAMissingToolForCoinsOrSaysTheyAreShort()
     {
         GameScene s = GameScene.Open(1, "level_shop");
-        GameObject main = Find("MainPanel");
-        GameObject shop = s.ui.buyBomb_Panel = TitleScene.Add("buyBomb_Panel", main, typeof(AudioSource));
-        shop.transform.localPosition = new Vector3(-31.79f, 800, -300);
-        s.ui.buy_PanelSpr = TitleScene.Add("buy_PanelSpr", shop, typeof(UISprite));
-        s.ui.Buy_sum_Label = TitleScene.Add("Buy_sum_Label", shop, typeof(UILabel));
-        s.ui.BuyButton = SceneBuilder.Upward("BuyButton", shop, null);
-        s.ui.buyButtonLabel = TitleScene.Add("buyButtonLabel", s.ui.BuyButton, typeof(UILabel));
-        s.ui.outBuyBomb_Panel = SceneBuilder.Upward("outBuyBomb_Panel", shop, null);
-        s.ui.returnBuyButton = TitleScene.Add("returnBuyButton", shop);
-        s.ui.UseAddMove = TitleScene.Add("UseAddMove", shop);
-        s.ui.returnBuyLabel = TitleScene.Add("returnBuyLabel", shop);
-        s.ui.returnBuyLabels = TitleScene.Add("returnBuyLabels", shop);
-        s.ui.Buy_fruit_Sprite = TitleScene.Add("Buy_fruit_Sprite", shop);
-        s.ui.coinbuzu_Label = TitleScene.Add("coinbuzu_Label", shop);
-        s.gc.buy_label = TitleScene.Add("buy_label", shop);
+        GameObject shop = s.ui.buyBomb_Panel;
 
         TapAndWait("BombButton");
         Assert.Equal(48f, shop.transform.localPosition.y, 2);
@@ -418,41 +397,10 @@ public class ScreenTests
     public void IntroTypesItsStoryLinesInTurnThroughFiveBackgroundsThenLoadsTheTitle()
     {
         Loop.Reset();
-        GameObject root = TitleScene.Add("Intro", null);
-        animation intro = root.AddComponent<animation>();
-        GameObject Part(string name, params System.Type[] components) => TitleScene.Add(name, root, components);
-        intro.Dar_Spr = Part("Dar_Spr");
-        intro.Dar_Panel = Part("Dar_Panel", typeof(UIPanel));
-        intro.MainPanel = Part("Cover", typeof(UISprite));
-        intro.bg_Panel = Part("bg_Panel", typeof(UIPanel)).GetComponent<UIPanel>();
-        intro.Dialogue_Label = Part("Dialogue_Label", typeof(UILabel));
-        intro.WhiteBg = Part("WhiteBg", typeof(UISprite));
-        intro.logo = Part("logo", typeof(UIPanel));
-        intro.logo.GetComponent<UIPanel>().clipRange = new Vector4(-532.6f, 0, 872.9f, 300);
-        intro.logo.SetActive(false);
-        intro.star = Part("star");
-        intro.body = Part("body");
-        intro.king = Part("king");
-        intro.bg1 = Part("bg1");
-        intro.bg2 = Part("bg2");
-        intro.bg2_effect = Part("bg2_effect");
-        intro.bg3 = Part("bg3");
-        intro.bg3_1 = Part("bg3_1");
-        intro.bg4 = Part("bg4");
-        intro.bg4_Pieces = Part("bg4_Pieces", typeof(UIPanel));
-        intro.bg5 = Part("bg5");
-        intro.bg5_efffect = Part("bg5_efffect");
-        intro.bg_sound = Part("bg_sound", typeof(AudioSource));
-        Part("sound2", typeof(AudioSource));
-        Part("sound3", typeof(AudioSource));
-        foreach (GameObject bg in new[] { intro.bg2, intro.bg3, intro.bg3_1, intro.bg4, intro.bg5, intro.king, intro.star })
-        {
-            bg.SetActive(false);
-        }
+        animation intro = IntroScene.Build();
         myglobal.isOneAnimation = true;
         GameHost.WatchLevels();
         float start = Time.time;
-        root.SetActive(true);
 
         RunUntil(start + 10);
         Assert.Equal("糖果王国里，大家过着甜甜的日子。", Text("Dialogue_Label"));
@@ -475,11 +423,7 @@ public class ScreenTests
         GameScene s = GameScene.Open(1);
         myglobal.loadBoardNum = 10;
         GameObject panel = s.ui.DialoguePanel;
-        panel.AddComponent<BoxCollider>();
-        Dialogue dialogue = panel.AddComponent<Dialogue>();
-        dialogue.Dialogue_label = TitleScene.Add("Dialogue_label", panel, typeof(UILabel));
-        dialogue.King_sprite = TitleScene.Add("King_sprite", panel);
-        dialogue.Monsters_sprite = TitleScene.Add("Monsters_sprite", panel);
+        Dialogue dialogue = panel.GetComponent<Dialogue>();
         s.ui.NextButton.GetComponent<Collider>().enabled = false;
 
         s.ui.SendMessage("_Dialogue");
@@ -504,22 +448,10 @@ public class ScreenTests
     public void LoadingScreenBouncesTheCandiesThenLoadsTheSceneAsked()
     {
         Loop.Reset();
-        GameObject root = TitleScene.Add("Loading", null);
-        Map_loading loading = root.AddComponent<Map_loading>();
-        loading.loadingPanel = SceneBuilder.Add<UIPanel>("LoadingPanel", root);
-        loading.loadingPanel.alpha = 0;
-        loading_a candies = SceneBuilder.Add<loading_a>("Candies", root);
-        candies.Center = TitleScene.Add("Center", root).transform;
-        candies.loadingController = loading;
-        candies.Red = TitleScene.Add("Red", root);
-        candies.Orange = TitleScene.Add("Orange", root);
-        candies.Yellow = TitleScene.Add("Yellow", root);
-        candies.Green = TitleScene.Add("Green", root);
-        candies.Blue = TitleScene.Add("Blue", root);
-        candies.Purple = TitleScene.Add("Purple", root);
+        Map_loading loading = LoadingScene.Build();
+        loading_a candies = Find("Candies").GetComponent<loading_a>();
         myglobal.loadScenes = 2;
         GameHost.WatchLevels();
-        root.SetActive(true);
 
         Loop.Frames(70);
         Assert.Equal(-1, GameHost.level);

@@ -34,6 +34,29 @@ public static class TitleScene
         return go;
     }
 
+    /// <summary>An object of the scene with one component, the component.</summary>
+    public static T Add<T>(string name, GameObject parent) where T : Component
+    {
+        return Add(name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>A button whose click goes up its parents, as GSUIClick buttons under a screen's controller do.</summary>
+    public static GameObject Upward(string name, GameObject parent, string method)
+    {
+        GameObject go = Add(name, parent, typeof(BoxCollider));
+        GSUIClick click = go.AddComponent<GSUIClick>();
+        click.MethodName = method;
+        click.SendType = GSSendType.Upwards;
+        return go;
+    }
+
+    /// <summary>The object, made inactive: a part the scene holds hidden until its script shows it.</summary>
+    public static GameObject Hidden(GameObject go)
+    {
+        go.SetActive(false);
+        return go;
+    }
+
     public static void Build()
     {
         GameObject camera = Add("Main Camera", null, typeof(Camera), typeof(AudioSource));

@@ -13,6 +13,7 @@ namespace com.brivania.library
     public static class AFSDK
     {
         static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        static bool signedIn;
 
         static string Account
         {
@@ -36,6 +37,7 @@ namespace com.brivania.library
 
         public static void AF_Login()
         {
+            signedIn = Account != "";
             Answer("U3D_LoginResult", Account);
         }
 
@@ -49,9 +51,18 @@ namespace com.brivania.library
             Answer("U3D_PayResult", "false");
         }
 
+        /// <summary>Signs the account out (the game goes back to its title), or, with none signed in, signs it in.</summary>
         public static void AF_SwitchAccount()
         {
-            Answer("U3D_BackToLogin", "");
+            if (signedIn)
+            {
+                signedIn = false;
+                Answer("U3D_BackToLogin", "");
+            }
+            else
+            {
+                AF_Login();
+            }
         }
 
         public static void AF_CheckSessionValid()

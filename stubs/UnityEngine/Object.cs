@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -102,6 +103,11 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Scene.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent(typeof(T)) as T).Where(c => c != null).ToArray();
         }
 
         public static Object Instantiate(Object original)
