@@ -552,12 +552,12 @@ public class ScreenTests
     [Fact]
     public void AfterTheLastLevelTheMapKeepsEveryLevelTappableAndNoMore()
     {
-        OnMap("map2", 100, 100, 100, 100);
+        OnMap("map2", Enumerable.Repeat(100, 10).ToArray());
         Loop.Frames(120);
-        Assert.Equal(4, PlayerPrefs.GetInt("LevelOK"));
-        Assert.Equal(Seat(4, -30), Find("player").transform.localPosition);
-        Assert.True(new[] { "Level0", "Level1", "Level2", "Level3", "Level4" }.All(On));
-        Assert.Null(GameObject.Find("Level5"));
+        Assert.Equal(10, PlayerPrefs.GetInt("LevelOK"));
+        Assert.Equal(Seat(10, -30), Find("player").transform.localPosition);
+        Assert.True(Enumerable.Range(0, 11).All(i => On("Level" + i)));
+        Assert.Null(GameObject.Find("Level11"));
     }
 
     [Fact]

@@ -29,7 +29,7 @@ public class TitleTests
         Assert.Equal(5, PlayerPrefs.GetInt("login1life"));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelOK"));
         Assert.Equal(0, PlayerPrefs.GetInt("player_now"));
-        Assert.Equal(4, myglobal.maxLevel);
+        Assert.Equal(10, myglobal.maxLevel);
         Assert.False(myglobal.isSign);
 
         GameHost.WatchLevels();
