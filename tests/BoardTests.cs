@@ -21,8 +21,11 @@ class GameScene
     internal GameController1 gc;
     Camera cam;
 
-    /// <summary>Level n for the account; with an account it first signs in on the title screen, as the game does.</summary>
-    internal static GameScene Open(int level, string account = null, int seed = 1)
+    /// <summary>
+    /// Level n for the account; with an account it first signs in on the title screen, as the game does.
+    /// The boosters are those the map hands on (myglobal.Tool_arr): none unless given.
+    /// </summary>
+    internal static GameScene Open(int level, string account = null, int seed = 1, int[] boosters = null)
     {
         if (account != null)
         {
@@ -31,6 +34,7 @@ class GameScene
         Loop.Reset();
         UnityEngine.Random.InitState(seed);
         myglobal.loadBoardNum = level;
+        myglobal.Tool_arr = boosters;
         GameScene s = new GameScene();
         s.Build();
         Assert.True(Loop.Until(() => s.ui.BarShowOver), "banner");

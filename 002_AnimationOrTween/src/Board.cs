@@ -91,6 +91,7 @@ public class Board : MonoBehaviour {
         addHexapodRound = 0;
         specialEffect.open = false;
         ReadLevel(boardNumber);
+        Boosters();
         UIController_Game.showData();
     }
 
@@ -172,6 +173,37 @@ public class Board : MonoBehaviour {
             }
         }
         Shuffle();
+    }
+
+    /// <summary>
+    /// The boosters picked before the level (myglobal.Tool_arr: colour, bottled, king; 1 = picked),
+    /// each on a random plain piece: a colour candy, a striped or wrapped candy, the prince. Used once.
+    /// </summary>
+    void Boosters() {
+        if (myglobal.Tool_arr == null) {
+            return;
+        }
+        for (int i = 0; i < 3; i++) {
+            if (myglobal.Tool_arr[i] != 1) {
+                continue;
+            }
+            List<PlayingPiece> plain = new List<PlayingPiece>();
+            ForEachPiece((x, y, p) => {
+                if (Matchable(p) && p.pieceScript.spcl_type == spclType.spTypenull) {
+                    plain.Add(p);
+                }
+            });
+            PlayingPiece piece = plain[Random.Range(0, plain.Count)];
+            if (i == 0) {
+                piece.pieceScript.spcl_type = spclType.spTypecolor;
+                piece.Type = piece.pieceScript._color = PieceColour.Special;
+            } else if (i == 1) {
+                piece.pieceScript.spcl_type = (spclType)Random.Range((int)spclType.spTypeXstriped, (int)spclType.spTypecolor);
+            } else {
+                piece.pieceScript.isKing = true;
+            }
+        }
+        myglobal.Tool_arr = null;
     }
 
     GameObject NewObject(int x, int y, PieceColour colour, float above) {
@@ -272,11 +304,14 @@ public class Board : MonoBehaviour {
 
     /// <summary>
     /// One move's clearing: the combo or tool cells, then every line, again and again while the
-    /// falling pieces make new lines; then input comes back.
+    /// falling pieces make new lines; then input comes back, the pieces staying locked while a panel
+    /// that locked them during the clear is up.
     /// </summary>
     IEnumerator Clear() {
         openEffectNum++;
+        clearCnt = 0;
         PlayerCanMove = false;
+        board_false();      //the swap's lock ends here; a panel opened during the clear locks again
         pending.AddRange(specialEffect.Take(this));
         while (ClearStep()) {
             clearCnt++;
@@ -289,13 +324,17 @@ public class Board : MonoBehaviour {
                 maxCount = 0;
             } while (CollectHexapods());
         }
+        bool locked = false;
         ForEachPiece((x, y, p) => {
             if (p.pieceScript.state == spclSta.spStaswapped) {
                 p.pieceScript.state = spclSta.spStaNormal;
             }
             p.pieceScript._PiecesMoveing = false;
-            p.pieceScript.dragflag = false;
+            locked |= p.pieceScript.dragflag;
         });
+        if (locked) {
+            board_true();   //a panel locked the board meanwhile: the new pieces are locked too
+        }
         Shuffle();
         ActivePiece.x = -1;
         PlayerCanMove = true;
@@ -346,7 +385,8 @@ public class Board : MonoBehaviour {
 
     /// <summary>
     /// Clears the pending cells and every line once: a line of 5 leaves a colour piece, two lines
-    /// crossing a wrapped one, a line of 4 a striped one; a special piece that is cleared fires.
+    /// crossing a wrapped one, a line of 4 a striped one; a special piece that is cleared fires, and
+    /// the prince (isKing) chops every blocker on the board.
     /// Says whether anything went.
     /// </summary>
     bool ClearStep() {
@@ -400,6 +440,14 @@ public class Board : MonoBehaviour {
             }
             if (p.pieceScript.spcl_type != spclType.spTypenull) {
                 clear.AddRange(Effect(g.x, g.y, p.pieceScript.spcl_type, (PieceColour)Random.Range(0, colours)));
+            }
+            if (p.pieceScript.isKing) {
+                // 王子: 砍掉棋盘上所有邪恶的糖果 (藤蔓、炸弹、笼子、石头、食人花)
+                ForEachPiece((ex, ey, e) => {
+                    if (e.Type >= PieceColour.Vines || e.pieceScript.isBombPiece || e.pieceScript.isCage) {
+                        clear.Add(Gp(ex, ey));
+                    }
+                });
             }
         }
         if (extra > 0) {

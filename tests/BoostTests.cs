@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A clear against the panels' lock and the tools' score; the boosters picked on the map, in the level.</summary>
+public class BoostTests
+{
+    [Fact]
+    public void AClearKeepsAPanelsLockAndAToolsClearCountsItsOwnCascade()
+    {
+        GameScene s = GameScene.Open(1, "boost1");
+        s.gc.stopButton = SceneBuilder.Upward("stopButton", GameObject.Find("MainPanel"), "stop_Click");
+
+        // paused as the first taught swap's line goes: the pieces that fall in settle locked, as the rest, until the game goes on
+        PieceScript moved = s.At(4, 4);
+        s.Drag(4, 4, 1, 0, false);
+        Assert.True(Loop.Until(() => moved == null), "cleared");
+        GameHost.Click("stopButton");
+        s.Settle();
+        Assert.All(s.Pieces(), p => Assert.True(p.dragflag));
+        s.Drag(2, 1, 0, -1);
+        Assert.Equal(5, Board.MoveNum);
+        GameHost.Click("stopButton");
+        s.Drag(2, 1, 0, -1);
+        Assert.Equal(4, Board.MoveNum);
+
+        // after those moves the bomb's clear scores its 9 pieces at 20 each, as a first clear
+        GameScene.Ask(SeverInfo.MsgType.PROPS_RECOVERY, 2101703, 1);
+        PlayerPrefs.SetInt("Bomb_num", 1);
+        GameHost.Click("BombButton");
+        Loop.Frames(15);
+        s.At(3, 3).SendMessage("OnMouseEnter");
+        s.At(3, 3).SendMessage("OnMouseExit");
+        int score = ScoresManager.CurrentPoints;
+        PieceScript[,] before = s.Snapshot();
+        GameHost.Click("start_toolButton");
+        Assert.True(Loop.Until(() => GameScene.Gone(before).Count > 0), "bomb");
+        Assert.Equal(score + 9 * 20, ScoresManager.CurrentPoints);
+    }
+
+    [Fact]
+    public void BoostersPickedOnTheLevelPanelAreOnTheBoardOnce()
+    {
+        SceneBuilder.LoggedIn("boost2");
+        foreach (int prop in new[] { 2101704, 2101705, 2101701 })
+        {
+            SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PROPS_RECOVERY, props_id = prop, num = 1 });
+        }
+        SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.INIT_DATA });
+        SceneBuilder.Map();
+        Assert.True(Loop.Until(() => GameObject.Find("Level1") != null && GameObject.Find("Level1").GetComponent<Collider>().enabled), "map");
+        GameHost.Click("Level1");
+        Assert.True(Loop.Until(() => GameObject.Find("LevelNumLabel").GetComponent<UILabel>().text == "1"), "level panel");
+        Loop.Frames(60);
+        foreach (string booster in new[] { "ColorButton", "BottledButton", "KingButton" })
+        {
+            GameHost.Click(booster);
+        }
+        GameHost.WatchLevels();
+        GameHost.Click("Continue");
+        Assert.True(Loop.Until(() => GameHost.level == 3), "level load");
+
+        GameScene s = GameScene.Open(1, null, 1, myglobal.Tool_arr);
+        Assert.Single(s.Pieces(), p => p.spcl_type == spclType.spTypecolor && p._color == PieceColour.Special);
+        Assert.Single(s.Pieces(), p => p.spcl_type != spclType.spTypenull && p.spcl_type != spclType.spTypecolor);
+        Assert.Single(s.Pieces(), p => p.isKing && p.spcl_type == spclType.spTypenull && p._color <= PieceColour.Yellow);
+
+        // used once: a retry starts without them
+        Assert.Null(myglobal.Tool_arr);
+        s = GameScene.Open(1, null, 1, myglobal.Tool_arr);
+        Assert.All(s.Pieces(), p => Assert.False(p.isKing || p.spcl_type != spclType.spTypenull));
+    }
+}
