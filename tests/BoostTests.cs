@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +10,7 @@ public class BoostTests
         GameScene s = GameScene.Open(1, "boost1");
         s.gc.stopButton = SceneBuilder.Upward("stopButton", GameObject.Find("MainPanel"), "stop_Click");
 
-        // paused as the first taught swap's line goes: the pieces that fall in settle locked, as the rest, until the game goes on
+        // paused as the first taught swap's line goes: all pieces, those that fall in too, stay locked till it goes on
         PieceScript moved = s.At(4, 4);
         s.Drag(4, 4, 1, 0, false);
         Assert.True(Loop.Until(() => moved == null), "cleared");
