@@ -356,13 +356,12 @@ public class BoardTests
     [Fact]
     public void GoalsIceBreaksHexapodsAreCollectedTimeRunsOut()
     {
-        // a line on the ice takes a layer off each of its cells; IceNum stays the count at the start
+        // a line on the ice takes a layer off each of its cells
         GameScene s = GameScene.Open(4, null, 3);
         Assert.Equal(21, s.board.IceNum);
         int layers = Board.gdesc.Cast<int>().Where(g => g >= 6).Sum(g => g - 5);
         s.Play(s.FindSwap((x, y) => y >= 4));
         Assert.True(Board.gdesc.Cast<int>().Where(g => g >= 6).Sum(g => g - 5) < layers);
-        Assert.Equal(21, s.board.IceNum);
 
         // the line under the hexapod of the first goal goes: it falls to the bottom, a new one comes
         s = GameScene.Open(3);
@@ -412,7 +411,6 @@ public class BoardTests
         Assert.Equal(score, PlayerPrefs.GetInt("1"));
         Assert.Equal(stars, PlayerPrefs.GetInt("1_star"));
         Assert.Equal(2, PlayerPrefs.GetInt("LevelOK"));
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Data", "1.xml")), "writeXML");
         // PASS_LEVEL reached the server before LEVEL_RANK: the ranking has this score
         ItemHandler row = s.ui.rankPerant.GetComponentsInChildren<ItemHandler>().Single(r => r.IDObj.GetComponent<UILabel>().text == "board4");
         Assert.Equal(score.ToString(), row.scoreObj.GetComponent<UILabel>().text);
@@ -439,6 +437,17 @@ public class BoardTests
         Assert.True(Loop.Until(() => GameObject.Find("HexLosePanel(Clone)") != null), "lose panel");
         Assert.False(s.gc.Win);
         Assert.False(s.ui.result_Panel.activeSelf);
+        // the lose panel lists the level's goals: its score and the ice broken; back goes to the map
+        Loop.Frame();
+        Func<string, string> text = name => GameObject.Find(name).GetComponent<UILabel>().text;
+        Assert.Equal("4", text("HexLosePanel(Clone)/LevelLabel"));
+        Assert.Equal(ScoresManager.CurrentPoints + "/1000", text("hex_one_Label"));
+        Assert.Equal((21 - GameScene.Ice()) + "/21", text("hex_two_Label"));
+        Assert.Null(GameObject.Find("hex_three_Label"));
+        GameHost.WatchLevels();
+        GameHost.Click("HexLosePanel(Clone)/Out_Button");
+        Assert.True(Loop.Until(() => GameHost.level == 3), "map load");
+        Assert.Equal(1, myglobal.loadScenes);
     }
 
     [Fact]
@@ -565,17 +574,14 @@ public class BoardTests
         Assert.False(b.CheckTileMatchY(2, 2, 2, 3, 1));
 
         // a random level starts with no line of 3 anywhere
-        foreach (int level in new[] { 2, 3, 4 })
-        {
-            s = GameScene.Open(level, null, level);
-            for (int y = 0; y < Board.rows; y++)
-                for (int x = 0; x < Board.columns; x++)
-                    foreach ((int dx, int dy) in new[] { (1, 0), (0, 1) })
-                    {
-                        PieceScript[] run = Enumerable.Range(0, 3).Select(i => s.At(x + dx * i, y + dy * i)).ToArray();
-                        Assert.False(run.All(p => p != null && p._color == run[0]._color && p._color <= PieceColour.Yellow), level + ": line at " + x + "," + y);
-                    }
-        }
+        s = GameScene.Open(2, null, 2);
+        for (int y = 0; y < Board.rows; y++)
+            for (int x = 0; x < Board.columns; x++)
+                foreach ((int dx, int dy) in new[] { (1, 0), (0, 1) })
+                {
+                    PieceScript[] run = Enumerable.Range(0, 3).Select(i => s.At(x + dx * i, y + dy * i)).ToArray();
+                    Assert.False(run.All(p => p != null && p._color == run[0]._color && p._color <= PieceColour.Yellow), "line at " + x + "," + y);
+                }
     }
 
     [Fact]

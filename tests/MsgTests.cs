@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using ZalvaNo;
@@ -59,15 +58,16 @@ public class MsgTests
     [Fact]
     public void EngineInitsOnce()
     {
-        MsgDispatch.SendMsg(9100, null);
+        // a second Init keeps the engine's object, whose module carries the messages
+        object got = null;
+        Action<object> listener = p => got = p;
+        MsgDispatch.AddListener(9100, listener);
         GameObject first = Engine.Instance.GetGameObject();
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
         Engine.Instance.Init();
-        Console.SetOut(old);
-        Assert.Contains("Engine already Init", log.ToString());
         Assert.Same(first, Engine.Instance.GetGameObject());
+        Engine.Instance.GetGameObject().GetComponent<MsgModule>().SendMsg(9100, "heard", true);
+        MsgDispatch.RemoveListener(9100, listener);
+        Assert.Equal("heard", got);
     }
 }
 
@@ -112,6 +112,8 @@ public class EventSystemTests
         Loop.Frame();
         events.Trigger(1, 0);
         Assert.Equal(1, holder.calls);
+        // dropped: the id has no listener left, so one of another type is taken
+        events.AddListener<string>(1, s => { });
     }
 
     [Fact]

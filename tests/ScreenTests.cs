@@ -529,24 +529,6 @@ public class ScreenTests
         Assert.Equal(0f, candies.Purple.transform.localPosition.y, 3);
     }
 
-    // ---- the lose panel a level opens at its end ----
-
-    [Fact]
-    public void ALostLevelListsItsGoalsOnHexLosePanelAndGoesBackToTheMap()
-    {
-        GameScene s = GameScene.Open(3);
-        s.ui.ShowOverPanel(3, 0, false);
-        Loop.Frames(30);
-        Assert.Equal("3", Text("HexLosePanel(Clone)/LevelLabel"));
-        Assert.Equal("0/2500", Text("hex_one_Label"));
-        Assert.Equal("0/2", Text("hex_two_Label"));
-        Assert.Equal("0/1", Text("hex_three_Label"));
-        GameHost.WatchLevels();
-        Tap("HexLosePanel(Clone)/Out_Button");
-        Assert.True(Loop.Until(() => GameHost.level == 3), "map load");
-        Assert.Equal(1, myglobal.loadScenes);
-    }
-
     // ---- rules those screens rest on ----
 
     [Fact]

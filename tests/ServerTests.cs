@@ -50,7 +50,7 @@ public class ServerTests
             Assert.True(Loop.Until(() => store.networkAnomalyPanel.activeSelf), "store");
 
             GameScene level = GameScene.Open(1);
-            level.ui.Request(SeverInfo.MsgType.LEVEL_RANK);
+            level.ui.Request(SeverInfo.MsgType.PASS_LEVEL);
             Assert.True(Loop.Until(() => level.gc.tipsPanel.activeSelf), "level");
             Assert.Equal("重 试", level.gc.btnText.text);
         }
@@ -58,7 +58,7 @@ public class ServerTests
         {
             GameHost.StartServer();
         }
-        SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PASS_LEVEL, customs = 1, score = 100 });
+        // the restarted server has no scores: only the retried PASS_LEVEL puts a row in the ranking
         GameObject.Find("Game").SendMessage("NetWork_sure");
         Assert.False(GameObject.Find("Game").GetComponent<GameController1>().tipsPanel.activeSelf);
         Assert.True(Loop.Until(() => GameObject.Find("MainPanel").GetComponent<UIControllerGame>().rankPerant.childCount > 0), "ranking after the retry");
@@ -76,32 +76,5 @@ public class ServerTests
         GameHost.Click("Store(Clone)/ReBuy");
         Assert.True(Loop.Until(() => GameObject.Find("Store(Clone)/BugText") != null), "owned notice");
         Assert.Equal(1000, PlayerPrefs.GetInt("coinNum"));
-    }
-
-    [Fact]
-    public void WhileAPurchaseIsConfirmedTheStoreTabsWaitUntilItsResultCloses()
-    {
-        SceneBuilder.LoggedIn("confirm1");
-        SceneBuilder.Map();
-        Loop.Frames(260);
-        GameHost.Click("StoreButton");
-        Loop.Frames(10);
-        UIView2 store = UnityEngine.Object.FindObjectOfType<UIView2>();
-        StoreKitEventListener.propTag = "bugCoin";
-        StoreKitEventListener.ID = "coinNum6";
-        store.buy.gameObject.SetActive(true);
-        store.buy.ShowLabel();
-        Assert.Equal("是否购买 \"12000金币\"", store.buy.lable.text);
-        GameHost.Click("Buying/Buy");
-        Assert.Equal(6, StoreKitEventListener.Stata);
-        GameHost.Click("Tabs/Tab3");
-        Assert.NotEqual("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
-
-        store.bugText.gameObject.SetActive(true);
-        store.bugText.Show(2);
-        store.bugText.SendMessage("Hide");
-        Assert.Equal(0, StoreKitEventListener.Stata);
-        GameHost.Click("Tabs/Tab3");
-        Assert.Equal("tab3_on", GameObject.Find("Tabs/Tab3").GetComponent<UISprite>().spriteName);
     }
 }

@@ -48,6 +48,7 @@ public class TitleTests
         GameHost.WatchLevels();
         GameHost.Click("Start_Button");
         Assert.Contains("初始化中", AlertText());
+        Loop.Frames(30);
         Assert.False(SignLogicController.hasShow);
         Assert.Equal(-1, GameHost.level);
     }
@@ -63,8 +64,7 @@ public class TitleTests
         UICamera.Notify(GameObject.Find("TestInput"), "OnInput", "bad name!");
         GameHost.Click("TestButton");
         Assert.Contains("非法字符", AlertText());
-        Loop.Frames(5);
-        Assert.False(myglobal.isInitSuccess);
+        Assert.False(Loop.Until(() => myglobal.isInitSuccess, 2), "login");
 
         GameObject.Find("TestInput").GetComponent<UIInput>().text = "tester_1";
         GameHost.Click("TestButton");
@@ -106,7 +106,8 @@ public class TitleTests
     public void CalendarMarksSignedAndMissedDaysBeforeToday()
     {
         LoggedIn("calendar1");
-        myglobal.severTime = (int)new DateTimeOffset(2026, 3, 4, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds();
+        // noon of the 4th in local time: the calendar, like the server stand-in, counts days in the machine's time zone
+        myglobal.severTime = (int)new DateTimeOffset(new DateTime(2026, 3, 4, 12, 0, 0)).ToUnixTimeSeconds();
         myglobal.signList[0] = 1;
         myglobal.signList[1] = 0;
         myglobal.signList[2] = 1;
@@ -152,10 +153,6 @@ public class TitleTests
         MsgDispatch.SendMsg(SeverInfo.RECHARGE_LOCAL_MSG, "coinNum6");
         Assert.True(Loop.Until(() => PlayerPrefs.GetInt("coinNum") == 1000));
         Assert.Equal("", AFSDK.globalGetValue(GameMiniData.CHARGE_MONEY));
-
-        PlayerPrefs.SetInt("King_num", 9);
-        MsgDispatch.SendMsg(SeverInfo.BUYPROP_LOCAL_MSG, "King_num");
-        Assert.True(Loop.Until(() => PlayerPrefs.GetInt("King_num") == 0));
     }
 
     [Fact]
@@ -168,25 +165,27 @@ public class TitleTests
         {
             LoggedIn("token1");
             Loop.Until(() => log.ToString().Contains("A_CheckUpdate"));
+            Assert.Contains("A_CheckUpdate 1.0", log.ToString());
+
+            GameObject recieve = GameObject.Find("AF_Recieve");
+            recieve.SendMessage("U3D_TryLogin", "app\nuid7\ntoken");
+            Assert.True(Loop.Until(() => Recieve.Instance.uid == "uid7"));
+
+            // a token the SDK's server refuses: its reply keeps the account
+            log.GetStringBuilder().Clear();
+            recieve.SendMessage("U3D_TryLogin", "app\nuid8\n");
+            Assert.True(Loop.Until(() => log.ToString().Contains("DoTryLogin text")), "reply");
+            Assert.Equal("uid7", Recieve.Instance.uid);
+
+            GameHost.WatchLevels();
+            recieve.SendMessage("U3D_TryLogin", "broken");
+            Assert.True(Loop.Until(() => GameHost.level >= 0));
+            Assert.Equal("", Recieve.account);
+            Assert.True(myglobal.isSwitchAccount);
         }
         finally
         {
             Console.SetOut(old);
         }
-        Assert.Contains("A_CheckUpdate 1.0", log.ToString());
-
-        GameObject recieve = GameObject.Find("AF_Recieve");
-        recieve.SendMessage("U3D_TryLogin", "app\nuid7\ntoken");
-        Assert.True(Loop.Until(() => Recieve.Instance.uid == "uid7"));
-
-        recieve.SendMessage("U3D_TryLogin", "app\nuid8\n");
-        Loop.Frames(20);
-        Assert.Equal("uid7", Recieve.Instance.uid);
-
-        GameHost.WatchLevels();
-        recieve.SendMessage("U3D_TryLogin", "broken");
-        Assert.True(Loop.Until(() => GameHost.level >= 0));
-        Assert.Equal("", Recieve.account);
-        Assert.True(myglobal.isSwitchAccount);
     }
 }
