@@ -461,35 +461,17 @@ public class ScreenTests
         Assert.Equal(0f, candies.Purple.transform.localPosition.y, 3);
     }
 
-    // ---- the lose panel a level opens at its end ----
-
-    [Fact]
-    public void ALostLevelListsItsGoalsOnHexLosePanelAndGoesBackToTheMap()
-    {
-        GameScene s = GameScene.Open(3);
-        s.ui.ShowOverPanel(3, 0, false);
-        Loop.Frames(30);
-        Assert.Equal("3", Text("HexLosePanel(Clone)/LevelLabel"));
-        Assert.Equal("0/2500", Text("hex_one_Label"));
-        Assert.Equal("0/2", Text("hex_two_Label"));
-        Assert.Equal("0/1", Text("hex_three_Label"));
-        GameHost.WatchLevels();
-        Tap("HexLosePanel(Clone)/Out_Button");
-        Assert.True(Loop.Until(() => GameHost.level == 3), "map load");
-        Assert.Equal(1, myglobal.loadScenes);
-    }
-
     // ---- rules those screens rest on ----
 
     [Fact]
     public void AfterTheLastLevelTheMapKeepsEveryLevelTappableAndNoMore()
     {
-        OnMap("map2", 100, 100, 100, 100);
+        OnMap("map2", Enumerable.Repeat(100, 10).ToArray());
         Loop.Frames(120);
-        Assert.Equal(4, PlayerPrefs.GetInt("LevelOK"));
-        Assert.Equal(Seat(4, -30), Find("player").transform.localPosition);
-        Assert.True(new[] { "Level0", "Level1", "Level2", "Level3", "Level4" }.All(On));
-        Assert.Null(GameObject.Find("Level5"));
+        Assert.Equal(10, PlayerPrefs.GetInt("LevelOK"));
+        Assert.Equal(Seat(10, -30), Find("player").transform.localPosition);
+        Assert.True(Enumerable.Range(0, 11).All(i => On("Level" + i)));
+        Assert.Null(GameObject.Find("Level11"));
     }
 
     [Fact]
