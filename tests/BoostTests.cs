@@ -8,7 +8,8 @@ public class BoostTests
     public void AClearKeepsAPanelsLockAndAToolsClearCountsItsOwnCascade()
     {
         GameScene s = GameScene.Open(1, "boost1");
-        s.gc.stopButton = SceneBuilder.Upward("stopButton", GameObject.Find("MainPanel"), "stop_Click");
+        GameHost.Click("setButton");
+        Loop.Frames(30);
 
         // paused as the first taught swap's line goes: all pieces, those that fall in too, stay locked till it goes on
         PieceScript moved = s.At(4, 4);
