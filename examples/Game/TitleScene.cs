@@ -1,5 +1,6 @@
 // The host's part of the title screen: the objects its scene would hold, with the fields the
-// scripts read, built inactive and then woken together as a scene load does.
+// scripts read, built inactive and then woken together as a scene load does. Its Add, Button,
+// Upward and Hidden lay out the other scenes too.
 using System;
 using UnityEngine;
 
