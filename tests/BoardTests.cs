@@ -18,10 +18,10 @@ class GameScene
     internal GameController1 gc;
 
     /// <summary>
-    /// Level n for the account; with an account it first signs in on the title screen, as the game does.
-    /// The boosters are those the map hands on (myglobal.Tool_arr): none unless given.
+    /// Level n for the account, with no boosters picked; with an account it first signs in on the
+    /// title screen, as the game does.
     /// </summary>
-    internal static GameScene Open(int level, string account = null, int seed = 1, int[] boosters = null)
+    internal static GameScene Open(int level, string account = null, int seed = 1)
     {
         if (account != null)
         {
@@ -30,7 +30,7 @@ class GameScene
         Loop.Reset();
         UnityEngine.Random.InitState(seed);
         myglobal.loadBoardNum = level;
-        myglobal.Tool_arr = boosters;
+        myglobal.Tool_arr = null;
         GameScene s = new GameScene();
         s.gc = LevelScene.Build();
         s.board = s.gc.board;

@@ -56,18 +56,32 @@ public class BoostTests
         {
             GameHost.Click(booster);
         }
-        GameHost.WatchLevels();
-        GameHost.Click("Continue");
-        Assert.True(Loop.Until(() => GameHost.level == 3), "level load");
+        // the start builds the loading screen, then the level, as the game asks for them
+        Application.levelLoaded = Program.Build;
+        try
+        {
+            GameHost.Click("Continue");
+            Assert.True(Loop.Until(() => Pieces().Length > 0), "level 1");
+            PieceScript[] pieces = Pieces();
+            Assert.Single(pieces, p => p.spcl_type == spclType.spTypecolor && p._color == PieceColour.Special);
+            Assert.Single(pieces, p => p.spcl_type != spclType.spTypenull && p.spcl_type != spclType.spTypecolor);
+            Assert.Single(pieces, p => p.isKing && p.spcl_type == spclType.spTypenull && p._color <= PieceColour.Yellow);
 
-        GameScene s = GameScene.Open(1, null, 1, myglobal.Tool_arr);
-        Assert.Single(s.Pieces(), p => p.spcl_type == spclType.spTypecolor && p._color == PieceColour.Special);
-        Assert.Single(s.Pieces(), p => p.spcl_type != spclType.spTypenull && p.spcl_type != spclType.spTypecolor);
-        Assert.Single(s.Pieces(), p => p.isKing && p.spcl_type == spclType.spTypenull && p._color <= PieceColour.Yellow);
+            // used once: a retry starts without them
+            Application.LoadLevelAsync(2);
+            Loop.Frame();
+            Assert.True(Loop.Until(() => Pieces().Length > 0), "retry");
+            Assert.All(Pieces(), p => Assert.False(p.isKing || p.spcl_type != spclType.spTypenull));
+        }
+        finally
+        {
+            Application.levelLoaded = null;
+        }
+    }
 
-        // used once: a retry starts without them
-        Assert.Null(myglobal.Tool_arr);
-        s = GameScene.Open(1, null, 1, myglobal.Tool_arr);
-        Assert.All(s.Pieces(), p => Assert.False(p.isKing || p.spcl_type != spclType.spTypenull));
+    /// <summary>The pieces of the level the start built (none before it is in).</summary>
+    static PieceScript[] Pieces()
+    {
+        return Board.Instance == null ? new PieceScript[0] : Board.Instance.GameTransform.GetComponentsInChildren<PieceScript>();
     }
 }

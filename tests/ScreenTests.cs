@@ -420,13 +420,14 @@ public class ScreenTests
     [Fact]
     public void ChapterDialogueAlternatesItsSpeakersByClickOrTimeThenHandsBackTheButtons()
     {
-        GameScene s = GameScene.Open(1);
-        myglobal.loadBoardNum = 10;
+        // level 10 ends a chapter: won, its result hands over to the dialogue
+        GameScene s = GameScene.Open(10, "chapter1");
+        while (Board.MoveNum > 0) s.Play(s.FindSwap());
         GameObject panel = s.ui.DialoguePanel;
+        Assert.True(Loop.Until(() => panel.activeSelf), "dialogue");
         Dialogue dialogue = panel.GetComponent<Dialogue>();
-        s.ui.NextButton.GetComponent<Collider>().enabled = false;
+        Assert.False(s.ui.levelButton.GetComponent<Collider>().enabled);
 
-        s.ui.SendMessage("_Dialogue");
         Loop.Frames(30);
         Assert.Equal("把糖果还回来！", Text("Dialogue_label"));
         Assert.Equal(-88.5f, dialogue.King_sprite.transform.localPosition.x, 2);
@@ -435,9 +436,9 @@ public class ScreenTests
         Assert.Equal(-412f, dialogue.King_sprite.transform.localPosition.x, 2);
         Tap("DialoguePanel");
         Assert.Equal("我们走着瞧。", Text("Dialogue_label"));
-        Assert.False(s.ui.NextButton.GetComponent<Collider>().enabled);
+        Assert.False(s.ui.levelButton.GetComponent<Collider>().enabled);
         Tap("DialoguePanel");
-        Assert.True(s.ui.NextButton.GetComponent<Collider>().enabled);
+        Assert.True(s.ui.levelButton.GetComponent<Collider>().enabled);
         Loop.Frames(20);
         Assert.False(panel.activeSelf);
     }
