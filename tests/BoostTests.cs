@@ -46,14 +46,17 @@ public class BoostTests
         {
             SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PROPS_RECOVERY, props_id = prop, num = 1 });
         }
+        // level 1 offers no boosters: level 2, once level 1 is passed
+        SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PASS_LEVEL, customs = 1, score = 600 });
         SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.INIT_DATA });
         SceneBuilder.Map();
-        Assert.True(Loop.Until(() => GameObject.Find("Level1") != null && GameObject.Find("Level1").GetComponent<Collider>().enabled), "map");
-        GameHost.Click("Level1");
-        Assert.True(Loop.Until(() => GameObject.Find("LevelNumLabel").GetComponent<UILabel>().text == "1"), "level panel");
+        Assert.True(Loop.Until(() => GameObject.Find("Level2") != null && GameObject.Find("Level2").GetComponent<Collider>().enabled), "map");
+        GameHost.Click("Level2");
+        Assert.True(Loop.Until(() => GameObject.Find("LevelNumLabel").GetComponent<UILabel>().text == "2"), "level panel");
         Loop.Frames(60);
         foreach (string booster in new[] { "ColorButton", "BottledButton", "KingButton" })
         {
+            Assert.True(GameObject.Find(booster).GetComponent<Collider>().enabled, booster);
             GameHost.Click(booster);
         }
         // the start builds the loading screen, then the level, as the game asks for them
@@ -61,7 +64,7 @@ public class BoostTests
         try
         {
             GameHost.Click("Continue");
-            Assert.True(Loop.Until(() => Pieces().Length > 0), "level 1");
+            Assert.True(Loop.Until(() => Pieces().Length > 0), "level 2");
             PieceScript[] pieces = Pieces();
             Assert.Single(pieces, p => p.spcl_type == spclType.spTypecolor && p._color == PieceColour.Special);
             Assert.Single(pieces, p => p.spcl_type != spclType.spTypenull && p.spcl_type != spclType.spTypecolor);
