@@ -35,14 +35,17 @@ static class GameHost
         server = GameServer.Server.Start(port);
     }
 
-    /// <summary>A new title screen for a new account: the scene, the kept SDK receiver and the saved state go.</summary>
+    /// <summary>A new title screen for a new account: the scene, the kept SDK receiver and notifier and the saved state go.</summary>
     internal static void Title(string account)
     {
         Loop.Reset();
-        GameObject recieve = GameObject.Find("AF_Recieve");
-        if (recieve != null)
+        foreach (string kept in new[] { "AF_Recieve", "AndroidNotification" })
         {
-            UnityEngine.Object.DestroyImmediate(recieve);
+            GameObject go = GameObject.Find(kept);
+            if (go != null)
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
         }
         ZalvaNo.Engine.Instance.GetGameObject().GetComponent<ZalvaNo.MsgModule>()?.ClearMsg();
         PlayerPrefs.DeleteAll();

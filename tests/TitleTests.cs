@@ -136,12 +136,10 @@ public class TitleTests
         PlayerPrefs.SetInt("notify1life", 0);
         PlayerPrefs.SetInt("notify1lifetime", myglobal.severTime + 7);
         ELANManager.scheduled.Clear();
-        GameObject go = new GameObject("Notification");
-        go.AddComponent<AndroidNotification>();
-        go.SendMessage("OnApplicationPause", true);
+        Loop.Pause(true);
         Assert.Equal(new long[] { 7, 47 }, ELANManager.scheduled.Where(n => n.repeat == 0).Select(n => n.delay));
         Assert.Single(ELANManager.scheduled, n => n.repeat == 86400);
-        go.SendMessage("OnApplicationPause", false);
+        Loop.Pause(false);
         Assert.DoesNotContain(ELANManager.scheduled, n => n.repeat > 0);
     }
 

@@ -3,7 +3,7 @@
 // touches typed on stdin: "click Start_Button", "type TestInput alice", "tap" (a touch anywhere),
 // "tap 3 3" (a touch on the piece of cell (3,3), as a tool picks it), "drag 4 4 1 0" (a finger drags
 // the piece of cell (4,4) one cell right), "show" (what the screen shows: its labels and a level's
-// board), "quit".
+// board), "pause" (the game goes to the background), "resume" (it comes back), "quit".
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -45,6 +45,10 @@ public static class Program
                 {
                     return;
                 }
+                else if (command == "pause" || command == "resume")
+                {
+                    Loop.Pause(command == "pause");
+                }
                 else if (command == "tap")
                 {
                     LevelScene.Tap();
@@ -84,7 +88,7 @@ public static class Program
                 }
                 else
                 {
-                    Console.WriteLine("commands: click <object>, type <object> <text>, tap, tap <x> <y>, drag <x> <y> <dx> <dy>, show, quit");
+                    Console.WriteLine("commands: click <object>, type <object> <text>, tap, tap <x> <y>, drag <x> <y> <dx> <dy>, show, pause, resume, quit");
                 }
             }
             Loop.Frame();

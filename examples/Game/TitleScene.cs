@@ -63,6 +63,7 @@ public static class TitleScene
         GameObject camera = Add("Main Camera", null, typeof(Camera), typeof(AudioSource));
         camera.tag = "MainCamera";
         GameObject controller = Add("GameController", null);
+        GameObject notification = Add("AndroidNotification", null, typeof(AndroidNotification));
         start_Scripts start = controller.AddComponent<start_Scripts>();
         // The panels' buttons send their taps up to the controller, so the UI sits under it.
         GameObject main = Add("MainPanel", controller, typeof(UIPanel), typeof(AudioSource));
@@ -144,5 +145,6 @@ public static class TitleScene
 
         camera.SetActive(true);
         controller.SetActive(true);
+        notification.SetActive(true);
     }
 }

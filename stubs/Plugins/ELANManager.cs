@@ -1,5 +1,6 @@
 // Stand-in for the ELAN local-notification plug-in: there is no device to show a notification, so
-// what the game schedules is kept in ELANManager.scheduled, where a test can read it.
+// what the game schedules is kept in ELANManager.scheduled, where a test can read it, and each
+// reminder scheduled or cancelled is printed in one line.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,13 +31,22 @@ public static class ELANManager
     /// <summary>Removes the repeating notifications.</summary>
     public static void CancelRepeatingNotification()
     {
-        scheduled.RemoveAll(n => n.repeat > 0);
-        Debug.Log("ELANManager: repeating notification cancelled");
+        foreach (LocalNotification n in scheduled.FindAll(n => n.repeat > 0))
+        {
+            scheduled.Remove(n);
+            Print("cancelled", n);
+        }
     }
 
     static void Schedule(string title, string message, long delay, long repeat)
     {
-        scheduled.Add(new LocalNotification { title = title, message = message, delay = delay, repeat = repeat });
-        Debug.Log("ELANManager: " + title + " in " + delay + " s" + (repeat > 0 ? ", every " + repeat + " s" : ""));
+        LocalNotification n = new LocalNotification { title = title, message = message, delay = delay, repeat = repeat };
+        scheduled.Add(n);
+        Print("scheduled", n);
+    }
+
+    static void Print(string what, LocalNotification n)
+    {
+        Debug.Log("ELANManager: " + what + " " + n.title + ": " + n.message + " in " + n.delay + " s" + (n.repeat > 0 ? ", every " + n.repeat + " s" : ""));
     }
 }

@@ -52,15 +52,21 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        static void Run(MonoBehaviour[] all, string message)
+        static void Run(MonoBehaviour[] all, string message, object value = null)
         {
             foreach (MonoBehaviour b in all)
             {
                 if (b.started && !b.destroyed && b.isActiveAndEnabled)
                 {
-                    b.Call(message);
+                    b.Call(message, value);
                 }
             }
+        }
+
+        /// <summary>The game goes to the background (true) or comes back (false): OnApplicationPause, as the device sends it.</summary>
+        public static void Pause(bool paused)
+        {
+            Run(behaviours.ToArray(), "OnApplicationPause", paused);
         }
 
         /// <summary>Runs n frames.</summary>
