@@ -64,15 +64,7 @@ class GameScene
     /// <summary>The piece on cell (x, y), by where it stands.</summary>
     internal PieceScript At(int x, int y)
     {
-        return Pieces().FirstOrDefault(p => GridPositions.GetGridPosition(p.transform.position) == Cell(x, y));
-    }
-
-    internal static GridPoint Cell(int x, int y)
-    {
-        GridPoint g = new GridPoint();
-        g.x = x;
-        g.y = y;
-        return g;
+        return LevelScene.At(x, y);
     }
 
     /// <summary>The first swap (right or down) the board takes for a line, as PieceScript.finish asks it.</summary>

@@ -44,19 +44,19 @@ public class BoostTests
         SceneBuilder.LoggedIn("boost2");
         foreach (int prop in new[] { 2101704, 2101705, 2101701 })
         {
-            SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PROPS_RECOVERY, props_id = prop, num = 1 });
+            GameScene.Ask(SeverInfo.MsgType.PROPS_RECOVERY, prop, 1);
         }
         // level 1 offers no boosters: level 2, once level 1 is passed
         SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.PASS_LEVEL, customs = 1, score = 600 });
         SceneBuilder.Ask(new SeverInfo.MsgData { type = SeverInfo.MsgType.INIT_DATA });
         SceneBuilder.Map();
-        Assert.True(Loop.Until(() => GameObject.Find("Level2") != null && GameObject.Find("Level2").GetComponent<Collider>().enabled), "map");
+        Assert.True(Loop.Until(() => SceneBuilder.On("Level2")), "map");
         GameHost.Click("Level2");
         Assert.True(Loop.Until(() => GameObject.Find("LevelNumLabel").GetComponent<UILabel>().text == "2"), "level panel");
         Loop.Frames(60);
         foreach (string booster in new[] { "ColorButton", "BottledButton", "KingButton" })
         {
-            Assert.True(GameObject.Find(booster).GetComponent<Collider>().enabled, booster);
+            Assert.True(SceneBuilder.On(booster), booster);
             GameHost.Click(booster);
         }
         // the start builds the loading screen, then the level, as the game asks for them

@@ -28,6 +28,13 @@ static class SceneBuilder
         MsgDispatch.RemoveListener(SeverInfo.RECIEVE_LOCAL_MSG, reply);
     }
 
+    /// <summary>Whether the button is there and its collider on, so that a tap reaches it.</summary>
+    internal static bool On(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go != null && go.GetComponent<Collider>().enabled;
+    }
+
     /// <summary>The map (scene 1), built as the start builds it.</summary>
     internal static GameController Map()
     {

@@ -1,15 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static SceneBuilder;
 
 /// <summary>The start (examples/Game) builds each scene the game loads, so a player goes through the game from it.</summary>
 public class StartTests
 {
-    static bool On(string name)
-    {
-        GameObject go = GameObject.Find(name);
-        return go != null && go.GetComponent<Collider>().enabled;
-    }
-
     [Fact]
     public void EachSceneTheGameAsksForIsBuiltByTheStart()
     {
