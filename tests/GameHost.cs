@@ -41,8 +41,7 @@ static class GameHost
         Loop.Reset();
         foreach (string kept in new[] { "AF_Recieve", "AndroidNotification" })
         {
-            GameObject go = GameObject.Find(kept);
-            if (go != null)
+            for (GameObject go = GameObject.Find(kept); go != null; go = GameObject.Find(kept))
             {
                 UnityEngine.Object.DestroyImmediate(go);
             }
