@@ -169,12 +169,15 @@ public class TitleTests
             recieve.SendMessage("U3D_TryLogin", "app\nuid7\ntoken");
             Assert.True(Loop.Until(() => Recieve.Instance.uid == "uid7"));
 
-            // a token the SDK's server refuses: its reply keeps the account
-            log.GetStringBuilder().Clear();
+            // a token the SDK's server refuses switches the account, as an answer the game can't read does
+            GameHost.WatchLevels();
             recieve.SendMessage("U3D_TryLogin", "app\nuid8\n");
-            Assert.True(Loop.Until(() => log.ToString().Contains("DoTryLogin text")), "reply");
-            Assert.Equal("uid7", Recieve.Instance.uid);
+            Assert.True(Loop.Until(() => GameHost.level >= 0), "refused token");
+            Assert.Equal("", Recieve.account);
+            Assert.True(myglobal.isSwitchAccount);
 
+            LoggedIn("token1");
+            recieve = GameObject.Find("AF_Recieve");
             GameHost.WatchLevels();
             recieve.SendMessage("U3D_TryLogin", "broken");
             Assert.True(Loop.Until(() => GameHost.level >= 0));

@@ -26,6 +26,10 @@ public class GetNetWorkTime : MonoBehaviour
     public static Hashtable getNetWorkTime()
     {
         Debug.Log("Start get web time");
+        if (www != null)
+        {
+            www.Dispose();
+        }
         www = new WWW(GetNetWorkTime.timeURL);
 		while (!www.isDone)
         {

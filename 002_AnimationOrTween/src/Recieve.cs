@@ -133,7 +133,7 @@ public class Recieve : MonoBehaviour {
                 }
             }
 
-            Init_SDK();
+            Invoke("Init_SDK", 1.5f);
         }
     }
     void DestroynetTip() {
@@ -200,6 +200,7 @@ public class Recieve : MonoBehaviour {
         {
             Debug.LogError(www.error);
         }
+        www.Dispose();
     }
 
     IEnumerator CheckUrlValid(string url)
@@ -345,7 +346,9 @@ public class Recieve : MonoBehaviour {
         {
             string errorStr = string.Format("!!! DoTryLogin invalid, SwitchAccount mUid: {0}", _mUid);
             Debug.LogError( errorStr);
+            SwitchAccount();
         }
+        www.Dispose();
     }
 
     //U3D端接收登录成功信息

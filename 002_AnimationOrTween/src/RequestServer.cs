@@ -403,6 +403,7 @@ public class RequestServer : MonoBehaviour
 
             Debug.LogError("Link error!\nurl = " + www.url + "\n" + www.error);
         }
+        www.Dispose();
     }
 
     void JsonParse(string str, SeverInfo.MsgType type, object msg)
@@ -419,6 +420,7 @@ public class RequestServer : MonoBehaviour
         }
         catch (Exception e)
         {
+            RequestAbnormal(type);
             Debug.LogError(e);
         }
     }
