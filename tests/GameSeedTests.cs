@@ -62,4 +62,26 @@ public class GameSeedTests
         Assert.False(r.IsProp("MP"));
         Object.Destroy(r.gameObject);
     }
+
+    [Fact]
+    public void TooltipForwardsTheShowFlag()
+    {
+        Receiver r = Make("tip", null);
+        GSUITooltip tip = r.gameObject.AddComponent<GSUITooltip>();
+        tip.MethodName = "Ping";
+        UICamera.Notify(r.gameObject, "OnTooltip", true);
+        Assert.Equal(new[] { "tip:True:tip" }, r.got);
+        Object.Destroy(r.gameObject);
+    }
+
+    public class Save { public object Value; }
+
+    [Fact]
+    public void XmlSavesAndStringsRoundTrip()
+    {
+        Assert.Equal(new List<int> { 1, 2 }, new List<int> { 1, 2 }.Serialize().Deserialize<List<int>>());
+        GSPrefs.SaveXML("util.xml", new Save { Value = 1 });
+        Assert.Throws<System.InvalidOperationException>(() => GSPrefs.SaveXML("util.xml", new Save { Value = new List<string>() }));
+        Assert.Equal(1, GSPrefs.LoadXML<Save>("util.xml").Value);
+    }
 }

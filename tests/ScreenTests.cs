@@ -491,4 +491,24 @@ public class ScreenTests
         Loop.Frames(10);
         Assert.Equal(-1, GameHost.level);
     }
+
+    [Fact]
+    public void ButtonEffectSpawnsBehindATurnedModel()
+    {
+        Loop.Reset();
+        GameObject model = new GameObject("model");
+        model.AddComponent<Animation>();
+        model.transform.rotation = Quaternion.Euler(0, 90, 0);
+        GameObject fx = new GameObject("fx");
+        fx.AddComponent<ParticleSystem>();
+        Button button = new GameObject("button").AddComponent<Button>();
+        button.objectToAnimate = model.transform;
+        button.effectToPlay = fx.transform;
+        button.SendMessage("OnMouseDown");
+        Loop.Frames(25);
+        Vector3 at = Find("fx(Clone)").transform.position;
+        Assert.Equal(-11.5f, at.x, 3);
+        Assert.Equal(1.2f, at.y, 3);
+        Assert.Equal(0f, at.z, 3);
+    }
 }

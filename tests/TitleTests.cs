@@ -122,6 +122,44 @@ public class TitleTests
         Assert.False(items.datePosArr[start + 3].activeSelf);
     }
 
+    [Fact]
+    public void CalendarPageSlidesAcrossZero()
+    {
+        LoggedIn("calendar2");
+        ItemUIManager items = UnityEngine.Object.FindObjectOfType<ItemUIManager>();
+        items.transform.localPosition = new Vector3(-90, 0, 0);
+        GameHost.Click("LeftArrow");
+        Loop.Frames(60);
+        Assert.InRange(items.transform.localPosition.x, 89f, 91f);
+    }
+
+    [Fact]
+    public void WeeksRunMondayToSundayAndCountPartialWeeks()
+    {
+        DateTime start, end;
+        DateHelper.GetWeek(2023, 1, out start, out end);
+        Assert.Equal(new DateTime(2022, 12, 26), start);
+        Assert.Equal(new DateTime(2023, 1, 1), end);
+        Assert.Equal(53, DateHelper.GetYearWeekCount(2019));
+    }
+
+    [Fact]
+    public void MapPositionsReadAlikeInACommaLocale()
+    {
+        var old = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            GameHost.Title("locale1");
+            Assert.Equal(-392.83f, myglobal.posList[0].x);
+            Assert.Equal(-632.88f, myglobal.posList[0].y);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = old;
+        }
+    }
+
     static string CloneAt(ItemUIManager items, int cell)
     {
         Vector3 at = items.datePosArr[cell].transform.position;

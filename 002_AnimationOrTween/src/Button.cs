@@ -23,7 +23,7 @@ public class Button : MonoBehaviour {
         yield return new WaitForSeconds(0.4f);
 
         float distance = -10.0f;
-        Vector3 effectPos = objectToAnimate.TransformPoint(objectToAnimate.forward * distance);
+        Vector3 effectPos = objectToAnimate.TransformPoint(Vector3.forward * distance);
         effectPos.y = effectPos.y + 1.2f;
         effectPos.x = effectPos.x - 1.5f;
         Transform effect = (Transform)Transform.Instantiate(effectToPlay, effectPos, Quaternion.identity);

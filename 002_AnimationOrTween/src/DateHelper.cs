@@ -40,10 +40,10 @@ public class DateHelper : MonoBehaviour {
 	{
 		DateTime d = new DateTime(nYear, 1, 1);
 		d += new TimeSpan((nNumWeek - 1) * 7, 0, 0, 0);
-		// Subtracting DayOfWeek and adding one lands on Monday. If January 1 is a Wednesday (3),
-		// week 1 runs from two days before it to four days after it.
-		dtWeekStart = d.AddDays(-(int)d.DayOfWeek + 1);
-		dtWeekeEnd = d.AddDays(6 - (int)d.DayOfWeek + 1);
+		// Subtracting the Monday-first weekday (Sunday 7) and adding one lands on Monday. If
+		// January 1 is a Wednesday (3), week 1 runs from two days before it to four days after it.
+		dtWeekStart = d.AddDays(-DateOfWeek(d) + 1);
+		dtWeekeEnd = d.AddDays(6 - DateOfWeek(d) + 1);
 	}
 	/// <summary>
 	/// 得到某年(周)
@@ -66,7 +66,9 @@ public class DateHelper : MonoBehaviour {
 			//如果这一年的第一天不是周一，则不到周日就到年底了，总周数就要加1：
 
 			int dayOfWeek = d.AddYears(1).AddDays(-1).DayOfYear;   
-			int weekOfYear = dayOfWeek/7+2;        
+			// The days before January 1 in its week are added, so a last week is counted only
+			// when days are left over: 365 days from a Tuesday give 53.
+			int weekOfYear = (dayOfWeek + DateOfWeek(d) - 1 + 6)/7;        
 			return weekOfYear;
 		}  
 	}

@@ -111,9 +111,10 @@ public static class GSExtends
         var xs = new XmlSerializer(typeof(T));
         var result = string.Empty;
 
-        // ConvertToString closes the MemoryStream inside the using block, so the later Dispose
-        // acts on an already closed stream.
-        using (Stream ms = new MemoryStream()) { xs.Serialize(ms, t); result = ms.ConvertToString(); }
+        // The stream is rewound so ConvertToString reads what was written. ConvertToString closes
+        // the MemoryStream inside the using block, so the later Dispose acts on an already closed
+        // stream.
+        using (Stream ms = new MemoryStream()) { xs.Serialize(ms, t); ms.Position = 0; result = ms.ConvertToString(); }
 
         return result;
     }

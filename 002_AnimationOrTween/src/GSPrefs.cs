@@ -45,6 +45,11 @@ public static class GSPrefs
         //创建序列化器
         var xs = new XmlSerializer(obj.GetType());
 
+        // The object is written to memory first, so a serializer failure leaves the old save and
+        // opens no file.
+        var ms = new MemoryStream();
+        xs.Serialize(ms, obj);
+
         //如果文件已经存在，则删除存档文件
         if (File.Exists(_GetFilePath(fileName))) { File.Delete(_GetFilePath(fileName)); }
 
@@ -52,7 +57,7 @@ public static class GSPrefs
         Stream stream = File.Create(_GetFilePath(fileName));
 
         //写入对象到存档文件中
-        xs.Serialize(stream, obj);
+        ms.WriteTo(stream);
 
         //关闭文件流
         stream.Close();

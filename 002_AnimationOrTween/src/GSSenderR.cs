@@ -89,6 +89,8 @@ public sealed class GSSenderR : MonoBehaviour
         // negative rate gives a single send after time seconds. Calling this again on the same
         // component replaces the data that every pending timer will use.
         SendData = sendData;
+        Time = time;
+        RepeatRate = repeatRate;
         
         // 定时器设置
         if (repeatRate > 0) { InvokeRepeating(REPEAT_SEND_INVOKE_METHOD_NAME, time, repeatRate); }
@@ -103,7 +105,8 @@ public sealed class GSSenderR : MonoBehaviour
     /// <summary>
     /// 延迟/重复通知
     /// </summary>
-    void _RepeatSend() { this.Send(SendData.MethodName, SendData.SendType, SendData.Parameter); }
+    // A single send removes its component once it has fired.
+    void _RepeatSend() { this.Send(SendData.MethodName, SendData.SendType, SendData.Parameter); if (RepeatRate <= 0) { Destroy(this); } }
 
     #endregion
 

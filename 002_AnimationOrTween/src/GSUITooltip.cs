@@ -29,7 +29,7 @@ public sealed class GSUITooltip : GSUIBase
     /// 当显示
     /// </summary>
     /// <param name="show"></param>
-    void OnTooltip(string show) { this.Send(MethodName, SendType, show); }
+    void OnTooltip(bool show) { this.Send(MethodName, SendType, show); }
 
     #endregion
 

@@ -63,11 +63,11 @@ public class ItemHandler : MonoBehaviour {
         // get the second color.
         if (rank <= 3)
         {
-            _rank.color = new Color(255,0,5,255);
+            _rank.color = new Color(1f,0,5/255f,1f);
         }
         else
         {
-            _rank.color = new Color(0,212,255, 255);
+            _rank.color = new Color(0,212/255f,1f, 1f);
         }
 
         _id = IDObj.GetComponent<UILabel>();

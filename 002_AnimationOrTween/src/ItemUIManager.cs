@@ -69,9 +69,8 @@ public class ItemUIManager : MonoBehaviour {
 		private float temp = 0;
 		void LateUpdate() {
 			if (hasChange) {
-				// Compares absolute values, so a target of 50 with the panel at -50 counts as
-				// arrived; the ease stops once within 1 unit.
-				if (Mathf.Abs(Mathf.Abs(reachValue.x) - Mathf.Abs(gameObject.transform.localPosition.x)) > 1) {
+				// The ease stops once the panel is within 1 unit of the target.
+				if (Mathf.Abs(reachValue.x - gameObject.transform.localPosition.x) > 1) {
 					// Position and clip range are lerped with the same factor so the visible
 					// window moves with the content.
 					gameObject.transform.localPosition = Vector3.Lerp(gameObject.transform.localPosition, reachValue, Time.deltaTime * speed);

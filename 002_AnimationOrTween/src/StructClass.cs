@@ -96,6 +96,6 @@ class BoardTile {
     public BoardTile(GameObject tile, TileType type,StoType stotype) {
         Tile = tile;
         Type = type;
-		_stoType = StoType.TodoNormal;
+		_stoType = stotype;
     }
 }

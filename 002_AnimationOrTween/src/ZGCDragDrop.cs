@@ -94,9 +94,9 @@ public class ZGCDragDrop : MonoBehaviour
             {
                 _GSSenderR.CancelRepeatSend();
             }
-            else
+            else if (DragDropTarget != null)
             {
-                // Reached whenever a target is set, or when no pending sender was ever kept.
+                // Reached only when a target is set, that is once a drag has begun.
                 this.Send(END_DRAG);
             }
         }

@@ -524,14 +524,14 @@ public class start_Scripts : MonoBehaviour {
 
                                 if (getStrList[0] != string.Empty)
                                 {
-                                    _x = float.Parse(getStrList[0]);
+                                    _x = float.Parse(getStrList[0], System.Globalization.CultureInfo.InvariantCulture);
                                 }
 
                                 // An entry with no comma makes index 1 out of range, so every
                                 // entry needs both x and y.
                                 if (getStrList[1] != string.Empty)
                                 {
-                                    _y = float.Parse(getStrList[1]);
+                                    _y = float.Parse(getStrList[1], System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 myglobal.posList.Add(new Vector3(_x, _y, 0));
                             }

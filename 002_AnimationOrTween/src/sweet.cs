@@ -25,9 +25,9 @@ public class sweet : MonoBehaviour {
 	void Update () {
 		if(sweet_Spr != null)
 			_time += Time.deltaTime;
-		// After 0.8 s alpha drops 0.1 per frame, so how fast it fades depends on frame rate.
+		// After 0.8 s alpha drops by time, not by frame, to reach zero as the rise ends at 1.4 s.
 		if(_time >= 0.8f){
-			sweet_Spr.alpha -= 0.1f;
+			sweet_Spr.alpha -= Time.deltaTime / 0.6f;
 		}
 	}
 	void moveOver(){
