@@ -45,8 +45,8 @@ public sealed class FileServer : IDisposable
                 ctx.Response.StatusCode = 404;
                 body = new byte[0];
             }
-            ctx.Response.OutputStream.Write(body, 0, body.Length);
-            ctx.Response.Close();
+            // A client that gave up (a download paused in flight) must not stop the server.
+            try { ctx.Response.OutputStream.Write(body, 0, body.Length); ctx.Response.Close(); } catch { }
         }
     }
 
@@ -160,6 +160,41 @@ public class LoaderTests : IClassFixture<FileServer>
         WaitFor(2);
         Assert.Equal(new object[] { 1, 2 }, answers.Select(a => a.Value));
         Assert.Equal(1, server.hits["twice.txt"]);
+    }
+
+    [Fact]
+    public void QueuedUrlCachedMeanwhileAnswersItsDuplicatesToo()
+    {
+        string url = server.Put("cached.txt", "c");
+        Loader.Instance.Load(Info(server.Put("c9.txt", "0"), WWWEnum.TEXT, 9));
+        WaitFor(1);
+        Loader.Instance.SetQueuePauseState(9, true);
+        Loader.Instance.Load(Info(url, WWWEnum.TEXT, 9, 1));
+        Loader.Instance.Load(Info(url, WWWEnum.TEXT, 9, 2));
+        LoadInfo tagged = Info(url, WWWEnum.TEXT, 10, 3);
+        tagged.ManageTag = "cached";
+        Loader.Instance.Load(tagged);
+        WaitFor(2);
+        Loader.Instance.SetQueuePauseState(9, false);
+        WaitFor(4);
+        Assert.Equal(new object[] { null, 3, 1, 2 }, answers.Select(a => a.Value));
+        Assert.Equal(new object[] { "0", "c", "c", "c" }, answers.Select(a => a.Key));
+    }
+
+    [Fact]
+    public void DownloadPausedInFlightIsLoadedOnResumeForAllItsRequests()
+    {
+        string url = server.Put("paused.txt", "p");
+        Loader.Instance.Load(Info(url, WWWEnum.TEXT, 11, 1));
+        Loader.Instance.Load(Info(url, WWWEnum.TEXT, 11, 2));
+        Loop.Frame();
+        Loader.Instance.SetQueuePauseState(11, true);
+        Loop.Frames(5);
+        Assert.Empty(answers);
+        Loader.Instance.SetQueuePauseState(11, false);
+        WaitFor(2);
+        Assert.Equal(new object[] { 1, 2 }, answers.Select(a => a.Value));
+        Assert.Equal(new object[] { "p", "p" }, answers.Select(a => a.Key));
     }
 
     [Fact]

@@ -185,7 +185,10 @@ namespace ZalvaNo
                         }
                     }
                     else
+                    {
+                        _triggeringDictionary[eventId] = false;
                         throw new Exception("wrong paramter, the type should be" + actionList[i].GetType());
+                    }
                 }
                 // The flag must be cleared before DoRemove below, or the queued removals would be
                 // skipped.

@@ -234,7 +234,7 @@ namespace ZalvaNo
             mQueue.Clear();
 
             //将需要回调的队列重新添加回队列
-            for (int i = stillCallback.Count - 1; i >= 0; i--)
+            for (int i = 0; i < stillCallback.Count; i++)
             {
                 mQueue.AddLast(stillCallback[i]);
             }

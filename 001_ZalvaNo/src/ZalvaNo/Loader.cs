@@ -381,7 +381,7 @@ namespace ZalvaNo
             // ManageTag flags are merged into the earlier requests.
             if (targetQueue.Contains(testUrl, out oldInfo))
             {
-                if (info.InsertQueue && oldInfo != null)
+                if (oldInfo != null)
                 {
                     if (info.DontDestroy)
                     {
@@ -390,8 +390,11 @@ namespace ZalvaNo
                     if (!string.IsNullOrEmpty(info.ManageTag)){
                         oldInfo.ManageTag = info.ManageTag;
                     }
-                    targetQueue.Remove(oldInfo);
-                    targetQueue.Insert(oldInfo);
+                    if (info.InsertQueue)
+                    {
+                        targetQueue.Remove(oldInfo);
+                        targetQueue.Insert(oldInfo);
+                    }
                 }
 
                 List<LoadInfo> infoList = null;
@@ -583,10 +586,8 @@ namespace ZalvaNo
                     {
                         if (manageInfo.type == info.Type)
                         {
-                            InvokeCallback(info.Callback, manageInfo.data, info.Param);
+                            InvokeAll(queue, info, manageInfo.data);
                         }
-                        // A cached hit does not call InvokeAll, so duplicates waiting in
-                        // RestLoadInfo for this url get no callback here.
                         continue;
                     }
 
@@ -652,10 +653,14 @@ namespace ZalvaNo
                         }
                         queue.CurrentWWWUrl = null;
 
-                        // A paused download is dropped, not requeued, and its callback is never
-                        // called.
+                        // A paused download goes back to the head of its queue and starts again on
+                        // resume, unless the queue was cleared meanwhile.
                         if (queue.IsPausing)
                         {
+                            if (!queue.IsCancelled || info.ClearStillCallback)
+                            {
+                                queue.Insert(info);
+                            }
                             continue;
                         }
 
