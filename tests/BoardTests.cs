@@ -453,6 +453,18 @@ public class BoardTests
     }
 
     [Fact]
+    public void AScorePointResetForANewGroupSpansOnlyTheNewCells()
+    {
+        scorePoint group = new scorePoint();
+        group.countNum(2, 5);
+        group.countNum(4, 5);
+        group.reset();
+        group.countNum(1, 1);
+        group.countNum(1, 2);
+        Assert.Equal((1, 2), (group.xNum, group.yNum));
+    }
+
+    [Fact]
     public void PiecesFallOverAHoleAndNewOnesFillFromTheTop()
     {
         GameScene.Level(42, "0000000 0000000 00000-0 0000000 0000000 0000000 0000000", Pieces);

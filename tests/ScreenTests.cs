@@ -246,6 +246,17 @@ public class ScreenTests
         Assert.True(On("Level1"));
     }
 
+    [Fact]
+    public void TheMapOpenedAgainBeforeAWinKeepsTheMarkerOnLevel1()
+    {
+        OnMap("map2");
+        Assert.True(Loop.Until(() => GameObject.Find("Level1") != null && On("Level1")), "unlock");
+        SceneBuilder.Map();
+        Loop.Frames(150);
+        Assert.Equal(1, PlayerPrefs.GetInt("player_now"));
+        Assert.Equal(Seat(1, -30), Find("player").transform.localPosition);
+    }
+
     // ---- 3. boosters and the shops ----
 
     [Fact]

@@ -203,10 +203,9 @@ public class GameController : MonoBehaviour {
         Star_Silver.SetActive(false);
         Star_Copper.SetActive(false);
         box.SetActive(false);
-        // box is cleared before Destroy, so Destroy gets null here and only the deactivation above
-        // has any effect on the object.
-        box = null;
+        // box is destroyed, then the reference is cleared.
         Destroy(box);
+        box = null;
     }
 	// Use this for initialization
 	void Start () {
@@ -1339,7 +1338,7 @@ public class GameController : MonoBehaviour {
         {
             isStoreClcik = false;
             _storePanelScript.buyButton.SetActive(false);
-            _storePanelScript.coinbuzu_tip.SetActive(true);
+            _storePanelScript.buy_label.SetActive(true);
             return;
         }
 

@@ -314,7 +314,7 @@ public	class	GameController1:	MonoBehaviour
 										}
 								}
 								
-								if((int)serverData.jd["data"]["num"] != PlayerPrefs.GetInt("Brush_num"))
+								if(serverData.jd!=null && serverData.jd["data"]["num"] !=null && (int)serverData.jd["data"]["num"] != PlayerPrefs.GetInt("Brush_num"))
 								{
 										PlayerPrefs.SetInt("Brush_num",(int)serverData.jd["data"]["num"]);
 								}

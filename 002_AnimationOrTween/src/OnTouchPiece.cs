@@ -64,6 +64,11 @@ public class OnTouchPiece : MonoBehaviour
             currentPosition = Input.mousePosition;
             
         }
+        else if (mouseState == 2)
+        {
+            // Released on a frame this script returned early: the drag is over.
+            mouseState = 0;
+        }
         if (Input.GetMouseButtonUp(0))
         {
             mouseState = 3;

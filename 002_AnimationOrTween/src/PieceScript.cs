@@ -565,8 +565,9 @@ public class PieceScript : MonoBehaviour {
             mouseDown = false;
         }
         // _Gp is the cell stored by the last Clicked, OnMouseEnter or OnMouseExit, not a fresh
-        // lookup. The exchange tool refuses caged pieces, Shale, Chomper and Null pieces.
-        if (GameController1.openExchange && Board.PlayingPieces [_Gp.x, _Gp.y] != null && !Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null) {
+        // lookup. The exchange tool refuses a cell off the board, caged pieces, Shale, Chomper and
+        // Null pieces.
+        if (GameController1.openExchange && _Gp.y >= 0 && _Gp.y < rows && _Gp.x >= 0 && _Gp.x < columns && Board.PlayingPieces [_Gp.x, _Gp.y] != null && !Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null) {
             if (!Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.ExChange) {
                 Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localScale = Board.candyScale;
             }

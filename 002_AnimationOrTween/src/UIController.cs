@@ -858,8 +858,8 @@ public class UIController : MonoBehaviour
     {
         int _tmp_player_now = PlayerPrefs.GetInt("player_now");
 
-        // A fresh save walks the marker to slot 1. Otherwise it walks to the cleared count, or to
-        // slot 2 when only one level is cleared, matching board_num - 1.
+        // A fresh save walks the marker to slot 1. Otherwise it walks to LevelOK, the newest
+        // unlocked level, with 0 standing for slot 1 as in Awake, matching board_num - 1.
         if (_tmp_player_now == 0)
         {
             players = 1;
@@ -869,7 +869,7 @@ public class UIController : MonoBehaviour
         {
             players = levelOkNum;
 
-            if (players <= 1) {
+            if (players < 1) {
                 players = levelOkNum + 1;
             }
             

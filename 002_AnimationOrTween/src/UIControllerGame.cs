@@ -460,9 +460,9 @@ public class UIControllerGame : MonoBehaviour {
 			
 		}
 
-	// Unlocking uses a strict "greater than" against targetScore[0]. A score exactly equal to that
-	// threshold earns one star but does not unlock the next level.
-	if(boardNumber+1 > PlayerPrefs.GetInt("LevelOK") && Score > Board.targetScore[0])
+	// Unlocking needs targetScore[0], as the win and the one star do. A score exactly equal to that
+	// threshold also unlocks the next level.
+	if(boardNumber+1 > PlayerPrefs.GetInt("LevelOK") && Score >= Board.targetScore[0])
 		{
 			PlayerPrefs.SetInt("LevelOK", boardNumber+1);
 		}

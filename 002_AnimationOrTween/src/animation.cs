@@ -153,12 +153,11 @@ public class animation : MonoBehaviour {
 				bg5.SetActive(true);
 			}
 		}
-		// Dialogue_i stops at the last index, so the final line is shown again each time its time
-		// is passed, because _time is never reset.
-		if(_time >= time_arr[Dialogue_i])
+		// Dialogue_i stops at the last index; the final line's time starts no further line, so the
+		// final line is shown once and finishes typing.
+		if(_time >= time_arr[Dialogue_i] && Dialogue_i + 1 < time_arr.Length)
 		{
-			if(Dialogue_i + 1 < time_arr.Length)
-				Dialogue_i += 1;
+			Dialogue_i += 1;
 			if(Dialogue_Label.GetComponent<TypewriterEffect>() != null)
 				Destroy(Dialogue_Label.GetComponent<TypewriterEffect>());
 			Dialogue_Label.SetActive(false);
@@ -222,8 +221,7 @@ public class animation : MonoBehaviour {
 	/// </summary>
 	void _stage_t()
 	{
-		Dialogue_Label.AddComponent<TypewriterEffect>();
-		Dialogue_Label.GetComponent<TypewriterEffect>().charsPerSecond = 7;
+		Dialogue_Label.AddComponent<TypewriterEffect>().charsPerSecond = 7;
 		Dialogue_Label.GetComponent<UILabel>().text = Dialogue_arr[Dialogue_i];
 		Dialogue_Label.SetActive(true);
 	}

@@ -1,7 +1,7 @@
 /*
  * Collects the grid cells of one scored group and tracks how far the group reaches. Callers add
  * cells with addpoint, pass each cell to countNum to widen its bounds, and add to score and count;
- * reset empties the cell list and the counters so the object can be reused.
+ * reset empties the cell list, the cross cell, the bounds and the counters so the object can be reused.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -42,6 +42,12 @@ public class scorePoint {
         this.lgp.Clear();
         this.gp.x = -1;
         this.gp.y = -1;
+        this.crossgp.x = -1;
+        this.crossgp.y = -1;
+        this.gpminx.x = 1000;
+        this.gpminy.y = 1000;
+        this.gpmaxx.x = 0;
+        this.gpmaxy.y = 0;
         this.xNum = 0;
         this.yNum = 0;
         this.scoreType = 0;
