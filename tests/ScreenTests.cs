@@ -250,7 +250,7 @@ public class ScreenTests
     public void TheMapOpenedAgainBeforeAWinKeepsTheMarkerOnLevel1()
     {
         OnMap("map2");
-        Assert.True(Loop.Until(() => GameObject.Find("Level1") != null && On("Level1")), "unlock");
+        Assert.True(Loop.Until(() => SceneBuilder.On("Level1")), "unlock");
         SceneBuilder.Map();
         Loop.Frames(150);
         Assert.Equal(1, PlayerPrefs.GetInt("player_now"));
