@@ -13,7 +13,7 @@ namespace ZalvaNo
         /// <summary>
         /// 使用方法AddListener(),RemoveListener(),Trigger()即可
         /// </summary>
-        private Dictionary<EventId, List<Delegate>> _newEventDictionary = new Dictionary<EventId, List<Delegate>>();
+        private Dictionary<EventId, List<Delegate>> _eventDictionary = new Dictionary<EventId, List<Delegate>>();
         /// <summary>
         /// Removals are queued here so they can be delayed while the same event is firing.
         /// </summary>
@@ -54,15 +54,15 @@ namespace ZalvaNo
         {
             List<Delegate> actionListLocal;
 
-            if (!_newEventDictionary.ContainsKey(eventId))
+            if (!_eventDictionary.ContainsKey(eventId))
             {
                 actionListLocal = new List<Delegate>(1);
                 actionListLocal.Add(action);
-                _newEventDictionary.Add(eventId, actionListLocal);
+                _eventDictionary.Add(eventId, actionListLocal);
                 return;
             }
 
-            var delegateList = _newEventDictionary[eventId];
+            var delegateList = _eventDictionary[eventId];
             if (action.GetType() != delegateList[0].GetType())
             {
                 throw new Exception(
@@ -102,11 +102,11 @@ namespace ZalvaNo
         /// Does nothing while the event is firing. Otherwise it applies every queued removal and
         /// drops the event entry once no listeners remain.
         /// </summary>
-        private void DoRemove(EventId type)
+        private void DoRemove(EventId eventId)
         {
             bool isTrig = false;
 
-            if (_triggeringDictionary.TryGetValue(type, out isTrig))
+            if (_triggeringDictionary.TryGetValue(eventId, out isTrig))
             {
                 if (isTrig) return;
             }
@@ -114,9 +114,9 @@ namespace ZalvaNo
             List<Delegate> actionListRemove = null;
             List<Delegate> actionListLocal;
 
-            if (_removeDictionary.TryGetValue(type, out actionListRemove))
+            if (_removeDictionary.TryGetValue(eventId, out actionListRemove))
             {
-                if (_newEventDictionary.TryGetValue(type, out actionListLocal))
+                if (_eventDictionary.TryGetValue(eventId, out actionListLocal))
                 {
                     int i = 0;
                     int length = actionListRemove.Count;
@@ -128,13 +128,13 @@ namespace ZalvaNo
 
                     if (actionListLocal.Count == 0)
                     {
-                        _newEventDictionary.Remove(type);
+                        _eventDictionary.Remove(eventId);
                     }
                 }
             }
 
             // Removals queued for an id with no listeners are dropped so they cannot build up.
-            _removeDictionary.Remove(type);
+            _removeDictionary.Remove(eventId);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace ZalvaNo
         {
             List<Delegate> actionList;
 
-            if (_newEventDictionary.TryGetValue(eventId, out actionList))
+            if (_eventDictionary.TryGetValue(eventId, out actionList))
             {
                 _triggeringDictionary[eventId] = true;
 
