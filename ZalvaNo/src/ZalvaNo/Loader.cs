@@ -138,7 +138,7 @@ namespace ZalvaNo
             string url = info.Url;
 
             bool isWWWFile = true;
-            var result = null as object;
+            object result = null;
             byte[] theBytes = null;
             if ((mIsWebGL) && (url.IndexOf("http", StringComparison.Ordinal) != 0))
             {
@@ -592,7 +592,7 @@ namespace ZalvaNo
                     }
 
                     bool isWWWFile = true;
-                    var result = null as object;
+                    object result = null;
                     byte[] theBytes = null;
                     #region webgl和安卓&PC不一样
                     if ((mIsWebGL) && (url.IndexOf("http", StringComparison.Ordinal) != 0))
