@@ -458,9 +458,9 @@ namespace ZalvaNo
             }
         }
 
-        private void ClearRestLoadInfo(Dictionary<string, List<LoadInfo>> dicts)
+        private void ClearRestLoadInfo(Dictionary<string, List<LoadInfo>> restLoadInfo)
         {
-            foreach (List<LoadInfo> list in dicts.Values)
+            foreach (List<LoadInfo> list in restLoadInfo.Values)
             {
                 List<LoadInfo> removeList = new List<LoadInfo>();
                 for (int i = 0; i < list.Count; i++)
@@ -778,10 +778,10 @@ namespace ZalvaNo
                         {
                             if (assetBundle != null)
                             {
-                                AssetBundleRequest temp = assetBundle.LoadAllAssetsAsync();
-                                yield return temp;
-                                var assets = temp.allAssets;
-                                temp = null;
+                                AssetBundleRequest tempAssetBundleRequest = assetBundle.LoadAllAssetsAsync();
+                                yield return tempAssetBundleRequest;
+                                var assets = tempAssetBundleRequest.allAssets;
+                                tempAssetBundleRequest = null;
                                 if ((assets != null) && (assets.Length > 0))
                                 {
                                     result = assets[0];
@@ -980,16 +980,16 @@ namespace ZalvaNo
 
             if (comparelen <= originLen)
             {
-                bool isRet = true;
+                bool isMatch = true;
                 for (int i = 0; i < comparelen; i++)
                 {
                     if (originBytes[i] != compareBytes[i])
                     {
-                        isRet = false;
+                        isMatch = false;
                         break;
                     }
                 }
-                return isRet;
+                return isMatch;
             }
 
             return false;
