@@ -10,32 +10,32 @@ public class AESPassword
 
 	public static string Encrypt(string toEncrypt, string key = "REPLACE_KEY_16CH", string iv = "1234567812345678")
 	{
-		byte[] bytes = Encoding.UTF8.GetBytes(key);
-		byte[] bytes2 = Encoding.UTF8.GetBytes(iv);
-		byte[] bytes3 = Encoding.UTF8.GetBytes(toEncrypt);
+		byte[] keyBytes = Encoding.UTF8.GetBytes(key);
+		byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
+		byte[] plainBytes = Encoding.UTF8.GetBytes(toEncrypt);
 		RijndaelManaged rijndaelManaged = new RijndaelManaged();
-		rijndaelManaged.Key = bytes;
-		rijndaelManaged.IV = bytes2;
+		rijndaelManaged.Key = keyBytes;
+		rijndaelManaged.IV = ivBytes;
 		rijndaelManaged.Mode = CipherMode.CBC;
 		rijndaelManaged.Padding = PaddingMode.PKCS7;
 		ICryptoTransform cryptoTransform = rijndaelManaged.CreateEncryptor();
-		byte[] array = cryptoTransform.TransformFinalBlock(bytes3, 0, bytes3.Length);
-		return Convert.ToBase64String(array, 0, array.Length);
+		byte[] cipherBytes = cryptoTransform.TransformFinalBlock(plainBytes, 0, plainBytes.Length);
+		return Convert.ToBase64String(cipherBytes, 0, cipherBytes.Length);
 	}
 
 	public static string Decrypt(string toDecrypt, string key = "REPLACE_KEY_16CH", string iv = "1234567812345678")
 	{
-		byte[] bytes = Encoding.UTF8.GetBytes(key);
-		byte[] bytes2 = Encoding.UTF8.GetBytes(iv);
-		byte[] array = Convert.FromBase64String(toDecrypt);
+		byte[] keyBytes = Encoding.UTF8.GetBytes(key);
+		byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
+		byte[] cipherBytes = Convert.FromBase64String(toDecrypt);
 		RijndaelManaged rijndaelManaged = new RijndaelManaged();
-		rijndaelManaged.Key = bytes;
-		rijndaelManaged.IV = bytes2;
+		rijndaelManaged.Key = keyBytes;
+		rijndaelManaged.IV = ivBytes;
 		rijndaelManaged.Mode = CipherMode.CBC;
 		rijndaelManaged.Padding = PaddingMode.PKCS7;
 		ICryptoTransform cryptoTransform = rijndaelManaged.CreateDecryptor();
-		byte[] bytes3 = cryptoTransform.TransformFinalBlock(array, 0, array.Length);
-		return Encoding.UTF8.GetString(bytes3);
+		byte[] plainBytes = cryptoTransform.TransformFinalBlock(cipherBytes, 0, cipherBytes.Length);
+		return Encoding.UTF8.GetString(plainBytes);
 	}
 
 	public static string UrlEncode(string str)
