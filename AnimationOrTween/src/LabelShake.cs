@@ -6,12 +6,12 @@ using UnityEngine;
 public class LabelShake : MonoBehaviour {
 	float _time;
 	bool openShake = false;
-	Vector3 _v3;
+	Vector3 restScale;
 
 	void Start () {
 		// The rest scale is read once in Start. Every step scales relative to this value, so
 		// repeated shakes never drift.
-		_v3 = gameObject.transform.localScale;
+		restScale = gameObject.transform.localScale;
 	}
 
     public void _Shake()
@@ -22,7 +22,7 @@ public class LabelShake : MonoBehaviour {
         // error.
         GSTweenExtends.ScaleTo(
             gameObject,
-            "scale", new Vector3(_v3.x + 20, _v3.y + 20, 1),
+            "scale", new Vector3(restScale.x + 20, restScale.y + 20, 1),
             "time", 0.2f,
             "EaseType", iTween.EaseType.linear,
             "oncomplete", "_Shake1",
@@ -34,7 +34,7 @@ public class LabelShake : MonoBehaviour {
 	void _Shake1() {
 		GSTweenExtends.ScaleTo(
 			gameObject,
-			"scale", new Vector3(_v3.x - 10, _v3.y - 10, 1),
+			"scale", new Vector3(restScale.x - 10, restScale.y - 10, 1),
 			"time", 0.1f,
 			"EaseType", iTween.EaseType.linear,
 			"oncomplete", "_Shake2",
@@ -43,7 +43,7 @@ public class LabelShake : MonoBehaviour {
 	}
 	void _Shake2()
 	{
-		GSTweenExtends.ScaleTo(gameObject, "scale", new Vector3(_v3.x, _v3.y, 1), "time", 0.3f, "EaseType", iTween.EaseType.linear);
+		GSTweenExtends.ScaleTo(gameObject, "scale", new Vector3(restScale.x, restScale.y, 1), "time", 0.3f, "EaseType", iTween.EaseType.linear);
 	}
 	
 	void Update () {
