@@ -7,7 +7,7 @@ using UnityEngine;
 public class UI_Flicker : MonoBehaviour {
 	private float _time;
 	public float change_time = 0.01f;
-	private bool _bol = true;
+	private bool shown = true;
 	void Start () {
 		
 	}
@@ -15,10 +15,10 @@ public class UI_Flicker : MonoBehaviour {
 		_time += Time.deltaTime;
 		if(_time >= change_time)
 		{
-			if(_bol)
+			if(shown)
 			{
 				GetComponent<MeshRenderer>().enabled = false;
-				_bol = false;
+				shown = false;
 				_time = 0;
 			}
 			else
@@ -28,7 +28,7 @@ public class UI_Flicker : MonoBehaviour {
 				GameObject _sound = GameObject.Find("sound_Time");
 				_sound.GetComponent<AudioSource>().Play();
 
-				_bol = true;
+				shown = true;
 				_time = 0;
 			}
 			
