@@ -9,7 +9,7 @@ public class renwu : MonoBehaviour {
 	
 	public List<Texture2D> facesList;	//人物动作列表
 	int face;	//人物动作
-	int _face;
+	int lastFace;
 	bool face_bool = false;
 	float _time = 0;
 
@@ -25,9 +25,9 @@ public class renwu : MonoBehaviour {
 		face = (int)(_time/120);
 		// The texture is only set when face is the same as on the previous frame, so the first
 		// frame of each step is skipped.
-		if(face==_face){
+		if(face==lastFace){
 			this.gameObject.GetComponent<Renderer>().material.mainTexture = facesList[face%facesList.Count];
 		}
-		_face = face;
+		lastFace = face;
 	}
 }
