@@ -3,16 +3,16 @@ using UnityEngine;
 public class BarButton : MonoBehaviour {
 	public UIControllerGame UIController_game;
 	float _time;
-	bool tmp = true;
+	bool waitingForClick = true;
 	
 	/// <summary>
 	/// Only the first click after BarShowOver calls outData, once for the life of this component.
 	/// </summary>
 	void Update(){
-		if(tmp == true && UIController_game.BarShowOver == true){
+		if(waitingForClick == true && UIController_game.BarShowOver == true){
 			if (Input.GetMouseButtonDown(0)) {
 				UIController_game.outData();
-				tmp = false;
+				waitingForClick = false;
 			}
 		}
 	}
