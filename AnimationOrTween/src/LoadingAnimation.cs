@@ -5,11 +5,11 @@ using UnityEngine;
 
 public class LoadingAnimation : MonoBehaviour
 {
-    private Transform selfGo;
+    private Transform selfTransform;
     // Use this for initialization
     void Start()
     {
-        selfGo = gameObject.transform;
+        selfTransform = gameObject.transform;
     }
 
     // Update is called once per frame
@@ -17,7 +17,7 @@ public class LoadingAnimation : MonoBehaviour
     {
         if (gameObject.activeSelf)
         {
-            selfGo.localEulerAngles += new Vector3(0, 0, Time.deltaTime * 350);
+            selfTransform.localEulerAngles += new Vector3(0, 0, Time.deltaTime * 350);
         }
     }
 }
