@@ -9,11 +9,11 @@ public class ToolPanel : MonoBehaviour {
 
 	public void init_Tool() {
 
-        int[] _tmpIntArr = PlayerPrefsX.GetIntArray("toolBar");
+        int[] toolBar = PlayerPrefsX.GetIntArray("toolBar");
 
         // The last array element is never read; slot i maps to tool i + 1.
-        for (int i = 0; i < _tmpIntArr.Length - 1; i++) {
-            if (_tmpIntArr[i] == 1) {
+        for (int i = 0; i < toolBar.Length - 1; i++) {
+            if (toolBar[i] == 1) {
                 // Counted before addTool so _position sees this button's 1-based slot.
                 position_num++;
                 addTool(i + 1);
@@ -21,8 +21,8 @@ public class ToolPanel : MonoBehaviour {
          }
 	}
 
-    void addTool(int _num) {
-        switch (_num) {
+    void addTool(int toolId) {
+        switch (toolId) {
             case 1:
 
                 BombButton = (GameObject)Instantiate(Resources.Load("BombButton"));
@@ -37,24 +37,24 @@ public class ToolPanel : MonoBehaviour {
                 BrushButton.transform.localScale = new Vector3(1, 1, 1);
                 _position(BrushButton);
 
-                GameObject _tmpGo = GameObject.Find("BrushLabel");
+                GameObject brushLabel = GameObject.Find("BrushLabel");
                 // Needs a BrushLabel object in the scene when the brush button is added.
-                _tmpGo.GetComponent<UILabel>().text = PlayerPrefs.GetInt("Brush_num").ToString();
+                brushLabel.GetComponent<UILabel>().text = PlayerPrefs.GetInt("Brush_num").ToString();
                 break;
         }
     }
 
-    void _position(GameObject _tmpGo) {
+    void _position(GameObject button) {
         // Slots 1 to 3 sit 88 units apart; a fourth or later button keeps the prefab's position.
         switch (position_num) {
             case 1:
-                _tmpGo.transform.localPosition = new Vector3(-148.0f, 358.1958f, 0);
+                button.transform.localPosition = new Vector3(-148.0f, 358.1958f, 0);
                 break;
             case 2:
-                _tmpGo.transform.localPosition = new Vector3(-60.0f, 358.1958f, 0);
+                button.transform.localPosition = new Vector3(-60.0f, 358.1958f, 0);
                 break;
             case 3:
-                _tmpGo.transform.localPosition = new Vector3(28.0f, 358.1958f, 0);
+                button.transform.localPosition = new Vector3(28.0f, 358.1958f, 0);
                 break;
         }
     }
