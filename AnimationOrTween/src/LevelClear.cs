@@ -13,18 +13,18 @@ public class LevelClear : MonoBehaviour
         switch (levelStyle)
         {
             case LevelType.deletepass:
-                return overOne(rows,columns);
+                return deletePassed(rows,columns);
             case LevelType.collectpass:
-                return overTwo(hexapodNum);
+                return collectPassed(hexapodNum);
             case LevelType.steppass:
-                return overThree();
+                return stepPassed();
             default:
                 return false;
         }
 
     }
 
-    static bool overOne(int rows,int columns)
+    static bool deletePassed(int rows,int columns)
     {
         // Indexes gdesc as [column,row], matching the board layout.
         for (int i = 0; i < rows; i++)
@@ -39,7 +39,7 @@ public class LevelClear : MonoBehaviour
         }
         return true;
     }
-    static bool overTwo(int hexapodNum)
+    static bool collectPassed(int hexapodNum)
     {
         if (hexapodNum == 0)
         {
@@ -47,7 +47,7 @@ public class LevelClear : MonoBehaviour
         }
         return false;
     }
-    static bool overThree()
+    static bool stepPassed()
     {
         if (Board.MoveNum == 0)
         {
