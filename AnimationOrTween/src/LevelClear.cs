@@ -31,7 +31,7 @@ public class LevelClear : MonoBehaviour
         {
             for (int j = 0; j < columns; j++)
             {
-                if (Board.gdesc[j,i] == 6 || Board.gdesc[j, i] == 7 || Board.gdesc[j, i] == 8)
+                if (Board.gdesc[j,i] == GameDesc.IceOne || Board.gdesc[j, i] == GameDesc.IceTwo || Board.gdesc[j, i] == GameDesc.IceThree)
                 {
                     return false;
                 }
