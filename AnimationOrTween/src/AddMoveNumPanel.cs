@@ -39,7 +39,7 @@ public class AddMoveNumPanel : MonoBehaviour {
             addMoveNum.GetComponent<UISprite>().spriteName = "shuzi01";
         }
 
-        addMoveLabel.GetComponent<UILabel>().text = number.ToString();
+        addMoveLabel.GetComponent<UILabel>().text = number;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public class Button : MonoBehaviour {
         Vector3 effectPos = objectToAnimate.TransformPoint(Vector3.forward * distance);
         effectPos.y = effectPos.y + 1.2f;
         effectPos.x = effectPos.x - 1.5f;
-        Transform effect = (Transform)Transform.Instantiate(effectToPlay, effectPos, Quaternion.identity);
+        Transform effect = Transform.Instantiate(effectToPlay, effectPos, Quaternion.identity);
         effect.gameObject.AddComponent<EffectSelfDestruct>();
     }
 

@@ -66,7 +66,7 @@ public class ShowTime : MonoBehaviour {
         GameObject pieceDestroyedEmitter = Instantiate(
             board.GetComponent<Board>().pieceDestroyedEffect,
             Board.PlayingPieces[column, row].pieceScript.transform.position,
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
         pieceDestroyedEmitter.transform.localScale = Board.generalScale;
         pieceDestroyedEmitter.layer = 8;
         board.GetComponent<Board>().checkScore(column, row, false, true);
