@@ -7,8 +7,7 @@ public class ShowTime : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
-        GameObject MainPanel = GameObject.Find("MainPanel");
-        MainPanel.GetComponent<UIControllerGame>().button_set_false();
+        GameObject.Find("MainPanel").GetComponent<UIControllerGame>().button_set_false();
 
         gameObject.ScaleTo(new object[] { "scale", new Vector3(359, 60, 1), "time", 0.7f, "EaseType", iTween.EaseType.easeOutElastic, "oncomplete", "finish_one", "oncompletetarget", gameObject });
     }
