@@ -8,7 +8,6 @@ public class addTimeLabel : MonoBehaviour {
 	void Start () {
 		// Sized at 60% of the board's candy scale so it matches the current board zoom.
 		this.gameObject.transform.localScale = Board.candyScale * 0.6f;
-		GameObject _Foreground = GameObject.Find("Foreground");
 		// des_this runs when the move completes, so every label cleans itself up after one second.
 		this.gameObject.MoveTo("position", new Vector3(1f,16f,-10f), "time", 1f, "EaseType", iTween.EaseType.linear, "oncomplete", "des_this", "oncompletetarget", this.gameObject);
 	}

@@ -18,7 +18,6 @@ public class losePanel : MonoBehaviour {
 		lose_LevelNumLabel = FindChild("lose_LevelNumLabel");
 		lose_over_Score = FindChild("lose_ScoreLabel");
 		boardNumber = myglobal.loadBoardNum;
-		GameObject _Foreground = GameObject.Find("board01");
 		// targetScore must have at least one element.
 		target_score = Board.targetScore[0];
 		lose_LevelNumLabel.GetComponent<UILabel>().text = boardNumber.ToString();
