@@ -14,7 +14,7 @@ public class LeaderBoardHelper : MonoBehaviour {
     public static int count = 0;
     public GameObject itemPanelObj;
     private List<GameObject> playerInfo = new List<GameObject>();
-    private UIDraggablePanel dragPanelSprite;
+    private UIDraggablePanel dragPanel;
     private UIPanel uiPanelScript;
 
     public int itemCount = 10;
