@@ -10,10 +10,10 @@ public static class specialEffect {
     internal static bool open;
     static spclType one, two;
 
-    public static void setEffect(int a, int b) {
+    public static void setEffect(int draggedType, int partnerType) {
         open = true;
-        one = (spclType)a;
-        two = (spclType)b;
+        one = (spclType)draggedType;
+        two = (spclType)partnerType;
     }
 
     /// <summary>
