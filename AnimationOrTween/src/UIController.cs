@@ -34,7 +34,7 @@ public class UIController : MonoBehaviour
     public GameObject levelEffectObj;
 
     public bool isShow;
-    int players = 1;
+    int targetSlot = 1;
     int player_now;
     int board_num;
     private GameObject open_level;
@@ -132,7 +132,7 @@ public class UIController : MonoBehaviour
 
         // A fresh save has no cleared level, so marker position 1 stands in for 0. The same
         // mapping is used when placing the unlock effect.
-        int tmp_playNum = levelOkNum == 0 ? 1 : levelOkNum;
+        int newestSlot = levelOkNum == 0 ? 1 : levelOkNum;
 
         // With nothing cleared, board_num would be 1 and only the unlock branch would run. Forcing
         // 2 keeps Level0 shown as a normal button while Level1 is the one that unlocks.
@@ -141,7 +141,7 @@ public class UIController : MonoBehaviour
         }
 
         //如果玩家当前关卡比已经通关的关卡大时
-        if (PlayerPrefs.GetInt("player_now") < tmp_playNum)
+        if (PlayerPrefs.GetInt("player_now") < newestSlot)
         {
             // The marker is behind the newest cleared level, so the unlock sequence has not played
             // yet. Clearing open_over makes the last button get created later by Next_Levels with
@@ -215,16 +215,16 @@ public class UIController : MonoBehaviour
 
             if (PlayerPrefs.GetInt("open_over") == 1)
             {
-                Vector3 tmp_pos = player.GetComponent<player_pos>()._arr[1];
+                Vector3 slotPos = player.GetComponent<player_pos>()._arr[1];
                 // The -18 and -22.5 offsets seat the marker on the button. levelMove uses the same
                 // offsets, so a marker placed here matches one that walked here.
-                player.transform.localPosition = new Vector3(tmp_pos.x - 18, tmp_pos.y - 22.5f, -30f);
+                player.transform.localPosition = new Vector3(slotPos.x - 18, slotPos.y - 22.5f, -30f);
     
             }
             else
             {
-                 Vector3 tmp_pos = player.GetComponent<player_pos>()._arr[0];
-                player.transform.localPosition = new Vector3(tmp_pos.x - 18, tmp_pos.y - 22.5f, -30f);
+                 Vector3 slotPos = player.GetComponent<player_pos>()._arr[0];
+                player.transform.localPosition = new Vector3(slotPos.x - 18, slotPos.y - 22.5f, -30f);
             }
            
         }
@@ -232,8 +232,8 @@ public class UIController : MonoBehaviour
         {
             // player_now indexes _arr directly, so it must stay within the bounds of _arr.
             int tmp_num =  PlayerPrefs.GetInt("player_now");
-            Vector3 tmp_pos = player.GetComponent<player_pos>()._arr[tmp_num];
-            player.transform.localPosition = new Vector3(tmp_pos.x - 18, tmp_pos.y - 22.5f, -30f);
+            Vector3 slotPos = player.GetComponent<player_pos>()._arr[tmp_num];
+            player.transform.localPosition = new Vector3(slotPos.x - 18, slotPos.y - 22.5f, -30f);
 
         }
 
@@ -641,21 +641,21 @@ public class UIController : MonoBehaviour
 
                             string str_data = xe.GetAttribute("collect");
                             // collect starts with a count N, followed by N goal values. At most 10
-                            // fit in _ticksCount. Only the first two are kept, and unlisted ones
+                            // fit in goals. Only the first two are kept, and unlisted ones
                             // stay 0; "1;12" gives Hexapod_one 12 and Hexapod_two 0.
                             string [] _data = str_data.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                            int _num = int.Parse(_data[0]);
+                            int goalCount = int.Parse(_data[0]);
 
-                            int[] _ticksCount = new int[10];
-                            for (int i = 0; i < _num;i++ )
+                            int[] goals = new int[10];
+                            for (int i = 0; i < goalCount;i++ )
                             {
 
-                                _ticksCount[i] = int.Parse(_data[i + 1]);
+                                goals[i] = int.Parse(_data[i + 1]);
                             }
 
-                            Hexapod_one = _ticksCount[0];
-                            Hexapod_two = _ticksCount[1];
+                            Hexapod_one = goals[0];
+                            Hexapod_two = goals[1];
 
                         }
                         break;
@@ -856,34 +856,34 @@ public class UIController : MonoBehaviour
 
     void playerMove()
     {
-        int _tmp_player_now = PlayerPrefs.GetInt("player_now");
+        int playerNow = PlayerPrefs.GetInt("player_now");
 
         // A fresh save walks the marker to slot 1. Otherwise it walks to LevelOK, the newest
         // unlocked level, with 0 standing for slot 1 as in Awake, matching board_num - 1.
-        if (_tmp_player_now == 0)
+        if (playerNow == 0)
         {
-            players = 1;
+            targetSlot = 1;
 
         }
         else
         {
-            players = levelOkNum;
+            targetSlot = levelOkNum;
 
-            if (players < 1) {
-                players = levelOkNum + 1;
+            if (targetSlot < 1) {
+                targetSlot = levelOkNum + 1;
             }
             
         }
 
         // The marker walks forward only and only once. player_now is saved at once, so reopening
         // the map does not replay the walk.
-        if (_tmp_player_now < players)
+        if (playerNow < targetSlot)
         {
             GameObject level = GameObject.Find("Level0");
-            Vector3 tmp_pos = player_Pos._arr[players];
+            Vector3 slotPos = player_Pos._arr[targetSlot];
 
-            levelMove(tmp_pos.x - 18, tmp_pos.y - 22.5f, 0);
-            PlayerPrefs.SetInt("player_now", players);
+            levelMove(slotPos.x - 18, slotPos.y - 22.5f, 0);
+            PlayerPrefs.SetInt("player_now", targetSlot);
         }
 
 
@@ -892,14 +892,14 @@ public class UIController : MonoBehaviour
     }
 
 
-    void levelMove(float tmp_x, float tmp_y, int _num){
+    void levelMove(float x, float y, int _num){
         for (int i = 0; i < Level_arr.Count; i++)
         {
             Level_arr[i].GetComponent<Collider>().enabled = false;
         }
         // Next_Levels runs when the walk finishes. Colliders stay off until _Next turns them back
         // on.
-        GSTweenExtends.MoveTo(player,new object[]{"position",new Vector3(tmp_x, tmp_y, -33),"time",1f,"EaseType",iTween.EaseType.linear,"oncomplete", "Next_Levels", "oncompleteparams",_num,"oncompletetarget",gameObject});
+        GSTweenExtends.MoveTo(player,new object[]{"position",new Vector3(x, y, -33),"time",1f,"EaseType",iTween.EaseType.linear,"oncomplete", "Next_Levels", "oncompleteparams",_num,"oncompletetarget",gameObject});
         sound_Move.GetComponent<AudioSource>().Play();
 
     }
@@ -942,10 +942,10 @@ public class UIController : MonoBehaviour
             // keep their own layer.
             for (int _i = 0; _i < _effect.transform.childCount;_i++ )
             {
-                GameObject _obj = _effect.transform.GetChild(_i).gameObject;
-                if (_obj != null)
+                GameObject child = _effect.transform.GetChild(_i).gameObject;
+                if (child != null)
                 {
-                    _obj.layer = EfffectLayerNum;
+                    child.layer = EfffectLayerNum;
                 }
             }
 
