@@ -182,7 +182,7 @@ public class UIController : MonoBehaviour
                     level.name = "Level" + i.ToString();
                     Level_arr.Add(level);
 
-                    GameObject levelEffect = (GameObject)GameObject.Instantiate(levelEffectObj, player.transform.position, Quaternion.identity);
+                    GameObject levelEffect = GameObject.Instantiate(levelEffectObj, player.transform.position, Quaternion.identity);
                     levelEffect.transform.eulerAngles = new Vector3(55, 0, 0);
                     levelEffect.transform.parent = Level1Panel.transform;
                     levelEffect.transform.localScale = new Vector3(15, 15, 15);
@@ -231,8 +231,7 @@ public class UIController : MonoBehaviour
         else
         {
             // player_now indexes _arr directly, so it must stay within the bounds of _arr.
-            int tmp_num =  PlayerPrefs.GetInt("player_now");
-            Vector3 slotPos = player.GetComponent<player_pos>()._arr[tmp_num];
+            Vector3 slotPos = player.GetComponent<player_pos>()._arr[PlayerPrefs.GetInt("player_now")];
             player.transform.localPosition = new Vector3(slotPos.x - 18, slotPos.y - 22.5f, -30f);
 
         }
@@ -301,8 +300,7 @@ public class UIController : MonoBehaviour
         
         GSTweenExtends.MoveTo(setButtonPanel, new object[]{"position", new Vector3(-1900, -1438, 38),"time",0.5f});
 
-        GameObject cb = GameObject.Find("Lifebg");
-        GSTweenExtends.ScaleTo(cb, new object[]{
+        GSTweenExtends.ScaleTo(GameObject.Find("Lifebg"), new object[]{
 			"scale",new Vector3(81f,81f,1f),
 			"time",0.7f,
 			"LoopType",iTween.LoopType.pingPong,
@@ -341,8 +339,7 @@ public class UIController : MonoBehaviour
     }
 
     public void ShowSetButtonPanel() {
-        GameObject setbtn = GameObject.Find("Bottom_Left");
-        GSTweenExtends.MoveTo(setButtonPanel,new object[]{"position",setbtn.transform.localPosition,"time",1f});
+        GSTweenExtends.MoveTo(setButtonPanel,new object[]{"position",GameObject.Find("Bottom_Left").transform.localPosition,"time",1f});
 
         GSTweenExtends.ScaleTo(setButton,new object[]{
 			"scale",new Vector3(4.6f,4.6f,5f),
@@ -931,7 +928,7 @@ public class UIController : MonoBehaviour
             curLevelLastPos = level.transform.position;
 
 
-            GameObject _effect = (GameObject)GameObject.Instantiate(levelOpenEffect, levelOpenEffectObj.transform.position, levelOpenEffect.transform.rotation);
+            GameObject _effect = GameObject.Instantiate(levelOpenEffect, levelOpenEffectObj.transform.position, levelOpenEffect.transform.rotation);
             _effect.transform.parent = levelOpenEffectObj.transform;
             _effect.transform.localScale = levelOpenEffect.transform.localScale;
             _effect.transform.localRotation = levelOpenEffect.transform.localRotation;
@@ -969,7 +966,7 @@ public class UIController : MonoBehaviour
     private void _Next() {
         //播放特效
 
-        GameObject levelEffect = (GameObject)GameObject.Instantiate(levelEffectObj, player.transform.position, Quaternion.identity);
+        GameObject levelEffect = GameObject.Instantiate(levelEffectObj, player.transform.position, Quaternion.identity);
         levelEffect.transform.eulerAngles = new Vector3(55, 0, 0);
         levelEffect.transform.parent = Level1Panel.transform;
         levelEffect.transform.localScale = new Vector3(15, 15, 15);
