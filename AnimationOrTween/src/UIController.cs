@@ -599,8 +599,6 @@ public class UIController : MonoBehaviour
 
     void parsexml(int boardNumber)
     {
-        string errorString = string.Empty;
-
         // Each level's data is read from Resources/Data/<number>.
         TextAsset tAsset = (TextAsset)Resources.Load("Data/" + boardNumber.ToString());
         if (tAsset == null)
@@ -876,7 +874,6 @@ public class UIController : MonoBehaviour
         // the map does not replay the walk.
         if (playerNow < targetSlot)
         {
-            GameObject level = GameObject.Find("Level0");
             Vector3 slotPos = player_Pos._arr[targetSlot];
 
             levelMove(slotPos.x - 18, slotPos.y - 22.5f, 0);
@@ -904,8 +901,6 @@ public class UIController : MonoBehaviour
     private void Next_Levels(int tmp_num)
     {
         sound_Move.GetComponent<AudioSource>().Stop();
-
-        int palyerPos = PlayerPrefs.GetInt("player_now");
 
         
         //生成新的关卡
