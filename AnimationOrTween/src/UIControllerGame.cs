@@ -17,7 +17,7 @@ public class UIControllerGame : MonoBehaviour {
 	//排行榜
 	public Transform _PaiHangBang;
 
-	Vector3 _v3 = new Vector3 (94, 94, 1);
+	Vector3 starScale = new Vector3 (94, 94, 1);
 	private List<rankData> rankList = new List<rankData>();
 	
 	private struct rankData{
@@ -94,7 +94,7 @@ public class UIControllerGame : MonoBehaviour {
 
 	List<string> new_spSprite = new List<string>();
 
-	string _spLabel = string.Empty;
+	string spSpriteName = string.Empty;
 
 	public GameObject renwuButton;
 
@@ -212,18 +212,18 @@ public class UIControllerGame : MonoBehaviour {
 				int score =  int.Parse(jd_item["score"].ToString());
 				if(i<50)
 				{
-					GameObject rankItem1 =UnityEngine.Object.Instantiate(rankItem) as GameObject;
-					rankItem1.transform.parent = rankPerant;
-					rankItem1.transform.localPosition = Vector3.zero;
-					rankItem1.transform.localScale = Vector3.one;
-					rankItem1.GetComponent<ItemHandler>().addItem(rank,nickname,score,null,true);
+					GameObject rankRow =UnityEngine.Object.Instantiate(rankItem) as GameObject;
+					rankRow.transform.parent = rankPerant;
+					rankRow.transform.localPosition = Vector3.zero;
+					rankRow.transform.localScale = Vector3.one;
+					rankRow.GetComponent<ItemHandler>().addItem(rank,nickname,score,null,true);
 				}else{
-					rankData rank_d;
-					rank_d = new rankData();
-					rank_d.name = nickname;
-					rank_d.rank = rank;
-					rank_d.score = score;
-					rankList.Add(rank_d);
+					rankData entry;
+					entry = new rankData();
+					entry.name = nickname;
+					entry.rank = rank;
+					entry.score = score;
+					rankList.Add(entry);
 				}
 				i++;
 			}
@@ -238,11 +238,11 @@ public class UIControllerGame : MonoBehaviour {
 	{
 		for(int i=0;i<rankList.Count;i++)
 		{
-			GameObject rankItem1 =UnityEngine.Object.Instantiate(rankItem) as GameObject;
-			rankItem1.transform.parent = rankPerant;
-			rankItem1.transform.localPosition = Vector3.zero;
-			rankItem1.transform.localScale = Vector3.one;
-			rankItem1.GetComponent<ItemHandler>().addItem(rankList[i].rank,rankList[i].name,rankList[i].score,null,true);
+			GameObject rankRow =UnityEngine.Object.Instantiate(rankItem) as GameObject;
+			rankRow.transform.parent = rankPerant;
+			rankRow.transform.localPosition = Vector3.zero;
+			rankRow.transform.localScale = Vector3.one;
+			rankRow.GetComponent<ItemHandler>().addItem(rankList[i].rank,rankList[i].name,rankList[i].score,null,true);
 		}
 		
 		if(rankList.Count>0)
@@ -634,13 +634,13 @@ public class UIControllerGame : MonoBehaviour {
 	int countScore(){
 		int maxLevel = PlayerPrefs.GetInt("LevelOK");
 
-		int _s = 0;
+		int total = 0;
 
 		for(int i =1; i< maxLevel+1; i++){
-			_s +=  PlayerPrefs.GetInt((i).ToString());
+			total +=  PlayerPrefs.GetInt((i).ToString());
 		}
 
-		return _s;
+		return total;
 	}
 
 	public void move_ToolPanel(){
@@ -695,14 +695,14 @@ public class UIControllerGame : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This is the end of the one-star chain. The star pops to _v3, and starOver runs after 0.8 s,
+	/// This is the end of the one-star chain. The star pops to starScale, and starOver runs after 0.8 s,
 	/// once the bounce has settled.
 	/// </summary>
 	void tmp_Show(){
 
 		Star_Copper.GetComponent<AudioSource>().Play();
 
-		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 
 		Effect_Copper.GetComponent<ParticleSystem>().Play();
 		
@@ -719,7 +719,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		Star_Copper.GetComponent<AudioSource>().Play();
 		
-		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 		
 		args = new Hashtable();
 		args.Add("scale", destination);
@@ -739,7 +739,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		Star_Gold.GetComponent<AudioSource>().Play();
 		
-		iTween.ScaleTo(Star_Gold, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Gold, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 
 
 		Effect_Gold.GetComponent<ParticleSystem>().Play();
@@ -757,7 +757,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		Star_Copper.GetComponent<AudioSource>().Play();
 		
-		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Copper, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 
 		Effect_Copper.GetComponent<ParticleSystem>().Play();
 		
@@ -777,7 +777,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		Star_Gold.GetComponent<AudioSource>().Play();
 		
-		iTween.ScaleTo(Star_Gold, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Gold, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 
 		Effect_Gold.GetComponent<ParticleSystem>().Play();
 
@@ -797,7 +797,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		Star_Silver.GetComponent<AudioSource>().Play();
 		
-		iTween.ScaleTo(Star_Silver, iTween.Hash("scale",_v3,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo(Star_Silver, iTween.Hash("scale",starScale,"time",0.3f,"delay",0.01f,"EaseType",iTween.EaseType.linear));
 
 		Effect_Silver.GetComponent<ParticleSystem>().Play();
 		
@@ -816,7 +816,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		if(Dialogue_arr.Contains(myglobal.loadBoardNum))
 		{
-			_Dialogue();
+			showDialogue();
 		}else{
 
 		NextButton.GetComponent<Collider>().enabled = true;
@@ -825,7 +825,7 @@ public class UIControllerGame : MonoBehaviour {
 		}
 	}
 
-	void _Dialogue(){
+	void showDialogue(){
 		DialoguePanel.SetActive(true);
 	}
 
@@ -838,15 +838,15 @@ public class UIControllerGame : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replays the sound and particles of each earned star, 0.2 s apart. The _num argument is the
+	/// Replays the sound and particles of each earned star, 0.2 s apart. The starCount argument is the
 	/// number of stars earned (1 to 3).
 	/// </summary>
-	void again_star(int _num){
+	void again_star(int starCount){
 		Invoke("again_star_zero",0.2f);
 		
-        if(_num == 2){
+        if(starCount == 2){
 			Invoke("again_star_one",0.4f);
-		}else if(_num == 3){
+		}else if(starCount == 3){
 			Invoke("again_star_one",0.4f);
 			Invoke("again_star_two",0.6f);
 		}
@@ -1142,7 +1142,7 @@ public class UIControllerGame : MonoBehaviour {
 
 		renwuButton.SetActive(false);
 		
-		__over();
+		endIntro();
 		
 		if(myglobal.loadBoardNum == 1){
 			board.teach();
@@ -1154,7 +1154,7 @@ public class UIControllerGame : MonoBehaviour {
 	/// Ends the intro: the board is unlocked, the banner and task button are destroyed, and the
 	/// buttons are re-enabled. UnloadUnusedAssets then frees the destroyed objects' assets.
 	/// </summary>
-	private void __over(){
+	private void endIntro(){
 		
 		board.slideDownFlag++;
 
@@ -1224,7 +1224,7 @@ public class UIControllerGame : MonoBehaviour {
 
 	void parsexml(){
 
-		string value0 = string.Empty;
+		string elementText = string.Empty;
 
 		// Loads the XML resource holding the goal text and icon name for each level in
 		// new_Element.
@@ -1251,94 +1251,94 @@ public class UIControllerGame : MonoBehaviour {
 				switch(xe.Name)
 				{
 				case "L2":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L6":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L11":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L18":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L21":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L25":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L51":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L66":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L81":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				case "L96":
-					value0 = xe.GetAttribute("data");
+					elementText = xe.GetAttribute("data");
 					
-					_spLabel = xe.GetAttribute("spSprite");
+					spSpriteName = xe.GetAttribute("spSprite");
 					
-					new_Element_list.Add(value0);
+					new_Element_list.Add(elementText);
 					
-					new_spSprite.Add(_spLabel);
+					new_spSprite.Add(spSpriteName);
 					break;
 				}
 			}
