@@ -171,8 +171,7 @@ public class UIControllerGame : MonoBehaviour {
 		case SeverInfo.MsgType.PASS_LEVEL:
 			if(msg.jd!=null)
 			{
-				JsonData jd =  msg.jd;
-				if((int)jd["code"]==1)
+				if((int)msg.jd["code"]==1)
 				{
 					myglobal.GLlogError("发送排行榜请求!!!");
 					this.Request(SeverInfo.MsgType.LEVEL_RANK);
@@ -212,7 +211,7 @@ public class UIControllerGame : MonoBehaviour {
 				int score =  int.Parse(jd_item["score"].ToString());
 				if(i<50)
 				{
-					GameObject rankRow =UnityEngine.Object.Instantiate(rankItem) as GameObject;
+					GameObject rankRow =UnityEngine.Object.Instantiate(rankItem);
 					rankRow.transform.parent = rankPerant;
 					rankRow.transform.localPosition = Vector3.zero;
 					rankRow.transform.localScale = Vector3.one;
@@ -238,7 +237,7 @@ public class UIControllerGame : MonoBehaviour {
 	{
 		for(int i=0;i<rankList.Count;i++)
 		{
-			GameObject rankRow =UnityEngine.Object.Instantiate(rankItem) as GameObject;
+			GameObject rankRow =UnityEngine.Object.Instantiate(rankItem);
 			rankRow.transform.parent = rankPerant;
 			rankRow.transform.localPosition = Vector3.zero;
 			rankRow.transform.localScale = Vector3.one;
