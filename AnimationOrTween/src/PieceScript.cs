@@ -39,7 +39,7 @@ public class PieceScript : MonoBehaviour {
     public int isWrapped_range = 3;
     public int BombMove = 9;
     private float counter;
-    private int[] _arr;
+    private int[] swapInfo;
     public bool mouseDown;
     private bool mouseClick;
     public bool addScore = false;
@@ -99,25 +99,25 @@ public class PieceScript : MonoBehaviour {
     /// Tints a label to match the piece colour. Colours not listed in the switch leave the label
     /// colour unchanged.
     /// </summary>
-    private void changeColor(Transform _text) {
+    private void changeColor(Transform label) {
         switch(_color) {
             case PieceColour.Blue:
-                _text.GetComponent<UILabel>().color = new Color(0f, 0.5019608f, 1);
+                label.GetComponent<UILabel>().color = new Color(0f, 0.5019608f, 1);
                 break;
             case PieceColour.Green:
-                _text.GetComponent<UILabel>().color = new Color(0.2588235f, 0.8392157f, 0.03137255f);
+                label.GetComponent<UILabel>().color = new Color(0.2588235f, 0.8392157f, 0.03137255f);
                 break;
             case PieceColour.Red:
-                _text.GetComponent<UILabel>().color = new Color(1, 0, 0);
+                label.GetComponent<UILabel>().color = new Color(1, 0, 0);
                 break;
             case PieceColour.Orange:
-                _text.GetComponent<UILabel>().color = new Color(1f, 0.5019608f, 0f);
+                label.GetComponent<UILabel>().color = new Color(1f, 0.5019608f, 0f);
                 break;
             case PieceColour.Purple:
-                _text.GetComponent<UILabel>().color = new Color(0.6980392f, 0f, 1f);
+                label.GetComponent<UILabel>().color = new Color(0.6980392f, 0f, 1f);
                 break;
             case PieceColour.Yellow:
-                _text.GetComponent<UILabel>().color = new Color(1f, 0.8980392f, 0f);
+                label.GetComponent<UILabel>().color = new Color(1f, 0.8980392f, 0f);
                 break;
         }
     }
@@ -258,17 +258,17 @@ public class PieceScript : MonoBehaviour {
             // The dragged piece is still in the array at its original cell, so it is fetched from
             // there and sent back. Its tween completion calls finish2, which releases the drag
             // lock.
-            PlayingPiece tmp1 = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
-            if (tmp1 != null) {
-                tmp1.pieceScript._PiecesMoveing = false;
+            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            if (dragged != null) {
+                dragged.pieceScript._PiecesMoveing = false;
                 destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
                 args1.Add("EaseType", iTween.EaseType.linear);
                 args1.Add("oncomplete", "finish2");
-                args1.Add("oncompleteparams", tmp1);
-                iTween.MoveTo(tmp1.pieceScript.gameObject, args1);
+                args1.Add("oncompleteparams", dragged);
+                iTween.MoveTo(dragged.pieceScript.gameObject, args1);
                 // The return sound only plays when the dragged piece was found.
                 GameObject go = GameObject.Find ("sound_back");
                 go.GetComponent<AudioSource> ().Play ();
@@ -344,17 +344,17 @@ public class PieceScript : MonoBehaviour {
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece tmp1 = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
-            if (tmp1 != null) {
-                tmp1.pieceScript._PiecesMoveing = false;
+            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            if (dragged != null) {
+                dragged.pieceScript._PiecesMoveing = false;
                 destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
                 args1.Add("EaseType", iTween.EaseType.linear);
                 args1.Add("oncomplete", "finish2");
-                args1.Add("oncompleteparams", tmp1);
-                iTween.MoveTo(tmp1.pieceScript.gameObject, args1);
+                args1.Add("oncompleteparams", dragged);
+                iTween.MoveTo(dragged.pieceScript.gameObject, args1);
                 GameObject go = GameObject.Find ("sound_back");
                 go.GetComponent<AudioSource> ().Play ();
             }
@@ -429,17 +429,17 @@ public class PieceScript : MonoBehaviour {
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece tmp1 = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
-            if (tmp1 != null) {
-                tmp1.pieceScript._PiecesMoveing = false;
+            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            if (dragged != null) {
+                dragged.pieceScript._PiecesMoveing = false;
                 destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
                 args1.Add("EaseType", iTween.EaseType.linear);
                 args1.Add("oncomplete", "finish2");
-                args1.Add("oncompleteparams", tmp1);
-                iTween.MoveTo(tmp1.pieceScript.gameObject, args1);
+                args1.Add("oncompleteparams", dragged);
+                iTween.MoveTo(dragged.pieceScript.gameObject, args1);
                 GameObject go = GameObject.Find ("sound_back");
                 go.GetComponent<AudioSource> ().Play ();
             }
@@ -513,17 +513,17 @@ public class PieceScript : MonoBehaviour {
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece tmp1 = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
-            if (tmp1 != null) {
-                tmp1.pieceScript._PiecesMoveing = false;
+            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            if (dragged != null) {
+                dragged.pieceScript._PiecesMoveing = false;
                 destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
                 args1.Add("EaseType", iTween.EaseType.linear);
                 args1.Add("oncomplete", "finish2");
-                args1.Add("oncompleteparams", tmp1);
-                iTween.MoveTo(tmp1.pieceScript.gameObject, args1);
+                args1.Add("oncompleteparams", dragged);
+                iTween.MoveTo(dragged.pieceScript.gameObject, args1);
                 GameObject go = GameObject.Find ("sound_back");
                 go.GetComponent<AudioSource> ().Play ();
             }
@@ -533,7 +533,7 @@ public class PieceScript : MonoBehaviour {
     /// Runs when the dragged piece's return tween completes. It clears every dragflag and resets
     /// the shared touch state so a new drag can begin.
     /// </summary>
-    private void finish2(PlayingPiece tmp1){
+    private void finish2(PlayingPiece dragged){
         board_false ();
         OnTouchPiece.mouseState = 0;
         OnTouchPiece.isMoveIng = false;
@@ -581,9 +581,9 @@ public class PieceScript : MonoBehaviour {
     /// </summary>
     private void BombAnimationOver(){
         Board.count_bool = false;
-        var obj = Instantiate((GameObject)FX_Comic_Explosion_2_Medium_KABOOM);
-        obj.transform.localPosition = gameObject.transform.localPosition;
-        obj.layer = 8;
+        var explosion = Instantiate((GameObject)FX_Comic_Explosion_2_Medium_KABOOM);
+        explosion.transform.localPosition = gameObject.transform.localPosition;
+        explosion.layer = 8;
         GameObject go = GameObject.Find ("sound_Bomb");
         go.GetComponent<AudioSource> ().Play ();
         Camera_shake = GameObject.Find ("Main Camera");
@@ -592,7 +592,7 @@ public class PieceScript : MonoBehaviour {
         Handheld.Vibrate ();
         GameObject go1 = GameObject.Find ("board01");
         go1.GetComponent<Board> ().BombTool (_Gp.x, _Gp.y);
-        obj.transform.parent = GameObject.Find("Game").transform;
+        explosion.transform.parent = GameObject.Find("Game").transform;
     }
     /// <summary>
     /// Hover handling. When a piece tool has just been selected, the enlarged scale is cleared on
@@ -615,45 +615,45 @@ public class PieceScript : MonoBehaviour {
         mouseClick = false;
         _Gp = GridPositions.GetGridPosition (new Vector2 (transform.position.x, transform.position.y));
         if (_Gp.y >= 0 && _Gp.y < rows && _Gp.x >= 0 && _Gp.x < columns) {
-            GameObject go2 = GameObject.Find ("board01");
+            GameObject boardObject = GameObject.Find ("board01");
             // Brush preview needs at least one brush in PlayerPrefs and no brush currently in use.
             // The target must be a plain, uncaged piece: not a bomb, king, add-time piece,
             // hexapod, Shale, Vines, Chomper or Null. The piece is enlarged 1.5x in x and y.
-            if (GameController1.openBrush && PlayerPrefs.GetInt ("Brush_num") != 0 && go2.GetComponent<Board> ().useBrush == false && spcl_type == spclType.spTypenull && Board.PlayingPieces [_Gp.x, _Gp.y] != null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isBombPiece == false && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage == false && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isKing == false && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.hexapodPiece && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Vines && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isAddTime == false) {
+            if (GameController1.openBrush && PlayerPrefs.GetInt ("Brush_num") != 0 && boardObject.GetComponent<Board> ().useBrush == false && spcl_type == spclType.spTypenull && Board.PlayingPieces [_Gp.x, _Gp.y] != null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isBombPiece == false && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage == false && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isKing == false && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.hexapodPiece && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Vines && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isAddTime == false) {
                 Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localScale = new Vector3 (Board.candyScale.x * 1.5f, Board.candyScale.y * 1.5f, Board.candyScale.z);
-                GameObject obj = GameObject.Find ("Brush_spr(Clone)");
+                GameObject brushSprite = GameObject.Find ("Brush_spr(Clone)");
                 // The brush sprite is drawn 2 units below the piece centre. z -17 keeps it in
                 // front of the pieces.
-                obj.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y - 2f, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
-                var obj2 = (GameObject)Instantiate (fXFireworks2);
-                obj2.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
-                obj2.transform.localScale = Board.generalScale;
-                obj2.layer = 8;
+                brushSprite.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y - 2f, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
+                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
+                fireworks.transform.localScale = Board.generalScale;
+                fireworks.layer = 8;
             }
 
             // The bomb preview accepts any piece except a hexapod.
             if (GameController1.BombOpen && Board.PlayingPieces [_Gp.x, _Gp.y] != null && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.hexapodPiece) {
                 Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localScale = new Vector3 (Board.candyScale.x * 1.5f, Board.candyScale.y * 1.5f, Board.candyScale.z);
-                GameObject obj = GameObject.Find ("BombSprite(Clone)");
-                obj.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
-                var obj2 = (GameObject)Instantiate (fXFireworks2);
-                obj2.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
-                obj2.transform.localScale = Board.generalScale;
-                obj2.layer = 8;
+                GameObject bombSprite = GameObject.Find ("BombSprite(Clone)");
+                bombSprite.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
+                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
+                fireworks.transform.localScale = Board.generalScale;
+                fireworks.layer = 8;
             }
 
             // The exchange preview is skipped while an exchange is already in use. The frame
             // object may be absent, so it is null-checked.
-            if (GameController1.openExchange && go2.GetComponent<Board> ().useExchange == false && Board.PlayingPieces [_Gp.x, _Gp.y] != null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage == false && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null) {
+            if (GameController1.openExchange && boardObject.GetComponent<Board> ().useExchange == false && Board.PlayingPieces [_Gp.x, _Gp.y] != null && Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.isCage == false && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Shale && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Chomper && Board.PlayingPieces [_Gp.x, _Gp.y].Type != PieceColour.Null) {
                 Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localScale = new Vector3 (Board.candyScale.x * 1.5f, Board.candyScale.y * 1.5f, Board.candyScale.z);
-                GameObject obj = GameObject.Find ("Light_frame");
-                if(obj != null){
-                    obj.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
+                GameObject lightFrame = GameObject.Find ("Light_frame");
+                if(lightFrame != null){
+                    lightFrame.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
                 }
-                var obj2 = (GameObject)Instantiate (fXFireworks2);
-                obj2.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
-                obj2.transform.localScale = Board.generalScale;
-                obj2.layer = 8;
+                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
+                fireworks.transform.localScale = Board.generalScale;
+                fireworks.layer = 8;
             }
         }
 
@@ -911,22 +911,22 @@ public class PieceScript : MonoBehaviour {
                         args.Add("time", 0.18f);
                         args.Add("EaseType", iTween.EaseType.linear);
                         iTween.MoveTo(gameObject, args);
-                        PlayingPiece tmp = Board.PlayingPieces[_Gp.x - 1, _Gp.y];
+                        PlayingPiece partner = Board.PlayingPieces[_Gp.x - 1, _Gp.y];
                         destination = new Vector3(GridPositions.GetVector(_Gp.x, _Gp.y).x, GridPositions.GetVector(_Gp.x, _Gp.y).y, transform.position.z);
-                        _arr = new int[]{_Gp.x, _Gp.y, 1};
+                        swapInfo = new int[]{_Gp.x, _Gp.y, 1};
                         Hashtable args1 = new Hashtable();
                         args1.Add("position", destination);
                         args1.Add("time", 0.18f);
                         args1.Add("EaseType", iTween.EaseType.linear);
                         args1.Add("oncomplete", "finish");
-                        args1.Add("oncompleteparams", _arr);
-                        iTween.MoveTo(tmp.pieceScript.gameObject, args1);
+                        args1.Add("oncompleteparams", swapInfo);
+                        iTween.MoveTo(partner.pieceScript.gameObject, args1);
 
                         // These flags remain set until finish accepts the swap or finish2 ends the
                         // revert.
                         OnTouchPiece.isMoveIng = true;
                         _PiecesMoveing = true;
-                        tmp.pieceScript._PiecesMoveing = true;
+                        partner.pieceScript._PiecesMoveing = true;
 
                         if (upMaterial != null && gameObject.GetComponent<Renderer> ().material != upMaterial) {
                             gameObject.GetComponent<Renderer> ().material = upMaterial;
@@ -956,20 +956,20 @@ public class PieceScript : MonoBehaviour {
                         args.Add("time", 0.18f);
                         args.Add("EaseType", iTween.EaseType.linear);
                         iTween.MoveTo(gameObject, args);
-                        PlayingPiece tmp = Board.PlayingPieces[_Gp.x + 1, _Gp.y];
+                        PlayingPiece partner = Board.PlayingPieces[_Gp.x + 1, _Gp.y];
                         destination = new Vector3(GridPositions.GetVector(_Gp.x, _Gp.y).x, GridPositions.GetVector(_Gp.x, _Gp.y).y, transform.position.z);
-                        _arr = new int[]{_Gp.x, _Gp.y, 2};
+                        swapInfo = new int[]{_Gp.x, _Gp.y, 2};
                         Hashtable args1 = new Hashtable();
                         args1.Add("position", destination);
                         args1.Add("time", 0.18f);
                         args1.Add("EaseType", iTween.EaseType.linear);
                         args1.Add("oncomplete", "finish");
-                        args1.Add("oncompleteparams", _arr);
-                        iTween.MoveTo(tmp.pieceScript.gameObject, args1);
+                        args1.Add("oncompleteparams", swapInfo);
+                        iTween.MoveTo(partner.pieceScript.gameObject, args1);
 
                         OnTouchPiece.isMoveIng = true;
                         _PiecesMoveing = true;
-                        tmp.pieceScript._PiecesMoveing = true;
+                        partner.pieceScript._PiecesMoveing = true;
 
                         if (upMaterial != null && gameObject.GetComponent<Renderer> ().material != upMaterial) {
                             gameObject.GetComponent<Renderer> ().material = upMaterial;
@@ -998,20 +998,20 @@ public class PieceScript : MonoBehaviour {
                         args.Add("time", 0.18f);
                         args.Add("EaseType", iTween.EaseType.linear);
                         iTween.MoveTo(gameObject, args);
-                        PlayingPiece tmp = Board.PlayingPieces[_Gp.x, _Gp.y - 1];
+                        PlayingPiece partner = Board.PlayingPieces[_Gp.x, _Gp.y - 1];
                         destination = new Vector3(GridPositions.GetVector(_Gp.x, _Gp.y).x, GridPositions.GetVector(_Gp.x, _Gp.y).y, transform.position.z);
-                        _arr = new int[]{_Gp.x, _Gp.y, 3};
+                        swapInfo = new int[]{_Gp.x, _Gp.y, 3};
                         Hashtable args1 = new Hashtable();
                         args1.Add("position", destination);
                         args1.Add("time", 0.18f);
                         args1.Add("EaseType", iTween.EaseType.linear);
                         args1.Add("oncomplete", "finish");
-                        args1.Add("oncompleteparams", _arr);
-                        iTween.MoveTo(tmp.pieceScript.gameObject, args1);
+                        args1.Add("oncompleteparams", swapInfo);
+                        iTween.MoveTo(partner.pieceScript.gameObject, args1);
 
                         OnTouchPiece.isMoveIng = true;
                         _PiecesMoveing = true;
-                        tmp.pieceScript._PiecesMoveing = true;
+                        partner.pieceScript._PiecesMoveing = true;
 
                         if (upMaterial != null && gameObject.GetComponent<Renderer> ().material != upMaterial) {
                             gameObject.GetComponent<Renderer> ().material = upMaterial;
@@ -1039,20 +1039,20 @@ public class PieceScript : MonoBehaviour {
                         args.Add("time", 0.18f);
                         args.Add("EaseType", iTween.EaseType.linear);
                         iTween.MoveTo(gameObject, args);
-                        PlayingPiece tmp = Board.PlayingPieces[_Gp.x, _Gp.y + 1];
+                        PlayingPiece partner = Board.PlayingPieces[_Gp.x, _Gp.y + 1];
                         destination = new Vector3(GridPositions.GetVector(_Gp.x, _Gp.y).x, GridPositions.GetVector(_Gp.x, _Gp.y).y, transform.position.z);
-                        _arr = new int[]{_Gp.x, _Gp.y, 4};
+                        swapInfo = new int[]{_Gp.x, _Gp.y, 4};
                         Hashtable args1 = new Hashtable();
                         args1.Add("position", destination);
                         args1.Add("time", 0.18f);
                         args1.Add("EaseType", iTween.EaseType.linear);
                         args1.Add("oncomplete", "finish");
-                        args1.Add("oncompleteparams", _arr);
-                        iTween.MoveTo(tmp.pieceScript.gameObject, args1);
+                        args1.Add("oncompleteparams", swapInfo);
+                        iTween.MoveTo(partner.pieceScript.gameObject, args1);
 
                         OnTouchPiece.isMoveIng = true;
                         _PiecesMoveing = true;
-                        tmp.pieceScript._PiecesMoveing = true;
+                        partner.pieceScript._PiecesMoveing = true;
 
                         if (upMaterial != null && gameObject.GetComponent<Renderer> ().material != upMaterial) {
                             gameObject.GetComponent<Renderer> ().material = upMaterial;
