@@ -581,7 +581,7 @@ public class PieceScript : MonoBehaviour {
     /// </summary>
     private void BombAnimationOver(){
         Board.count_bool = false;
-        var explosion = Instantiate((GameObject)FX_Comic_Explosion_2_Medium_KABOOM);
+        var explosion = Instantiate(FX_Comic_Explosion_2_Medium_KABOOM);
         explosion.transform.localPosition = gameObject.transform.localPosition;
         explosion.layer = 8;
         GameObject go = GameObject.Find ("sound_Bomb");
@@ -590,8 +590,7 @@ public class PieceScript : MonoBehaviour {
         Camera_shake.GetComponent<CameraContrillers>().ShakeOpen = true;
         Camera_shake.GetComponent<CameraContrillers>().Shake();
         Handheld.Vibrate ();
-        GameObject go1 = GameObject.Find ("board01");
-        go1.GetComponent<Board> ().BombTool (_Gp.x, _Gp.y);
+        GameObject.Find ("board01").GetComponent<Board> ().BombTool (_Gp.x, _Gp.y);
         explosion.transform.parent = GameObject.Find("Game").transform;
     }
     /// <summary>
@@ -625,7 +624,7 @@ public class PieceScript : MonoBehaviour {
                 // The brush sprite is drawn 2 units below the piece centre. z -17 keeps it in
                 // front of the pieces.
                 brushSprite.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y - 2f, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
-                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                var fireworks = Instantiate (fXFireworks2);
                 fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
                 fireworks.transform.localScale = Board.generalScale;
                 fireworks.layer = 8;
@@ -636,7 +635,7 @@ public class PieceScript : MonoBehaviour {
                 Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localScale = new Vector3 (Board.candyScale.x * 1.5f, Board.candyScale.y * 1.5f, Board.candyScale.z);
                 GameObject bombSprite = GameObject.Find ("BombSprite(Clone)");
                 bombSprite.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
-                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                var fireworks = Instantiate (fXFireworks2);
                 fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
                 fireworks.transform.localScale = Board.generalScale;
                 fireworks.layer = 8;
@@ -650,7 +649,7 @@ public class PieceScript : MonoBehaviour {
                 if(lightFrame != null){
                     lightFrame.MoveTo (new object[]{ "position", new Vector3 (Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.x, Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition.y, -17), "time", 0.15f, "EaseType", iTween.EaseType.linear });
                 }
-                var fireworks = (GameObject)Instantiate (fXFireworks2);
+                var fireworks = Instantiate (fXFireworks2);
                 fireworks.transform.localPosition = Board.PlayingPieces [_Gp.x, _Gp.y].pieceScript.gameObject.transform.localPosition;
                 fireworks.transform.localScale = Board.generalScale;
                 fireworks.layer = 8;
