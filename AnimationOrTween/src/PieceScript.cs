@@ -827,9 +827,9 @@ public class PieceScript : MonoBehaviour {
         if (Board.levelStyle != LevelType.timepass && Board.MoveNum <= 0) {
             return;
         }
-        // gameStyle must be 0. The dragged piece must not be a blocked or strong tile, Shale,
+        // gameStyle must be Standard. The dragged piece must not be a blocked or strong tile, Shale,
         // Chomper, caged, or marked with a backflag other than ok.
-        if (!Board.PlayerCanMove||(int)Board.Instance.gameStyle !=0 || currentStrenght == TileType.BlockedTile ||currentStrenght == TileType.TodoExtraStrong ||currentStrenght == TileType.TodoStrong||currentStrenght == TileType.TodoSuperStrong||(_Gp.x<columns&&_Gp.x>=0 && _Gp.y<rows && _Gp.y>=0 && Board.PlayingPieces[_Gp.x, _Gp.y] != null && (Board.PlayingPieces[_Gp.x, _Gp.y].Type == PieceColour.Shale || Board.PlayingPieces[_Gp.x,_Gp.y].pieceScript.isCage || Board.PlayingPieces[_Gp.x, _Gp.y].Type == PieceColour.Chomper || Board.PlayingPieces[_Gp.x, _Gp.y].pieceScript.backflag !=BackFlag.ok))) {
+        if (!Board.PlayerCanMove||Board.Instance.gameStyle !=GameStyle.Standard || currentStrenght == TileType.BlockedTile ||currentStrenght == TileType.TodoExtraStrong ||currentStrenght == TileType.TodoStrong||currentStrenght == TileType.TodoSuperStrong||(_Gp.x<columns&&_Gp.x>=0 && _Gp.y<rows && _Gp.y>=0 && Board.PlayingPieces[_Gp.x, _Gp.y] != null && (Board.PlayingPieces[_Gp.x, _Gp.y].Type == PieceColour.Shale || Board.PlayingPieces[_Gp.x,_Gp.y].pieceScript.isCage || Board.PlayingPieces[_Gp.x, _Gp.y].Type == PieceColour.Chomper || Board.PlayingPieces[_Gp.x, _Gp.y].pieceScript.backflag !=BackFlag.ok))) {
             return;
         }
         if (hascollect) {
