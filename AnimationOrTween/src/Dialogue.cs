@@ -27,7 +27,7 @@ public class Dialogue : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		this.parsexml (myglobal.loadBoardNum);
-		this._Dialogue ();
+		this.show_next ();
 	}
 	
 	// Update is called once per frame
@@ -64,13 +64,12 @@ public class Dialogue : MonoBehaviour {
 		}
 		_time = 0;
 	}
-	private void _Dialogue()
+	private void show_next()
 	{
 		// Once every sequence entry has been shown, control returns to MainPanel, which must exist
 		// in the scene.
 		if (sequence_i == sequence_arr.Length) {
-			GameObject mainPanel = GameObject.Find("MainPanel") as GameObject;
-			mainPanel.GetComponent<UIControllerGame>().out_Dialogue();
+			GameObject.Find("MainPanel").GetComponent<UIControllerGame>().out_Dialogue();
 			return;
 		}
 		// A sequence value of 1 picks the king line; any other value picks the monsters line.
@@ -102,7 +101,7 @@ public class Dialogue : MonoBehaviour {
 		_king = false;
 		// Slides the speaker off and immediately shows the next entry, so speakers alternate
 		// without a gap.
-		_Dialogue ();
+		show_next ();
 	}
 
 	private void monsters()
@@ -123,10 +122,10 @@ public class Dialogue : MonoBehaviour {
 		Dialogue_label.transform.localPosition = new Vector3 (-131, -284, -1.29f);
 		Dialogue_label.transform.localScale = new Vector3 (24f, 24f, 1f);
 		_monsters = false;
-		_Dialogue ();
+		show_next ();
 	}
 
-	private void parsexml(int _num)
+	private void parsexml(int level)
 	{
 		string _value = string.Empty;
 		string[] _Split;
@@ -147,13 +146,13 @@ public class Dialogue : MonoBehaviour {
 		XmlNode xn = xmlDoc.SelectSingleNode("datas"); //读取节点内容
 		if (xn != null)
 		{
-			XmlNodeList personList = xn.ChildNodes;
-			foreach (XmlNode xNode in personList)
+			XmlNodeList levelList = xn.ChildNodes;
+			foreach (XmlNode xNode in levelList)
 			{
 				XmlElement xe = (XmlElement)xNode;
 				// Levels are elements named "L" plus the level number; if none match, the arrays
 				// stay empty and the dialogue ends at once.
-				if ((xe.Name == ("L" + _num)))
+				if ((xe.Name == ("L" + level)))
 				{
 					_value = xe.GetAttribute("sequence");
 					// Sequence, King and Monsters are semicolon lists; empty entries are dropped,
