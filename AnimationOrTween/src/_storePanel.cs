@@ -21,10 +21,10 @@ public class _storePanel : MonoBehaviour {
 		fruit_Sprite.SetActive(false);
 		loading.SetActive(false);
 		_UIController = GameObject.Find("MainPanel").GetComponent<UIController>();
-		GameObject soun_ = GameObject.Find("sound_in");
-		if(soun_ != null)
+		GameObject sound = GameObject.Find("sound_in");
+		if(sound != null)
 		{
-			soun_.GetComponent<AudioSource>().Play();
+			sound.GetComponent<AudioSource>().Play();
 		}
 		// Slides from its spawn position to y 26.9 with an overshoot; z -300 keeps it in front of
 		// the board.
@@ -36,21 +36,21 @@ public class _storePanel : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// str must be "Color", "Bottled", "King" or "Life"; any other value leaves the labels and
+	/// item must be "Color", "Bottled", "King" or "Life"; any other value leaves the labels and
 	/// click target as they were.
 	/// </summary>
-	public void init(string str)
+	public void init(string item)
 	{
 		// Looked up again by child name here because init may run before Start.
 		buyLabel = FindChild("buyLabel");
-		GameObject _GameController = GameObject.Find("GameController");
-		if(_GameController != null)
+		GameObject gameController = GameObject.Find("GameController");
+		if(gameController != null)
 		{
 			// Clears the GameController store-click flag so another store request can be made.
-			_GameController.GetComponent<GameController>().isStoreClcik = false;
+			gameController.GetComponent<GameController>().isStoreClcik = false;
 		}
 		loading.SetActive(false);
-		switch(str)
+		switch(item)
         {
 		case "Color":
 			_Sprite.GetComponent<UISprite>().spriteName = "SD005_caisetang";
@@ -102,20 +102,20 @@ public class _storePanel : MonoBehaviour {
 	/// </summary>
 	public void outPanel()
 	{
-		GameObject _life_ = GameObject.Find("buyLifeButton");
-		if(_life_ != null)
+		GameObject lifeButton = GameObject.Find("buyLifeButton");
+		if(lifeButton != null)
 		{
-			_life_.GetComponent<Collider>().enabled = true;
+			lifeButton.GetComponent<Collider>().enabled = true;
 		}
-		GameObject _Out_ = GameObject.Find("OutButton");
-		if(_Out_ != null)
+		GameObject outButton = GameObject.Find("OutButton");
+		if(outButton != null)
 		{
-			_Out_.GetComponent<Collider>().enabled = true;
+			outButton.GetComponent<Collider>().enabled = true;
 		}
-		GameObject _share_ = GameObject.Find("shareButton");
-		if(_share_ != null)
+		GameObject shareButton = GameObject.Find("shareButton");
+		if(shareButton != null)
 		{
-			_share_.GetComponent<Collider>().enabled = true;
+			shareButton.GetComponent<Collider>().enabled = true;
 		}
 		// Destruction waits for the slide-out to finish through the "_destroy" callback.
 		this.gameObject.MoveTo("position", new Vector3(0f, 627f, -300f), "time", 0.3f, "EaseType", iTween.EaseType.linear, "oncomplete", "_destroy", "oncompletetarget", this.gameObject);
