@@ -7,8 +7,8 @@ using UnityEngine;
 public class overTimePanel : MonoBehaviour {
 	
 	private Transform OutButton,_time;
-	private GameObject lift;
-	private UILabel liftLabel;
+	private GameObject leftTime;
+	private UILabel leftTimeLabel;
 
 	public GameObject life_full;
 	private float check_time=0;
@@ -31,11 +31,10 @@ public class overTimePanel : MonoBehaviour {
 		OutButton.ScaleTo("scale", new Vector3(0.72f, 0.78f, 1f), "time", 1F, "Easetype", iTween.EaseType.linear, "Looptype", "PingPong");
 		
 		//游戏完声音
-		GameObject _sound = GameObject.Find("sound_in");
-		_sound.GetComponent<AudioSource>().Play();
+		GameObject.Find("sound_in").GetComponent<AudioSource>().Play();
 		
-		 lift = GameObject.Find("leftTime");
-		 liftLabel = lift.GetComponent<UILabel>();
+		 leftTime = GameObject.Find("leftTime");
+		 leftTimeLabel = leftTime.GetComponent<UILabel>();
 		_timeLabel = _time.GetComponent<UILabel>();
 	}
 	
@@ -60,31 +59,31 @@ public class overTimePanel : MonoBehaviour {
 		
 		// At five or more lives the countdown is hidden and the full-lives marker is shown.
 		// Nothing here reverses that.
-		if(lifeCtrl.getlife()>=5){
+		if(lifeCtrl.getlife()>=lifeCtrl.MAX){
 			_time.SetActive(false);
 			life_full.SetActive(true);
 		}
 		
 		// The countdown text is copied from the leftTime label every frame, so both always show
 		// the same text.
-		_timeLabel.text = liftLabel.text;
+		_timeLabel.text = leftTimeLabel.text;
 		
 		// A new batch of tears is spawned only after every tear from the last batch is gone.
-		GameObject _t = GameObject.Find("Tear(Clone)");
-		if(_t==null){
+		GameObject anyTear = GameObject.Find("Tear(Clone)");
+		if(anyTear==null){
 			// The integer Random.Range excludes its upper bound. That gives 2 or 3 tears, with x
 			// between 30 and 77.
-			int _rad = Random.Range(2,4);
-			for(int i=0;i < _rad;i++){
-				float xx = Random.Range(30,78);
-				float yy = Random.Range(10,12);
+			int tearCount = Random.Range(2,4);
+			for(int i=0;i < tearCount;i++){
+				float x = Random.Range(30,78);
+				float speed = Random.Range(10,12);
 				// The value 10 or 11 divided by 10 gives a speed factor of 1.0 or 1.1.
-				yy/=10;
+				speed/=10;
 				GameObject _tear = (GameObject)Instantiate((GameObject)Resources.Load("Tear"));
 				_tear.transform.parent = GameObject.Find("overTimePanel(Clone)").transform;
 				_tear.transform.localScale = new Vector3(18,34,1);
-				_tear.transform.localPosition = new Vector3(xx,150,-30);
-				_tear.GetComponent<Tear>()._Move(yy);
+				_tear.transform.localPosition = new Vector3(x,150,-30);
+				_tear.GetComponent<Tear>()._Move(speed);
 			}
 		}
 		check_time+=Time.deltaTime;
@@ -93,19 +92,16 @@ public class overTimePanel : MonoBehaviour {
 		if(check_time>=2&&lifeCtrl.getlife()>0){
 			
 			check_time = 0;
-			GameObject Gc = GameObject.Find("GameController");
-			Gc.GetComponent<GameController>().set_button_true();
+			GameObject.Find("GameController").GetComponent<GameController>().set_button_true();
 			GameObject databg = GameObject.Find("Databg");
 			if(databg!=null)
 				databg.SetActive(false);
 			outPanel();
-			GameObject _GC = GameObject.Find("GameController");
-			_GC.GetComponent<GameController>().isClick = false;
+			GameObject.Find("GameController").GetComponent<GameController>().isClick = false;
 		}
 	}
 	
 	public void outPanel(){
-		GameObject Main = GameObject.Find("MainPanel");
 		this.gameObject.MoveTo("position", new Vector3(0, 800, -100), "time", 0.7f, "EaseType", iTween.EaseType.easeInBack, "oncomplete", "destoyPanel", "oncompletetarget", this.gameObject);
 	}
 	
