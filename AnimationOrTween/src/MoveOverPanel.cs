@@ -64,11 +64,11 @@ public class MoveOverPanel : MonoBehaviour {
 			// indexed [column, row].
 			int rows = Board.rows;
 			int columns = Board.columns;
-			int _Num = 0;
+			int iceLeft = 0;
 			for (int i = 0; i < rows; i++) {
 				for (int j = 0; j < columns; j++) {
-					if (Board.gdesc[j, i] == 6 || Board.gdesc[j, i] == 7 || Board.gdesc[j, i] == 8) {	
-						_Num++;
+					if (Board.gdesc[j, i] == GameDesc.IceOne || Board.gdesc[j, i] == GameDesc.IceTwo || Board.gdesc[j, i] == GameDesc.IceThree) {	
+						iceLeft++;
 					}
 				}
 			}
@@ -76,7 +76,7 @@ public class MoveOverPanel : MonoBehaviour {
             ScoreLabel.text = ScoresManager.CurrentPoints + "/" + Board.targetScore[0];
             OneLabel.transform.localPosition = new Vector3(-4.9f, 94.132f, -2f);
             OneExplain.transform.localPosition = new Vector3(-34.35f, 94.132f, -2f);
-            OneLabel.text = (board.IceNum - _Num) + "/" + board.IceNum.ToString();
+            OneLabel.text = (board.IceNum - iceLeft) + "/" + board.IceNum.ToString();
             OneExplain.spriteName = "bing2";
 			GSExtends.SetActive(TwoLabel, false);
 			GSExtends.SetActive(TwoExplain, false);
@@ -118,10 +118,10 @@ public class MoveOverPanel : MonoBehaviour {
         }
         SeverInfo.MsgData _msg = new SeverInfo.MsgData();
         _msg.type = SeverInfo.MsgType.PROPS_DEDUCT;
-        _msg.props_id = 2101706;
+        _msg.props_id = SeverInfo.MsgProps.addMove;
         _msg.num = 1;
-        _msg.msg = 2101706;
-        ZalvaNo.MsgDispatch.SendMsg(1, _msg, false);
+        _msg.msg = SeverInfo.MsgProps.addMove;
+        ZalvaNo.MsgDispatch.SendMsg(SeverInfo.SEND_LOCAL_MSG, _msg, false);
     }
 
     void awardAddMoveNum()
