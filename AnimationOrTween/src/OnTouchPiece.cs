@@ -1,6 +1,6 @@
 /*
  * Turns a drag into a piece move: the press stores the world start point, and each held or release
- * frame converts the current point and calls Count, which finds the piece under the start point
+ * frame converts the current point and calls MovePiece, which finds the piece under the start point
  * and hands it an offset snapped to one axis. Input is ignored while a chomper, move, reward,
  * effect, fall or unfinished UI bar is active, or while any piece is wrapped or colored.
  */
@@ -14,7 +14,7 @@ public class OnTouchPiece : MonoBehaviour
     public static bool isMoveIng;
     float time;
     PieceScript firstPiece;
-    GridPoint _Gp;
+    GridPoint firstPoint;
     public Board board;
     public UIControllerGame UIController;
 
@@ -28,7 +28,7 @@ public class OnTouchPiece : MonoBehaviour
     }
     /// <summary>
     /// 0 idle, 2 held, 3 released; the press frame also sees GetMouseButton, so it reaches 2 at
-    /// once, and only 2 and 3 call Count, with 3 resetting to 0.
+    /// once, and only 2 and 3 call MovePiece, with 3 resetting to 0.
     /// </summary>
     public static int mouseState = 0;
     // Update is called once per frame
@@ -82,7 +82,7 @@ public class OnTouchPiece : MonoBehaviour
             // Overwrites the screen point with its world position, the same space as
             // mousePosition.
             currentPosition = Camera.main.ScreenToWorldPoint(currentPosition);
-            Count();
+            MovePiece();
             if (mouseState == 3)
             {
                 mouseState = 0;
@@ -90,13 +90,13 @@ public class OnTouchPiece : MonoBehaviour
         }
     }
 
-	void Count()
+	void MovePiece()
     {
-        GridPoint Gp = GridPositions.GetGridPosition(new Vector2(mousePosition.x, mousePosition.y));
-        if (((Gp.x < Board.columns) && (Gp.x >= 0)) && ((Gp.y < Board.rows) && (Gp.y >= 0)) && (Board.PlayingPieces[Gp.x, Gp.y] != null))
+        GridPoint point = GridPositions.GetGridPosition(new Vector2(mousePosition.x, mousePosition.y));
+        if (((point.x < Board.columns) && (point.x >= 0)) && ((point.y < Board.rows) && (point.y >= 0)) && (Board.PlayingPieces[point.x, point.y] != null))
         {
-            _Gp = Gp;
-            firstPiece = Board.PlayingPieces[Gp.x, Gp.y].pieceScript;
+            firstPoint = point;
+            firstPiece = Board.PlayingPieces[point.x, point.y].pieceScript;
         }
         if (firstPiece != null)
         {
@@ -107,7 +107,7 @@ public class OnTouchPiece : MonoBehaviour
                 offset.y = 0;
             if (offset.x * offset.x < offset.y * offset.y)
                 offset.x = 0;
-            firstPiece.Move(_Gp, offset);
+            firstPiece.Move(firstPoint, offset);
 
             if (isMoveIng)
             {
