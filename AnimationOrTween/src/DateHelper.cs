@@ -48,28 +48,26 @@ public class DateHelper : MonoBehaviour {
 	/// <summary>
 	/// 得到某年(周)
 	/// </summary>
-	public static int GetYearWeekCount(int strYear)   
+	public static int GetYearWeekCount(int year)   
 	{ 
-		System.DateTime d = System.DateTime.Parse(strYear.ToString()+"-01-01");
+		System.DateTime d = System.DateTime.Parse(year.ToString()+"-01-01");
 		int weeknow = Convert.ToInt32(d.DayOfWeek);
 		//判断如果这一年的第一天是周一，则加上以前几年零星的天数，就是今年的总天数了
 		//比如2004年的总天数是366天，这一年的周数是52周多两天    
 		if(weeknow==1) 
 		{   
-			int dayOfWeek =   d.AddYears(1).AddDays(-1).DayOfYear;               
+			int daysInYear =   d.AddYears(1).AddDays(-1).DayOfYear;               
 			// With January 1 a Monday in a 365-day year, 365 / 7 + 1 gives 53.
-			int weekOfYear = dayOfWeek/7+1; 
-			return weekOfYear;
+			return daysInYear/7+1; 
 		}
 		else   
 		{    
 			//如果这一年的第一天不是周一，则不到周日就到年底了，总周数就要加1：
 
-			int dayOfWeek = d.AddYears(1).AddDays(-1).DayOfYear;   
+			int daysInYear = d.AddYears(1).AddDays(-1).DayOfYear;   
 			// The days before January 1 in its week are added, so a last week is counted only
 			// when days are left over: 365 days from a Tuesday give 53.
-			int weekOfYear = (dayOfWeek + DateOfWeek(d) - 1 + 6)/7;        
-			return weekOfYear;
+			return (daysInYear + DateOfWeek(d) - 1 + 6)/7;        
 		}  
 	}
 	
