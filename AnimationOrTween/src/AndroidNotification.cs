@@ -36,7 +36,7 @@ public class AndroidNotification : MonoBehaviour
 				{
 					SendLocalNottification(NotificationMode.one_lift,timeleft);
 				}
-                timeleft = timeleft+10;
+                timeleft = timeleft+lifeCtrl.LIFE_TIME;
            	 
        		 }
 		}
