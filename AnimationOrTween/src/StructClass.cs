@@ -19,11 +19,11 @@ class PlayingPiece {
 	private PieceScript ps; //A very fast version of the object's main script
 	
 	//Constructor
-	internal PlayingPiece(GameObject obj, PieceColour planet) {
+	internal PlayingPiece(GameObject obj, PieceColour colour) {
 		// Assigning through the property rather than the field means the PieceScript is cached
 		// too.
 		Piece = obj; //Set the object
-        Type = planet; //Set the colour
+        Type = colour; //Set the colour
 	}
 	
 	//Set and get the object, nothing special here
