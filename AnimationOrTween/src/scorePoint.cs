@@ -63,15 +63,15 @@ public class scorePoint {
         this.count += addcount;
     }
     public void addpoint(int x, int y) {
-        GridPoint temp = new GridPoint();
-        temp.x = x;
-        temp.y = y;
+        GridPoint cell = new GridPoint();
+        cell.x = x;
+        cell.y = y;
         // Contains uses GridPoint.Equals, which compares x and y, so a cell already in the group
         // is not added twice.
-        if (this.lgp.Contains(temp)) {
+        if (this.lgp.Contains(cell)) {
             return;
         }
-        this.lgp.Add(temp);
+        this.lgp.Add(cell);
     }
 
     public void clear() {
