@@ -19,7 +19,7 @@ public class toolButton : MonoBehaviour {
 		ButtonBg = FindChild("Background");
 		NumSprite = FindChild("NumSprite");
 		Num = FindChild("Num");
-		_names();
+		showBooster();
 	}
 	void OnClick(){
 		if(isOpen){
@@ -83,7 +83,7 @@ public class toolButton : MonoBehaviour {
 				break;
 		}
 	}
-	void _names(){
+	void showBooster(){
 		switch (_name) {
 			case 1:
 				ButtonBg.GetComponent<UISprite>().spriteName = "Bomb";
