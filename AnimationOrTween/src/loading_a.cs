@@ -37,11 +37,11 @@ public class loading_a : MonoBehaviour {
 			// status stays at 6 after purple, which matches no case, so the sequence plays only
 			// once.
 			status = status > 5 ? 6 : status;
-			changeAm();
+			bounceCandy();
 			_time = 0;
 		}
 	}
-	void changeAm()
+	void bounceCandy()
 	{
 		switch(status)
 		{
@@ -67,15 +67,13 @@ public class loading_a : MonoBehaviour {
 	}
 	void Begin(GameObject obj)
 	{
-		Transform now =  obj.transform;
 		// Back is called on this component with the candy as a parameter to move it back down by
 		// Move_y.
-		iTween.MoveTo(obj, iTween.Hash("position", now.localPosition + new Vector3(0,Move_y,0), "time", MoveTime, "EaseType", iTween.EaseType.linear, "islocal",true,"oncomplete","Back","oncompleteparams",obj, "oncompletetarget", gameObject));
+		iTween.MoveTo(obj, iTween.Hash("position", obj.transform.localPosition + new Vector3(0,Move_y,0), "time", MoveTime, "EaseType", iTween.EaseType.linear, "islocal",true,"oncomplete","Back","oncompleteparams",obj, "oncompletetarget", gameObject));
 	}
 	void Back(GameObject obj)
 	{
-		Transform now =  obj.transform;
-		iTween.MoveTo(obj, iTween.Hash("position", now.localPosition + new Vector3(0,-Move_y,0), "time", MoveTime, "EaseType", iTween.EaseType.linear, "islocal",true));
+		iTween.MoveTo(obj, iTween.Hash("position", obj.transform.localPosition + new Vector3(0,-Move_y,0), "time", MoveTime, "EaseType", iTween.EaseType.linear, "islocal",true));
 		if(obj.name == Purple.name)
 		{
 			StartCoroutine("wait");
