@@ -1,6 +1,6 @@
 /*
  * Snaps a paged panel to whole cells. OnPress picks a target page from the swipe and clamps it to
- * the range 1..num. Update eases the clip-range x toward index*cellWidth and the panel toward
+ * the range 1..lastPage. Update eases the clip-range x toward index*cellWidth and the panel toward
  * -index*cellWidth, and stops once they are within 3 units. isDown pauses the easing while pressed
  * and after arrival, and index 0 disables it. Presses are ignored while Stata is nonzero.
  */
@@ -12,7 +12,7 @@ public class OnUIDrag : MonoBehaviour {
 
     public UIPanel panel;
 
-    int num = 3;
+    int lastPage = 3;
 
     float cellWidth;
 
@@ -26,7 +26,7 @@ public class OnUIDrag : MonoBehaviour {
         // The cell width is scaled by the local x scale. For example, a 200 cell at scale 0.5
         // gives 100.
         cellWidth = GetComponent<UIGrid>().cellWidth * transform.localScale.x;
-        num = transform.childCount - 2;
+        lastPage = transform.childCount - 2;
 	}
 	
 	// Update is called once per frame
@@ -67,9 +67,9 @@ public class OnUIDrag : MonoBehaviour {
                 index = (int)((panel.clipRange.x + cellWidth / 2f) / cellWidth);
             }
 
-            if (index > num)
+            if (index > lastPage)
             {
-                index = num;
+                index = lastPage;
             }
             else if (index < 1)
             {
