@@ -122,7 +122,7 @@ public class GetNetWorkTime : MonoBehaviour
    	/// <summary>
    	/// Writes each table entry to the log as key--&gt;value.
    	/// </summary>
-   	static void check(){
+   	static void logTime(){
 		foreach( DictionaryEntry Item in time ){
 			Debug.Log( Item.Key + "-->" + Item.Value );	
 		}
