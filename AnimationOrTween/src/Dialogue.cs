@@ -160,9 +160,9 @@ public class Dialogue : MonoBehaviour {
 					_Split = _value.Split(new char[]{';'},System.StringSplitOptions.RemoveEmptyEntries);
 					sequence_arr = new int[_Split.Length];
 					int j = 0;
-					foreach(string i in _Split)
+					foreach(string entry in _Split)
 					{
-						sequence_arr[j] = int.Parse(i);
+						sequence_arr[j] = int.Parse(entry);
 						j += 1;
 					}
 
