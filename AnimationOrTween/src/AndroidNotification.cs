@@ -21,11 +21,11 @@ public class AndroidNotification : MonoBehaviour
     private void Count()
     {
    	    Debug.Log ("Send");
-   	    int counterlife = lifeCtrl.getlife ();
+   	    int life = lifeCtrl.getlife ();
         float timeleft = lifeCtrl.getleftTime ();
         if (timeleft >= 0)
         {
-   	        for (int i = counterlife; i < maxLift; i++)
+   	        for (int i = life; i < maxLift; i++)
    	        {
               	 
 				if (i == maxLift - 1)
