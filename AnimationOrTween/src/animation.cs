@@ -26,7 +26,7 @@ public class animation : MonoBehaviour {
 	public UIPanel Dar_UIPanel;
 	bool _stop = false;
 	public GameObject MainPanel;
-	UISprite MainPanel_UIPanel;
+	UISprite MainPanel_UISprite;
 	public UIPanel bg_Panel;
 	public GameObject Dialogue_Label;
 	public GameObject WhiteBg;
@@ -60,7 +60,7 @@ public class animation : MonoBehaviour {
 		logo_clipX = -532.6f;
 		Dar_UIPanel = Dar_Panel.GetComponent<UIPanel>();
 		logo_Panel = logo.GetComponent<UIPanel>();
-		MainPanel_UIPanel = MainPanel.GetComponent<UISprite>();
+		MainPanel_UISprite = MainPanel.GetComponent<UISprite>();
 		bg4_Pieces_UIPanel = bg4_Pieces.GetComponent<UIPanel>();
 		parsexml();
 		bg_sound.GetComponent<AudioSource>().Play();
@@ -188,7 +188,7 @@ public class animation : MonoBehaviour {
 		}
 		if(bg4_as)
 		{
-			if(MainPanel_UIPanel.alpha >= 0.9f)
+			if(MainPanel_UISprite.alpha >= 0.9f)
 			{
 				bg4_as = false;
 			}
@@ -229,13 +229,13 @@ public class animation : MonoBehaviour {
 	{
 		// "in" fades the main panel cover out so the scene shows; otherwise it fades back in,
 		// covering it.
-		if(alpha_str == "in" && MainPanel_UIPanel.alpha > 0)
+		if(alpha_str == "in" && MainPanel_UISprite.alpha > 0)
 		{
-			MainPanel_UIPanel.alpha -= 0.006f;
+			MainPanel_UISprite.alpha -= 0.006f;
 		}
-		else if(MainPanel_UIPanel.alpha < 1f)
+		else if(MainPanel_UISprite.alpha < 1f)
 		{
-			MainPanel_UIPanel.alpha += 0.005f;
+			MainPanel_UISprite.alpha += 0.005f;
 			if(bg_i == 3)
 			{
 				bg4_Pieces_UIPanel.SetActive(false);
@@ -251,7 +251,7 @@ public class animation : MonoBehaviour {
 	{
 		star.SetActive(true);
 		bg_Panel.GetComponent<UIPanel>().alpha = 0;
-		MainPanel_UIPanel.alpha = 0;
+		MainPanel_UISprite.alpha = 0;
 		// Star path waypoints: iTween follows them in order over 3.5 s, then calls showWhite.
 		Vector3[] path = new Vector3[]{new Vector3(-0.529653f, -0.8643932f, 0f),new Vector3(0.7950436f, -0.2849699f, 0f),new Vector3(0.6889801f, 0.4665989f, 0f),new Vector3(-0.06779557f, 0.554133f, 0f),new Vector3(-0.6437283f, 0f, 0f),new Vector3(-0.03090882f, -0.5127039f, 0f),new Vector3(0.6737746f, -0.1373581f, 0f),new Vector3(0.3773207f, 0.413747f, 0f),new Vector3(0.001801193f, 0.2755694f, 0f),new Vector3(0.1321832f, 0.00312826f, 0f),};
 		iTween.MoveTo(star,iTween.Hash("path",path,"movetopath",true,"time",3.5f,"easetype","linear","oncomplete","showWhite","oncompletetarget",gameObject));
