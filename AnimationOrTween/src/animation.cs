@@ -53,7 +53,7 @@ public class animation : MonoBehaviour {
 	public GameObject Down;
 	public GameObject Up;
 	UIPanel logo_Panel;
-	string _str = string.Empty;
+	string dar_alpha_str = string.Empty;
 	
 	
 	void Start () {
@@ -193,29 +193,29 @@ public class animation : MonoBehaviour {
 				bg4_as = false;
 			}
 		}
-		if(ap)
+		if(dar_fading)
 		{
-			if(_str == "in")
+			if(dar_alpha_str == "in")
 			{
 				Dar_UIPanel.alpha += 0.06f;
 				if(Dar_UIPanel.alpha >= 1)
 				{
-					_str = string.Empty;
-					ap = false;
+					dar_alpha_str = string.Empty;
+					dar_fading = false;
 				}
 			}
-			else if(_str == "out")
+			else if(dar_alpha_str == "out")
 			{
 				Dar_UIPanel.alpha -= 0.06f;
 				if(Dar_UIPanel.alpha <= 0)
 				{
-					_str = string.Empty;
-					ap = false;
+					dar_alpha_str = string.Empty;
+					dar_fading = false;
 				}
 			}
 		}
 	}
-	bool ap = false;
+	bool dar_fading = false;
 	/// <summary>
 	/// A new TypewriterEffect each time restarts the typing; Update destroys the old one first.
 	/// </summary>
@@ -296,8 +296,8 @@ public class animation : MonoBehaviour {
 	void re_loading()
 	{
 		Dar_Spr.SetActive(true);
-		ap = true;
-		_str = "in";
+		dar_fading = true;
+		dar_alpha_str = "in";
 	}
 	void out_loading()
 	{
@@ -306,8 +306,8 @@ public class animation : MonoBehaviour {
 	void outPanel()
 	{
 		Dar_Spr.SetActive(false);
-		ap = true;
-		_str = "out";
+		dar_fading = true;
+		dar_alpha_str = "out";
 	}
 	void bg2_Active()
 	{
