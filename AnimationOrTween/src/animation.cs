@@ -328,18 +328,18 @@ public class animation : MonoBehaviour {
 	{
 		string temp=string.Empty;
 		string[] arr;
-		TextAsset _board=(TextAsset)Resources.Load("Data/animation");
-		// Only logged; a missing file still throws on _board.text.
-		if(_board==null)
+		TextAsset _xml=(TextAsset)Resources.Load("Data/animation");
+		// Only logged; a missing file still throws on _xml.text.
+		if(_xml==null)
 		{
 			Debug.LogError("Failed to load the board file!");
 		}
-		System.IO.StringReader str=new System.IO.StringReader(_board.text);
+		System.IO.StringReader reader=new System.IO.StringReader(_xml.text);
 		// 创建xml文档
 		System.Xml.XmlDocument xmldoc =new System.Xml.XmlDocument();
 		// No resolver, so external entities and DTDs in the file are not fetched.
 		xmldoc.XmlResolver = null;
-		xmldoc.Load(str);
+		xmldoc.Load(reader);
 		System.Xml.XmlNode root=xmldoc.SelectSingleNode("datas");
 		if(root!=null)
 		{
@@ -366,7 +366,7 @@ public class animation : MonoBehaviour {
 				
 			}
 		}
-		_board = null;
-		str = null;
+		_xml = null;
+		reader = null;
 	}
 }
