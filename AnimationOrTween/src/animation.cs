@@ -255,16 +255,14 @@ public class animation : MonoBehaviour {
 		// Star path waypoints: iTween follows them in order over 3.5 s, then calls showWhite.
 		Vector3[] path = new Vector3[]{new Vector3(-0.529653f, -0.8643932f, 0f),new Vector3(0.7950436f, -0.2849699f, 0f),new Vector3(0.6889801f, 0.4665989f, 0f),new Vector3(-0.06779557f, 0.554133f, 0f),new Vector3(-0.6437283f, 0f, 0f),new Vector3(-0.03090882f, -0.5127039f, 0f),new Vector3(0.6737746f, -0.1373581f, 0f),new Vector3(0.3773207f, 0.413747f, 0f),new Vector3(0.001801193f, 0.2755694f, 0f),new Vector3(0.1321832f, 0.00312826f, 0f),};
 		iTween.MoveTo(star,iTween.Hash("path",path,"movetopath",true,"time",3.5f,"easetype","linear","oncomplete","showWhite","oncompletetarget",gameObject));
-		GameObject sound2 = GameObject.Find("sound2");
-		sound2.GetComponent<AudioSource>().Play();
+		GameObject.Find("sound2").GetComponent<AudioSource>().Play();
 	}
 	//闪过后出现白色背景及其logo
 	void showWhite()
 	{
 		show_White = true;
 		Destroy(star);
-		GameObject sound2 = GameObject.Find("sound2");
-		sound2.GetComponent<AudioSource>().Stop();
+		GameObject.Find("sound2").GetComponent<AudioSource>().Stop();
 		Invoke("showlogo",0.5f);
 	}
 	void showlogo()
@@ -320,8 +318,7 @@ public class animation : MonoBehaviour {
 	void bg4_Pieces_()
 	{
 		bg4_Pieces_UIPanel.SetActive(true);
-		GameObject _sound = GameObject.Find("sound3");
-		_sound.GetComponent<AudioSource>().Play();
+		GameObject.Find("sound3").GetComponent<AudioSource>().Play();
 	}
 	//xml
 	void parsexml()
