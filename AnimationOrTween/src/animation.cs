@@ -280,13 +280,13 @@ public class animation : MonoBehaviour {
 		{
 			myglobal.loadScenes = 0;
 			Map_loading.waitSecond = 0;
-			Application.LoadLevelAsync(3);
+			Application.LoadLevelAsync(Scenes.loadMap);
 		}
 		else
 		{
 			myglobal.loadScenes = myglobal.fromScenes;
 			Map_loading.waitSecond = 0;
-			Application.LoadLevelAsync(3);
+			Application.LoadLevelAsync(Scenes.loadMap);
 		}
 	
 	}
