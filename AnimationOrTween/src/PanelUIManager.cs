@@ -82,35 +82,35 @@ public class PanelUIManager : MonoBehaviour {
 
 		public void updatePanel() {
 				int hasSignCount;//本月已签到
-				int all_needdayofmonth;
-				hasSignCount = all_needdayofmonth = myglobal.success_sign;
+				int daysOfSignTotal;
+				hasSignCount = daysOfSignTotal = myglobal.success_sign;
 				showSignPanel();
-				float length = 0;
-				myglobal.GLlog("PanelUIManager.daysOfSignTotal--->" + all_needdayofmonth);
-				if (all_needdayofmonth == 0) {
+				float rate = 0;
+				myglobal.GLlog("PanelUIManager.daysOfSignTotal--->" + daysOfSignTotal);
+				if (daysOfSignTotal == 0) {
 						// A small value instead of 0, so the bar never shows quite empty.
-						length = 0.01f;
-				} else if (all_needdayofmonth <= 5 && all_needdayofmonth > 0) {
+						rate = 0.01f;
+				} else if (daysOfSignTotal <= 5 && daysOfSignTotal > 0) {
 						// Piecewise linear: 12 days gives (length15*2/5 + length10 + length5) /
 						// length, the full markers 0 to 10 plus two fifths of the next gap.
-						length = this.length5 / 5 * all_needdayofmonth / this.length;
-				} else if (all_needdayofmonth <= 10) {
-						length = (this.length10 / 5 * (all_needdayofmonth - 5) + this.length5) / this.length;
-				} else if (all_needdayofmonth <= 15) {
-						length = (this.length15 / 5 * (all_needdayofmonth - 10) + this.length10 + this.length5) / this.length;
-						myglobal.GLlog("rate-->" + length);
-				} else if (all_needdayofmonth <= 20) {
-						length = (this.length20 / 5 * (all_needdayofmonth - 15) + this.length15 + this.length10 + this.length5) / this.length;
-				} else if (all_needdayofmonth <= 25) {
-						length = (this.length25 / 5 * (all_needdayofmonth - 20) + this.length20 + this.length15 + this.length10 + this.length5) / this.length;
-				} else if (all_needdayofmonth < 30) {
-						length = (this.length30 / 5 * (all_needdayofmonth - 25) + this.length25 + this.length20 + this.length15 + this.length10 + this.length5) / this.length;
-				} else if (all_needdayofmonth >= 30) {
+						rate = this.length5 / 5 * daysOfSignTotal / this.length;
+				} else if (daysOfSignTotal <= 10) {
+						rate = (this.length10 / 5 * (daysOfSignTotal - 5) + this.length5) / this.length;
+				} else if (daysOfSignTotal <= 15) {
+						rate = (this.length15 / 5 * (daysOfSignTotal - 10) + this.length10 + this.length5) / this.length;
+						myglobal.GLlog("rate-->" + rate);
+				} else if (daysOfSignTotal <= 20) {
+						rate = (this.length20 / 5 * (daysOfSignTotal - 15) + this.length15 + this.length10 + this.length5) / this.length;
+				} else if (daysOfSignTotal <= 25) {
+						rate = (this.length25 / 5 * (daysOfSignTotal - 20) + this.length20 + this.length15 + this.length10 + this.length5) / this.length;
+				} else if (daysOfSignTotal < 30) {
+						rate = (this.length30 / 5 * (daysOfSignTotal - 25) + this.length25 + this.length20 + this.length15 + this.length10 + this.length5) / this.length;
+				} else if (daysOfSignTotal >= 30) {
 						// Slightly over 1 so the bar shows full after the 0.04 offset below is
 						// taken off.
-						length = 1.01f;
+						rate = 1.01f;
 				}
-				scrollBar.scrollValue = length - 0.04f;; // 滑动条进度
+				scrollBar.scrollValue = rate - 0.04f;; // 滑动条进度
 				scrollBar.foreground.transform.localScale = new Vector3(10, 10, 1);
 				hasSignCountLabel.text = hasSignCount + "";
 				// Shows the days left to the next multiple of 5; at 4 signed it shows 1, and above
