@@ -219,19 +219,19 @@ public class ZGCCreator : MonoBehaviour
     {
         //此創建器的游標
 
-        int p = _GameObjects.Count;
+        int index = _GameObjects.Count;
 
         // The index is the count before insertion, so the first object gets 0000. An index of 42
         // becomes 0042, and from 1000 on no padding is added.
-        if (p < 10)
+        if (index < 10)
         {
             return String.Format(GAMEOBJECT_NAME_FORMAT_STRING, Key, String.Format("000{0}", _GameObjects.Count));
         }
-        else if (p < 100)
+        else if (index < 100)
         {
             return String.Format(GAMEOBJECT_NAME_FORMAT_STRING, Key, String.Format("00{0}", _GameObjects.Count));
         }
-        else if (p < 1000)
+        else if (index < 1000)
         {
             return String.Format(GAMEOBJECT_NAME_FORMAT_STRING, Key, String.Format("0{0}", _GameObjects.Count));
         }
