@@ -294,8 +294,7 @@ public class ZGCCreator : MonoBehaviour
     /// <param name="name">需移除物件的名稱</param>
     public void Remove(string name)
     {
-        GameObject destroy = (GameObject)_GameObjects[name];
-        GSUIExtend.Destroy(destroy);
+        GSUIExtend.Destroy((GameObject)_GameObjects[name]);
         _GameObjects.Remove(name);
     }
 
