@@ -117,7 +117,7 @@ public class ItemUIManager : MonoBehaviour {
 				// whatever text the label already had.
 				if (i < signOfPlayerList.Count && i < dayOfCurDate) {
 					if (signOfPlayerList[i] == 1) {
-						markObj = (GameObject)Object.Instantiate(yesObj);
+						markObj = Object.Instantiate(yesObj);
 						// Local scale is saved before reparenting and restored after, so the mark
 						// keeps its prefab size under the new parent.
 						scaleNum = markObj.transform.localScale;
@@ -127,7 +127,7 @@ public class ItemUIManager : MonoBehaviour {
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 						yesOrnoObjQue.Add(markObj);
 					} else if (signOfPlayerList[i] == 0) {
-						markObj = (GameObject)Object.Instantiate(noObj);
+						markObj = Object.Instantiate(noObj);
 						scaleNum = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
@@ -139,7 +139,7 @@ public class ItemUIManager : MonoBehaviour {
 			}
 			if (!myglobal.isSign) {
 				// 加入签到标记
-				markObj = (GameObject)Object.Instantiate(signObj);
+				markObj = Object.Instantiate(signObj);
 				signBtnGO = markObj;
 				scaleNum = markObj.transform.localScale;
 				markObj.transform.parent = datePosArr[startPos + dayOfCurDate].transform.parent;
@@ -169,14 +169,14 @@ public class ItemUIManager : MonoBehaviour {
 				datePosArr[startPos + i].GetComponent<UILabel>().text = (i + 1) + "";
 				if (i < signOfPlayerList.Count) {
 					if (signOfPlayerList[i] == 1) {
-						markObj = (GameObject)Object.Instantiate(yesObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
+						markObj = Object.Instantiate(yesObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
 						scaleNum = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
 						markObj.transform.localScale = scaleNum;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 					} else if (signOfPlayerList[i] == 0) {
-						markObj = (GameObject)Object.Instantiate(noObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
+						markObj = Object.Instantiate(noObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
 						scaleNum = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
@@ -186,7 +186,7 @@ public class ItemUIManager : MonoBehaviour {
 				}
 			}
 			// 加入签到标记
-			markObj = (GameObject)Object.Instantiate(signObj, datePosArr[startPos + signOfPlayerList.Count].transform.position, Quaternion.identity);
+			markObj = Object.Instantiate(signObj, datePosArr[startPos + signOfPlayerList.Count].transform.position, Quaternion.identity);
 			signBtnGO = markObj;
 			scaleNum = markObj.transform.localScale;
 			markObj.transform.parent = datePosArr[startPos + signOfPlayerList.Count].transform.parent;
@@ -227,7 +227,7 @@ public class ItemUIManager : MonoBehaviour {
 		Object.Destroy(markObj);
 		// 更新
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
-		markObj = (GameObject) Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
+		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
 		scaleNum = markObj.transform.localScale;
 		markObj.transform.parent = daySignIn.transform;
 		markObj.transform.localPosition += new Vector3(0, 0, 0);
@@ -238,7 +238,7 @@ public class ItemUIManager : MonoBehaviour {
 	}
 
 	public void _Shake() {
-		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(10f, 8f, 1f), "time", (float)0.2f,
+		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(10f, 8f, 1f), "time", 0.2f,
 			"EaseType", iTween.EaseType.linear,
 			"oncomplete", "_Shake1",
 			"oncompletetarget", this.gameObject);
@@ -247,7 +247,7 @@ public class ItemUIManager : MonoBehaviour {
 		this.GetComponent<AudioSource>().PlayOneShot(gouSound);
 		// Second stage of the stamp: the sound plays and the mark grows to 34 by 28 in 0.1
 		// seconds, then callBack runs.
-		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(34f, 28f, 1f), "time", (float)0.1f,
+		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(34f, 28f, 1f), "time", 0.1f,
 			"EaseType", iTween.EaseType.linear,
 			"oncomplete", "callBack",
 			"oncompletetarget", this.gameObject);
@@ -259,7 +259,7 @@ public class ItemUIManager : MonoBehaviour {
 	IEnumerator callBack() {
 		Object.Destroy(markObj);
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
-		markObj = (GameObject)Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
+		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
 		scaleNum = markObj.transform.localScale;
 		markObj.transform.parent = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.parent;
 		markObj.transform.position = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position;
