@@ -134,7 +134,7 @@ public static class GSExtends
 
         // Yields one GameObject per component in the same order, so two components on one object
         // give that object twice.
-        foreach (var go in c) { goList.Add(go.gameObject); }
+        foreach (var item in c) { goList.Add(item.gameObject); }
 
         return goList.ToArray();
     }
