@@ -150,15 +150,15 @@ public class Level_button : MonoBehaviour {
 			// The best score is saved under the level number as its key, and a missing key reads
 			// as 0. Stars are tested from the top threshold down, so only the highest reached
 			// sprite is set. If parsexml fails, all thresholds stay 0 and the top star shows.
-			int num=PlayerPrefs.GetInt(_boardNumber.ToString());
+			int bestScore=PlayerPrefs.GetInt(_boardNumber.ToString());
 			parsexml(_boardNumber);
-			if (num >= targetScore[2]) {
+			if (bestScore >= targetScore[2]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing04";
-			} else if (num >= targetScore[1]) {
+			} else if (bestScore >= targetScore[1]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing03";
-			} else if (num >= targetScore[0]) {
+			} else if (bestScore >= targetScore[0]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing02";
 			} 
