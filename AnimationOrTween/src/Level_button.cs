@@ -223,17 +223,17 @@ public class Level_button : MonoBehaviour {
 			return;
 		}
 		
-		StringReader stream = new StringReader(txt.text);
+		StringReader reader = new StringReader(txt.text);
 		XmlDocument doc = new XmlDocument();
 		// A null resolver stops the parser from fetching external DTDs or entities.
 		doc.XmlResolver = null;
-		doc.Load(stream);
-		XmlNode level = doc.SelectSingleNode("datas");                               
-		if (level != null)
+		doc.Load(reader);
+		XmlNode root = doc.SelectSingleNode("datas");                               
+		if (root != null)
 		{
 			//装载XML的内容
-			XmlNodeList topM = level.ChildNodes;
-			foreach (XmlNode con in topM)
+			XmlNodeList conList = root.ChildNodes;
+			foreach (XmlNode con in conList)
 			{
 				XmlElement e=(XmlElement)con;
 				switch (e.Name){
@@ -252,7 +252,7 @@ public class Level_button : MonoBehaviour {
 		}
 		
 		txt=null;
-		stream=null;
+		reader=null;
 	}
 
 	/// <summary>
