@@ -53,24 +53,24 @@ public class OnDownPropClass : MonoBehaviour {
 
     void Count()
     {
-        // _num becomes 2 when the pointer moved right by more than distance, 1 when it moved left,
+        // direction becomes 2 when the pointer moved right by more than distance, 1 when it moved left,
         // and 0 when there was no swipe.
-        int _num = 0;
+        int direction = 0;
         if(MousePoint.x < Input.mousePosition.x - distance)
         {
-            _num = 2;
+            direction = 2;
         }
         if(MousePoint.x > Input.mousePosition.x + distance)
         {
-            _num = 1;
+            direction = 1;
         }
 
         // This blocks a new rotation until every sprite's tween has reported through FinisedMove.
-        if (num == items.Length && _num != 0)
+        if (num == items.Length && direction != 0)
         {
             num = 0;
 
-            if (_num == 1)
+            if (direction == 1)
             {
                 Left();
             }
@@ -83,7 +83,7 @@ public class OnDownPropClass : MonoBehaviour {
             {
                 Vector3 targetPos, targetScale;
                 
-                if (_num == 1)
+                if (direction == 1)
                 {
                     LeftMove(i,out targetPos, out targetScale);
                 }
