@@ -1,10 +1,10 @@
 /*
  * Carousel of item sprites. Each swipe moves every sprite into its neighbour's slot and shows the
- * matching list. Start caches each sprite's TweenPosition and TweenScale and sets num to the
+ * matching list. Start caches each sprite's TweenPosition and TweenScale and sets finishedCount to the
  * sprite count. On release, Count reads the swipe direction, steps index with wraparound, tweens
- * each sprite to its neighbour's current position and scale, and then shows lists[index]. num also
+ * each sprite to its neighbour's current position and scale, and then shows lists[index]. finishedCount also
  * works as a finish counter. It is zeroed when a rotation starts and FinisedMove adds one, so a
- * new swipe is accepted only once num is back to items.Length.
+ * new swipe is accepted only once finishedCount is back to items.Length.
  */
 using UnityEngine;
 
@@ -22,14 +22,14 @@ public class OnDownPropClass : MonoBehaviour {
     TweenScale[] itweenScas;
 
     int index;
-    int num;
+    int finishedCount;
 
     Vector3 MousePoint;
 	// Use this for initialization
 	void Start () {
-        num = items.Length;
-        itweenPoss = new TweenPosition[num];
-        itweenScas = new TweenScale[num];
+        finishedCount = items.Length;
+        itweenPoss = new TweenPosition[finishedCount];
+        itweenScas = new TweenScale[finishedCount];
         for (int i = 0; i < items.Length; i++)
         {
             itweenPoss[i] = items[i].GetComponent<TweenPosition>();
@@ -66,9 +66,9 @@ public class OnDownPropClass : MonoBehaviour {
         }
 
         // This blocks a new rotation until every sprite's tween has reported through FinisedMove.
-        if (num == items.Length && direction != 0)
+        if (finishedCount == items.Length && direction != 0)
         {
-            num = 0;
+            finishedCount = 0;
 
             if (direction == 1)
             {
@@ -177,7 +177,7 @@ public class OnDownPropClass : MonoBehaviour {
 
     void FinisedMove()
     {
-        num ++;
+        finishedCount ++;
     }
 
     void ShowList()
