@@ -173,8 +173,8 @@ public class ZGCDragDrop : MonoBehaviour
     {
         // The ray origin gives the world x and y under the cursor; z comes from the parent so the
         // dragged object stays on its parent's depth plane.
-        Vector3 tmp = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
-        return new Vector3(tmp.x, tmp.y, parentPosition.z);
+        Vector3 origin = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
+        return new Vector3(origin.x, origin.y, parentPosition.z);
     }
 
     /// <summary>
@@ -183,8 +183,8 @@ public class ZGCDragDrop : MonoBehaviour
     public Vector3 GetTargetPosition()
     {
         // Only x and y of the result are kept; z is zero.
-        Vector3 tmp = Camera.main.WorldToViewportPoint(Camera.main.ViewportToWorldPoint(this.transform.position));
-        return new Vector3(tmp.x, tmp.y);
+        Vector3 viewport = Camera.main.WorldToViewportPoint(Camera.main.ViewportToWorldPoint(this.transform.position));
+        return new Vector3(viewport.x, viewport.y);
     }
 
     #endregion
