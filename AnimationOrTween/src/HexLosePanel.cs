@@ -106,7 +106,7 @@ public class HexLosePanel : MonoBehaviour {
 			// count as ice. gdesc is indexed [column, row], so the loops swap i and j on purpose.
 			for (int i = 0; i < rows; i++) {
 				for (int j = 0; j < columns; j++) {
-					if (Board.gdesc[j, i] == 6 || Board.gdesc[j, i] == 7 || Board.gdesc[j, i] == 8) {	
+					if (Board.gdesc[j, i] == GameDesc.IceOne || Board.gdesc[j, i] == GameDesc.IceTwo || Board.gdesc[j, i] == GameDesc.IceThree) {	
 						_IceNum++;
 					}
 				}
