@@ -203,10 +203,10 @@ public class UIView2 : MonoBehaviour
     {
         if (num > 0)
         {
-            Transform pTra = grid1.transform.Find("item1.1/app");
-            pTra.GetComponent<BoxCollider>().enabled = false;
-            pTra.GetComponent<OnDownItem>().money = -1;
-            pTra.GetComponent<OnDownItem>().setMoneyLabel();
+            Transform brushApp = grid1.transform.Find("item1.1/app");
+            brushApp.GetComponent<BoxCollider>().enabled = false;
+            brushApp.GetComponent<OnDownItem>().money = -1;
+            brushApp.GetComponent<OnDownItem>().setMoneyLabel();
         }
     }
     void InitData(object param)
