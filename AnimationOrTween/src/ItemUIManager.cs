@@ -23,7 +23,7 @@ public class ItemUIManager : MonoBehaviour {
 		public AudioClip gouSound;
 
 		private GameObject markObj; 	// 签到“订”保存框
-		private Vector3 scaleNum;	// 保存标记本来是小数点啊
+		private Vector3 markScale;	// 保存标记本来是小数点啊
 		private List<int> signOfPlayerList;
 		private int startPos = 0;
 		private GameObject daySignIn;
@@ -120,18 +120,18 @@ public class ItemUIManager : MonoBehaviour {
 						markObj = Object.Instantiate(yesObj);
 						// Local scale is saved before reparenting and restored after, so the mark
 						// keeps its prefab size under the new parent.
-						scaleNum = markObj.transform.localScale;
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 						yesOrnoObjQue.Add(markObj);
 					} else if (signOfPlayerList[i] == 0) {
 						markObj = Object.Instantiate(noObj);
-						scaleNum = markObj.transform.localScale;
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 						yesOrnoObjQue.Add(markObj);
 					}
@@ -141,10 +141,10 @@ public class ItemUIManager : MonoBehaviour {
 				// 加入签到标记
 				markObj = Object.Instantiate(signObj);
 				signBtnGO = markObj;
-				scaleNum = markObj.transform.localScale;
+				markScale = markObj.transform.localScale;
 				markObj.transform.parent = datePosArr[startPos + dayOfCurDate].transform.parent;
 				markObj.transform.position = datePosArr[startPos + dayOfCurDate].transform.position;
-				markObj.transform.localScale = scaleNum;
+				markObj.transform.localScale = markScale;
 				datePosArr[startPos + dayOfCurDate].SetActive(false);
 				markObj.GetComponent<UIButtonMessage>().target = this.daySignIn;
 				yesOrnoObjQue.Add(markObj);
@@ -170,17 +170,17 @@ public class ItemUIManager : MonoBehaviour {
 				if (i < signOfPlayerList.Count) {
 					if (signOfPlayerList[i] == 1) {
 						markObj = Object.Instantiate(yesObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
-						scaleNum = markObj.transform.localScale;
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 					} else if (signOfPlayerList[i] == 0) {
 						markObj = Object.Instantiate(noObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
-						scaleNum = markObj.transform.localScale;
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 					}
 				}
@@ -188,10 +188,10 @@ public class ItemUIManager : MonoBehaviour {
 			// 加入签到标记
 			markObj = Object.Instantiate(signObj, datePosArr[startPos + signOfPlayerList.Count].transform.position, Quaternion.identity);
 			signBtnGO = markObj;
-			scaleNum = markObj.transform.localScale;
+			markScale = markObj.transform.localScale;
 			markObj.transform.parent = datePosArr[startPos + signOfPlayerList.Count].transform.parent;
 			markObj.transform.position = datePosArr[startPos + signOfPlayerList.Count].transform.position;
-			markObj.transform.localScale = scaleNum;
+			markObj.transform.localScale = markScale;
 			datePosArr[startPos + signOfPlayerList.Count].SetActive(false);
 			markObj.GetComponent<UIButtonMessage>().target = this.daySignIn;
 			float change = 0;
@@ -228,7 +228,7 @@ public class ItemUIManager : MonoBehaviour {
 		// 更新
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
 		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
-		scaleNum = markObj.transform.localScale;
+		markScale = markObj.transform.localScale;
 		markObj.transform.parent = daySignIn.transform;
 		markObj.transform.localPosition += new Vector3(0, 0, 0);
 		// Fixed starting size that _Shake scales down to 10 by 8 over 0.2 seconds.
@@ -260,10 +260,10 @@ public class ItemUIManager : MonoBehaviour {
 		Object.Destroy(markObj);
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
 		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
-		scaleNum = markObj.transform.localScale;
+		markScale = markObj.transform.localScale;
 		markObj.transform.parent = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.parent;
 		markObj.transform.position = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position;
-		markObj.transform.localScale = scaleNum;
+		markObj.transform.localScale = markScale;
 		yesOrnoObjQue.Add(markObj);
 		yield return new WaitForSeconds(0.5f);
 		finishPlay = true;
