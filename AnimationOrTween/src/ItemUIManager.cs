@@ -23,7 +23,7 @@ public class ItemUIManager : MonoBehaviour {
 		public AudioClip gouSound;
 
 		private GameObject markObj; 	// 签到“订”保存框
-		private Vector3 scaleNum;	// 保存标记本来是小数点啊
+		private Vector3 markScale;	// 保存标记本来是小数点啊
 		private List<int> signOfPlayerList;
 		private int startPos = 0;
 		private GameObject daySignIn;
@@ -117,21 +117,21 @@ public class ItemUIManager : MonoBehaviour {
 				// whatever text the label already had.
 				if (i < signOfPlayerList.Count && i < dayOfCurDate) {
 					if (signOfPlayerList[i] == 1) {
-						markObj = (GameObject)Object.Instantiate(yesObj);
+						markObj = Object.Instantiate(yesObj);
 						// Local scale is saved before reparenting and restored after, so the mark
 						// keeps its prefab size under the new parent.
-						scaleNum = markObj.transform.localScale;
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 						yesOrnoObjQue.Add(markObj);
 					} else if (signOfPlayerList[i] == 0) {
-						markObj = (GameObject)Object.Instantiate(noObj);
-						scaleNum = markObj.transform.localScale;
+						markObj = Object.Instantiate(noObj);
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 						yesOrnoObjQue.Add(markObj);
 					}
@@ -139,12 +139,12 @@ public class ItemUIManager : MonoBehaviour {
 			}
 			if (!myglobal.isSign) {
 				// 加入签到标记
-				markObj = (GameObject)Object.Instantiate(signObj);
+				markObj = Object.Instantiate(signObj);
 				signBtnGO = markObj;
-				scaleNum = markObj.transform.localScale;
+				markScale = markObj.transform.localScale;
 				markObj.transform.parent = datePosArr[startPos + dayOfCurDate].transform.parent;
 				markObj.transform.position = datePosArr[startPos + dayOfCurDate].transform.position;
-				markObj.transform.localScale = scaleNum;
+				markObj.transform.localScale = markScale;
 				datePosArr[startPos + dayOfCurDate].SetActive(false);
 				markObj.GetComponent<UIButtonMessage>().target = this.daySignIn;
 				yesOrnoObjQue.Add(markObj);
@@ -169,29 +169,29 @@ public class ItemUIManager : MonoBehaviour {
 				datePosArr[startPos + i].GetComponent<UILabel>().text = (i + 1) + "";
 				if (i < signOfPlayerList.Count) {
 					if (signOfPlayerList[i] == 1) {
-						markObj = (GameObject)Object.Instantiate(yesObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
-						scaleNum = markObj.transform.localScale;
+						markObj = Object.Instantiate(yesObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 					} else if (signOfPlayerList[i] == 0) {
-						markObj = (GameObject)Object.Instantiate(noObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
-						scaleNum = markObj.transform.localScale;
+						markObj = Object.Instantiate(noObj, datePosArr[startPos + i].transform.position, Quaternion.identity);
+						markScale = markObj.transform.localScale;
 						markObj.transform.parent = datePosArr[startPos + i].transform.parent;
 						markObj.transform.position = datePosArr[startPos + i].transform.position;
-						markObj.transform.localScale = scaleNum;
+						markObj.transform.localScale = markScale;
 						datePosArr[startPos + i].GetComponent<UILabel>().text = "";
 					}
 				}
 			}
 			// 加入签到标记
-			markObj = (GameObject)Object.Instantiate(signObj, datePosArr[startPos + signOfPlayerList.Count].transform.position, Quaternion.identity);
+			markObj = Object.Instantiate(signObj, datePosArr[startPos + signOfPlayerList.Count].transform.position, Quaternion.identity);
 			signBtnGO = markObj;
-			scaleNum = markObj.transform.localScale;
+			markScale = markObj.transform.localScale;
 			markObj.transform.parent = datePosArr[startPos + signOfPlayerList.Count].transform.parent;
 			markObj.transform.position = datePosArr[startPos + signOfPlayerList.Count].transform.position;
-			markObj.transform.localScale = scaleNum;
+			markObj.transform.localScale = markScale;
 			datePosArr[startPos + signOfPlayerList.Count].SetActive(false);
 			markObj.GetComponent<UIButtonMessage>().target = this.daySignIn;
 			float change = 0;
@@ -227,8 +227,8 @@ public class ItemUIManager : MonoBehaviour {
 		Object.Destroy(markObj);
 		// 更新
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
-		markObj = (GameObject) Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
-		scaleNum = markObj.transform.localScale;
+		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
+		markScale = markObj.transform.localScale;
 		markObj.transform.parent = daySignIn.transform;
 		markObj.transform.localPosition += new Vector3(0, 0, 0);
 		// Fixed starting size that _Shake scales down to 10 by 8 over 0.2 seconds.
@@ -238,7 +238,7 @@ public class ItemUIManager : MonoBehaviour {
 	}
 
 	public void _Shake() {
-		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(10f, 8f, 1f), "time", (float)0.2f,
+		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(10f, 8f, 1f), "time", 0.2f,
 			"EaseType", iTween.EaseType.linear,
 			"oncomplete", "_Shake1",
 			"oncompletetarget", this.gameObject);
@@ -247,7 +247,7 @@ public class ItemUIManager : MonoBehaviour {
 		this.GetComponent<AudioSource>().PlayOneShot(gouSound);
 		// Second stage of the stamp: the sound plays and the mark grows to 34 by 28 in 0.1
 		// seconds, then callBack runs.
-		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(34f, 28f, 1f), "time", (float)0.1f,
+		GSTweenExtends.ScaleTo(markObj, "scale", new Vector3(34f, 28f, 1f), "time", 0.1f,
 			"EaseType", iTween.EaseType.linear,
 			"oncomplete", "callBack",
 			"oncompletetarget", this.gameObject);
@@ -259,11 +259,11 @@ public class ItemUIManager : MonoBehaviour {
 	IEnumerator callBack() {
 		Object.Destroy(markObj);
 		datePosArr[startPos + myglobal.GetSeverTime.Day - 1].GetComponent<UILabel>().text = "";
-		markObj = (GameObject)Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
-		scaleNum = markObj.transform.localScale;
+		markObj = Object.Instantiate(yesObj, datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position, Quaternion.identity);
+		markScale = markObj.transform.localScale;
 		markObj.transform.parent = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.parent;
 		markObj.transform.position = datePosArr[startPos + myglobal.GetSeverTime.Day - 1].transform.position;
-		markObj.transform.localScale = scaleNum;
+		markObj.transform.localScale = markScale;
 		yesOrnoObjQue.Add(markObj);
 		yield return new WaitForSeconds(0.5f);
 		finishPlay = true;

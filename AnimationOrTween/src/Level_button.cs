@@ -150,15 +150,15 @@ public class Level_button : MonoBehaviour {
 			// The best score is saved under the level number as its key, and a missing key reads
 			// as 0. Stars are tested from the top threshold down, so only the highest reached
 			// sprite is set. If parsexml fails, all thresholds stay 0 and the top star shows.
-			int num=PlayerPrefs.GetInt(_boardNumber.ToString());
+			int bestScore=PlayerPrefs.GetInt(_boardNumber.ToString());
 			parsexml(_boardNumber);
-			if (num >= targetScore[2]) {
+			if (bestScore >= targetScore[2]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing04";
-			} else if (num >= targetScore[1]) {
+			} else if (bestScore >= targetScore[1]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing03";
-			} else if (num >= targetScore[0]) {
+			} else if (bestScore >= targetScore[0]) {
 				star.SetActive(true);
 				star.GetComponent<UISprite>().spriteName = "xing02";
 			} 
@@ -223,17 +223,17 @@ public class Level_button : MonoBehaviour {
 			return;
 		}
 		
-		StringReader stream = new StringReader(txt.text);
+		StringReader reader = new StringReader(txt.text);
 		XmlDocument doc = new XmlDocument();
 		// A null resolver stops the parser from fetching external DTDs or entities.
 		doc.XmlResolver = null;
-		doc.Load(stream);
-		XmlNode level = doc.SelectSingleNode("datas");                               
-		if (level != null)
+		doc.Load(reader);
+		XmlNode root = doc.SelectSingleNode("datas");                               
+		if (root != null)
 		{
 			//装载XML的内容
-			XmlNodeList topM = level.ChildNodes;
-			foreach (XmlNode con in topM)
+			XmlNodeList conList = root.ChildNodes;
+			foreach (XmlNode con in conList)
 			{
 				XmlElement e=(XmlElement)con;
 				switch (e.Name){
@@ -252,7 +252,7 @@ public class Level_button : MonoBehaviour {
 		}
 		
 		txt=null;
-		stream=null;
+		reader=null;
 	}
 
 	/// <summary>

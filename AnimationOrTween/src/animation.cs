@@ -26,7 +26,7 @@ public class animation : MonoBehaviour {
 	public UIPanel Dar_UIPanel;
 	bool _stop = false;
 	public GameObject MainPanel;
-	UISprite MainPanel_UIPanel;
+	UISprite MainPanel_UISprite;
 	public UIPanel bg_Panel;
 	public GameObject Dialogue_Label;
 	public GameObject WhiteBg;
@@ -53,14 +53,14 @@ public class animation : MonoBehaviour {
 	public GameObject Down;
 	public GameObject Up;
 	UIPanel logo_Panel;
-	string _str = string.Empty;
+	string dar_alpha_str = string.Empty;
 	
 	
 	void Start () {
 		logo_clipX = -532.6f;
 		Dar_UIPanel = Dar_Panel.GetComponent<UIPanel>();
 		logo_Panel = logo.GetComponent<UIPanel>();
-		MainPanel_UIPanel = MainPanel.GetComponent<UISprite>();
+		MainPanel_UISprite = MainPanel.GetComponent<UISprite>();
 		bg4_Pieces_UIPanel = bg4_Pieces.GetComponent<UIPanel>();
 		parsexml();
 		bg_sound.GetComponent<AudioSource>().Play();
@@ -188,34 +188,34 @@ public class animation : MonoBehaviour {
 		}
 		if(bg4_as)
 		{
-			if(MainPanel_UIPanel.alpha >= 0.9f)
+			if(MainPanel_UISprite.alpha >= 0.9f)
 			{
 				bg4_as = false;
 			}
 		}
-		if(ap)
+		if(dar_fading)
 		{
-			if(_str == "in")
+			if(dar_alpha_str == "in")
 			{
 				Dar_UIPanel.alpha += 0.06f;
 				if(Dar_UIPanel.alpha >= 1)
 				{
-					_str = string.Empty;
-					ap = false;
+					dar_alpha_str = string.Empty;
+					dar_fading = false;
 				}
 			}
-			else if(_str == "out")
+			else if(dar_alpha_str == "out")
 			{
 				Dar_UIPanel.alpha -= 0.06f;
 				if(Dar_UIPanel.alpha <= 0)
 				{
-					_str = string.Empty;
-					ap = false;
+					dar_alpha_str = string.Empty;
+					dar_fading = false;
 				}
 			}
 		}
 	}
-	bool ap = false;
+	bool dar_fading = false;
 	/// <summary>
 	/// A new TypewriterEffect each time restarts the typing; Update destroys the old one first.
 	/// </summary>
@@ -229,13 +229,13 @@ public class animation : MonoBehaviour {
 	{
 		// "in" fades the main panel cover out so the scene shows; otherwise it fades back in,
 		// covering it.
-		if(alpha_str == "in" && MainPanel_UIPanel.alpha > 0)
+		if(alpha_str == "in" && MainPanel_UISprite.alpha > 0)
 		{
-			MainPanel_UIPanel.alpha -= 0.006f;
+			MainPanel_UISprite.alpha -= 0.006f;
 		}
-		else if(MainPanel_UIPanel.alpha < 1f)
+		else if(MainPanel_UISprite.alpha < 1f)
 		{
-			MainPanel_UIPanel.alpha += 0.005f;
+			MainPanel_UISprite.alpha += 0.005f;
 			if(bg_i == 3)
 			{
 				bg4_Pieces_UIPanel.SetActive(false);
@@ -251,20 +251,18 @@ public class animation : MonoBehaviour {
 	{
 		star.SetActive(true);
 		bg_Panel.GetComponent<UIPanel>().alpha = 0;
-		MainPanel_UIPanel.alpha = 0;
+		MainPanel_UISprite.alpha = 0;
 		// Star path waypoints: iTween follows them in order over 3.5 s, then calls showWhite.
 		Vector3[] path = new Vector3[]{new Vector3(-0.529653f, -0.8643932f, 0f),new Vector3(0.7950436f, -0.2849699f, 0f),new Vector3(0.6889801f, 0.4665989f, 0f),new Vector3(-0.06779557f, 0.554133f, 0f),new Vector3(-0.6437283f, 0f, 0f),new Vector3(-0.03090882f, -0.5127039f, 0f),new Vector3(0.6737746f, -0.1373581f, 0f),new Vector3(0.3773207f, 0.413747f, 0f),new Vector3(0.001801193f, 0.2755694f, 0f),new Vector3(0.1321832f, 0.00312826f, 0f),};
 		iTween.MoveTo(star,iTween.Hash("path",path,"movetopath",true,"time",3.5f,"easetype","linear","oncomplete","showWhite","oncompletetarget",gameObject));
-		GameObject sound2 = GameObject.Find("sound2");
-		sound2.GetComponent<AudioSource>().Play();
+		GameObject.Find("sound2").GetComponent<AudioSource>().Play();
 	}
 	//闪过后出现白色背景及其logo
 	void showWhite()
 	{
 		show_White = true;
 		Destroy(star);
-		GameObject sound2 = GameObject.Find("sound2");
-		sound2.GetComponent<AudioSource>().Stop();
+		GameObject.Find("sound2").GetComponent<AudioSource>().Stop();
 		Invoke("showlogo",0.5f);
 	}
 	void showlogo()
@@ -282,13 +280,13 @@ public class animation : MonoBehaviour {
 		{
 			myglobal.loadScenes = 0;
 			Map_loading.waitSecond = 0;
-			Application.LoadLevelAsync(3);
+			Application.LoadLevelAsync(Scenes.loadMap);
 		}
 		else
 		{
 			myglobal.loadScenes = myglobal.fromScenes;
 			Map_loading.waitSecond = 0;
-			Application.LoadLevelAsync(3);
+			Application.LoadLevelAsync(Scenes.loadMap);
 		}
 	
 	}
@@ -296,8 +294,8 @@ public class animation : MonoBehaviour {
 	void re_loading()
 	{
 		Dar_Spr.SetActive(true);
-		ap = true;
-		_str = "in";
+		dar_fading = true;
+		dar_alpha_str = "in";
 	}
 	void out_loading()
 	{
@@ -306,8 +304,8 @@ public class animation : MonoBehaviour {
 	void outPanel()
 	{
 		Dar_Spr.SetActive(false);
-		ap = true;
-		_str = "out";
+		dar_fading = true;
+		dar_alpha_str = "out";
 	}
 	void bg2_Active()
 	{
@@ -320,26 +318,25 @@ public class animation : MonoBehaviour {
 	void bg4_Pieces_()
 	{
 		bg4_Pieces_UIPanel.SetActive(true);
-		GameObject _sound = GameObject.Find("sound3");
-		_sound.GetComponent<AudioSource>().Play();
+		GameObject.Find("sound3").GetComponent<AudioSource>().Play();
 	}
 	//xml
 	void parsexml()
 	{
 		string temp=string.Empty;
 		string[] arr;
-		TextAsset _board=(TextAsset)Resources.Load("Data/animation");
-		// Only logged; a missing file still throws on _board.text.
-		if(_board==null)
+		TextAsset _xml=(TextAsset)Resources.Load("Data/animation");
+		// Only logged; a missing file still throws on _xml.text.
+		if(_xml==null)
 		{
 			Debug.LogError("Failed to load the board file!");
 		}
-		System.IO.StringReader str=new System.IO.StringReader(_board.text);
+		System.IO.StringReader reader=new System.IO.StringReader(_xml.text);
 		// 创建xml文档
 		System.Xml.XmlDocument xmldoc =new System.Xml.XmlDocument();
 		// No resolver, so external entities and DTDs in the file are not fetched.
 		xmldoc.XmlResolver = null;
-		xmldoc.Load(str);
+		xmldoc.Load(reader);
 		System.Xml.XmlNode root=xmldoc.SelectSingleNode("datas");
 		if(root!=null)
 		{
@@ -366,7 +363,7 @@ public class animation : MonoBehaviour {
 				
 			}
 		}
-		_board = null;
-		str = null;
+		_xml = null;
+		reader = null;
 	}
 }
