@@ -32,7 +32,7 @@ public class start_Scripts : MonoBehaviour {
     bool SetClick = true;
     public GameObject loading;
 
-    string name = "PLAYER_ACCOUNT";
+    string accountKey = "PLAYER_ACCOUNT";
 
     public GameObject shareObj;
     public GameObject notification;
@@ -162,9 +162,9 @@ public class start_Scripts : MonoBehaviour {
 
     void testSetName()
     {
-        if (!string.IsNullOrEmpty(PlayerPrefs.GetString(name)))
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString(accountKey)))
         {
-            testInput.text = PlayerPrefs.GetString(name);
+            testInput.text = PlayerPrefs.GetString(accountKey);
         }
     }
 
@@ -176,7 +176,7 @@ public class start_Scripts : MonoBehaviour {
         }
 
         Recieve.account = testInput.text;
-        PlayerPrefs.SetString(name, testInput.text);
+        PlayerPrefs.SetString(accountKey, testInput.text);
 
         lifeCtrl.initflag = false;
         myglobal.debugTime = Time.realtimeSinceStartup;
