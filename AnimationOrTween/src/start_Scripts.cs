@@ -60,8 +60,8 @@ public class start_Scripts : MonoBehaviour {
         // Only one AF_Recieve object is created; revisiting this scene reuses the existing one.
         if (recieveGo == null)
         {
-            GameObject mObj = Instantiate(mRecieve) as GameObject;
-            mObj.name = "AF_Recieve";
+            GameObject recieveClone = Instantiate(mRecieve);
+            recieveClone.name = "AF_Recieve";
         }
     }
 
