@@ -94,8 +94,8 @@ public class start_Scripts : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
-        // -1 keeps the screen from dimming while the title is shown.
-        Screen.sleepTimeout = -1;
+        // NeverSleep keeps the screen from dimming while the title is shown.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Stops any tween still running on the panel before it is reparented and moved, so two
         // moves never fight.
