@@ -182,9 +182,9 @@ public class start_Scripts : MonoBehaviour {
         myglobal.debugTime = Time.realtimeSinceStartup;
 
         Debug.LogError("start_Scripts: Request Init Test!!!!!!!!!!!!!!!!!!!!!!!!!!");
-        SeverInfo.MsgData d = new SeverInfo.MsgData();
-        d.type = SeverInfo.MsgType.INIT_DATA;
-        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, d, false);
+        SeverInfo.MsgData data = new SeverInfo.MsgData();
+        data.type = SeverInfo.MsgType.INIT_DATA;
+        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, data, false);
     }
 
     /// <summary>
@@ -457,9 +457,9 @@ public class start_Scripts : MonoBehaviour {
         myglobal.debugTime = Time.realtimeSinceStartup;
 
         Debug.LogError("start_Scripts: Request Init!!!!!!!!!!!!!!!!!!!!!!!!!!");
-        SeverInfo.MsgData d = new SeverInfo.MsgData();
-        d.type = SeverInfo.MsgType.INIT_DATA;
-        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, d, false);
+        SeverInfo.MsgData data = new SeverInfo.MsgData();
+        data.type = SeverInfo.MsgType.INIT_DATA;
+        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, data, false);
     }
 
     void ParseXML()
@@ -489,20 +489,20 @@ public class start_Scripts : MonoBehaviour {
             foreach (XmlNode node in nodes)
             {
 
-                XmlElement first = (XmlElement)node;
+                XmlElement element = (XmlElement)node;
 
-                switch (first.Name)
+                switch (element.Name)
                 {
 
                     case "position":
 
                         // int.Parse throws if maxLevel is missing or not a number.
-                        myglobal.maxLevel = int.Parse(first.GetAttribute("maxLevel"));
-                        str = first.GetAttribute("data");
+                        myglobal.maxLevel = int.Parse(element.GetAttribute("maxLevel"));
+                        str = element.GetAttribute("data");
 
                         // Entries are "x,y" pairs separated by ';'. For example "1.5,2;3,4" gives
                         // (1.5,2,0) and (3,4,0).
-                        string[] nodeStrArray = str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] entries = str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
                         // The list is cleared before refilling so that reparsing does not
                         // duplicate positions.
@@ -511,27 +511,27 @@ public class start_Scripts : MonoBehaviour {
                             myglobal.posList.Clear();
                         }
 
-                        for (int i = 0; i < nodeStrArray.Length; i++)
+                        for (int i = 0; i < entries.Length; i++)
                         {
 
-                            if (nodeStrArray[i] != string.Empty)
+                            if (entries[i] != string.Empty)
                             {
 
-                                string[] getStrList = nodeStrArray[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] coords = entries[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                                 float _x = 0;
                                 float _y = 0;
 
-                                if (getStrList[0] != string.Empty)
+                                if (coords[0] != string.Empty)
                                 {
-                                    _x = float.Parse(getStrList[0], System.Globalization.CultureInfo.InvariantCulture);
+                                    _x = float.Parse(coords[0], System.Globalization.CultureInfo.InvariantCulture);
                                 }
 
                                 // An entry with no comma makes index 1 out of range, so every
                                 // entry needs both x and y.
-                                if (getStrList[1] != string.Empty)
+                                if (coords[1] != string.Empty)
                                 {
-                                    _y = float.Parse(getStrList[1], System.Globalization.CultureInfo.InvariantCulture);
+                                    _y = float.Parse(coords[1], System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 myglobal.posList.Add(new Vector3(_x, _y, 0));
                             }
