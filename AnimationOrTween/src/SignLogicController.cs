@@ -93,8 +93,8 @@ public class SignLogicController : MonoBehaviour
 	void Awake(){
 		// The listeners are added in Awake rather than Start, so a message dispatched before Start
 		// still reaches this object.
-		MsgDispatch.AddListener (3, InitStart);
-		MsgDispatch.AddListener (2, ParseMsg);
+		MsgDispatch.AddListener (SeverInfo.INIT_LOCAL_MSG, InitStart);
+		MsgDispatch.AddListener (SeverInfo.RECIEVE_LOCAL_MSG, ParseMsg);
 		MsgDispatch.AddListener ("Sign_doubleCoinCallback",DoubleCoinMsg);
 	}
 
@@ -105,7 +105,7 @@ public class SignLogicController : MonoBehaviour
 	{
 		closeActionFlags = false;
 		hasShow = false;
-		// If global init already finished, setup runs now; otherwise it waits for message 3 to
+		// If global init already finished, setup runs now; otherwise it waits for INIT_LOCAL_MSG to
 		// call InitStart.
 		if (myglobal.isInitSuccess) {
 			InitStart (null);
@@ -114,8 +114,8 @@ public class SignLogicController : MonoBehaviour
 
 	void OnDestroy(){
 		// The listeners are removed so the dispatcher never calls into a destroyed component.
-		MsgDispatch.RemoveListener (3, InitStart);
-		MsgDispatch.RemoveListener (2, ParseMsg);
+		MsgDispatch.RemoveListener (SeverInfo.INIT_LOCAL_MSG, InitStart);
+		MsgDispatch.RemoveListener (SeverInfo.RECIEVE_LOCAL_MSG, ParseMsg);
 		MsgDispatch.RemoveListener ("Sign_doubleCoinCallback",DoubleCoinMsg);
 	}
 
