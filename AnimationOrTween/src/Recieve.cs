@@ -585,7 +585,7 @@ public class Recieve : MonoBehaviour {
         myglobal.loadScenes = 0;
         Map_loading.waitSecond = 1;
 
-        Application.LoadLevelAsync(3);
+        Application.LoadLevelAsync(Scenes.loadMap);
     }
     #endregion
 }

@@ -677,7 +677,7 @@ public class SignLogicController : MonoBehaviour
 			myglobal.loadScenes = 1;
 			Map_loading.waitSecond = 3;
 			
-			Application.LoadLevelAsync (3);
+			Application.LoadLevelAsync (Scenes.loadMap);
 		}
 	}
 

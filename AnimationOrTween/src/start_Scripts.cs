@@ -156,7 +156,7 @@ public class start_Scripts : MonoBehaviour {
         }
         else
         {
-            Application.LoadLevelAsync(3);
+            Application.LoadLevelAsync(Scenes.loadMap);
         }
     }
 
