@@ -110,7 +110,7 @@ public class RequestServer : MonoBehaviour
         int panelType = 1;
         if (GameObject.FindGameObjectWithTag("StorePanel") != null)
         {
-            panelType = 2;
+            panelType = NetworkAnomalyPanel.PROMPT_COIN;
         }
         if (type == SeverInfo.MsgType.PASS_LEVEL || type == SeverInfo.MsgType.LEVEL_RANK
             || type == SeverInfo.MsgType.INIT_DATA || type == SeverInfo.MsgType.INIT_SDK || type == SeverInfo.MsgType.EVERYDAY_SIGN)
