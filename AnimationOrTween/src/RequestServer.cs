@@ -155,12 +155,12 @@ public class RequestServer : MonoBehaviour
                     {
                         int color_num = 0, Bomb_num = 0, Brush_num = 0, Exchange_num = 0, addMove_num = 0, King_num = 0, Bottled_num = 0, coinNum = 0, lifeNum = 0;
 
-                        foreach (JsonData item2 in item["data"]["resources"])
+                        foreach (JsonData resource in item["data"]["resources"])
                         {
-                            if (item2["props_id"] != null)
+                            if (resource["props_id"] != null)
                             {
-                                int id = (int)item2["props_id"];
-                                int num = (int)item2["num"];
+                                int id = (int)resource["props_id"];
+                                int num = (int)resource["num"];
                                 switch (id)
                                 {
                                     case SeverInfo.CAISETANGGUO_LIBAO: color_num = num; break;
@@ -201,10 +201,10 @@ public class RequestServer : MonoBehaviour
                         {
                             PlayerPrefs.SetInt(i.ToString(), 0);
                         }
-                        foreach (KeyValuePair<string, JsonData> item2 in item["data"]["customs_data"])
+                        foreach (KeyValuePair<string, JsonData> level in item["data"]["customs_data"])
                         {
-                            string id = item2.Key;
-                            int score = int.Parse(item2.Value.ToJson());
+                            string id = level.Key;
+                            int score = int.Parse(level.Value.ToJson());
                             PlayerPrefs.SetInt(id, score);
                             levelok++;
                         }
