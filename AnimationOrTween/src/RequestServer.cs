@@ -248,8 +248,7 @@ public class RequestServer : MonoBehaviour
             }
             MsgDispatch.SendMsg(SeverInfo.INIT_LOCAL_MSG, null);
             myglobal.isInitSuccess = true;
-            float t3 = Time.realtimeSinceStartup - myglobal.debugTime;
-            Debug.LogError("Request Init Over!!!!! time ================== " + t3);
+            Debug.LogError("Request Init Over!!!!! time ================== " + (Time.realtimeSinceStartup - myglobal.debugTime));
         }
     }
     #endregion
@@ -394,8 +393,7 @@ public class RequestServer : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            string result = www.text.Trim();
-            JsonParse(result, type, msg);
+            JsonParse(www.text.Trim(), type, msg);
         }
         else
         {
