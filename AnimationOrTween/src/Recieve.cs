@@ -29,7 +29,7 @@ public class Recieve : MonoBehaviour {
         }
     }
     RequestServer _RequestServer;
-    start_Scripts st;
+    start_Scripts startScripts;
     GameObject NetWorkTip;
     GameObject netTipInstantiate;
     Transform MainPanel;
@@ -38,7 +38,7 @@ public class Recieve : MonoBehaviour {
         MsgDispatch.AddListener((int)Define.EVENT_ID.RECHARGE, Recharge);
 
         _RequestServer = GetComponent<RequestServer>();
-        st = GameObject.Find("GameController").GetComponent<start_Scripts>();
+        startScripts = GameObject.Find("GameController").GetComponent<start_Scripts>();
         NetWorkTip = Resources.Load("NetWorkTip", typeof(GameObject)) as GameObject;
         MainPanel = GameObject.Find("MainPanel").transform;
 
