@@ -183,7 +183,7 @@ public class Recieve : MonoBehaviour {
                         myglobal.GLlog("version = " + versionStr);
                         myglobal.GLlog("updataUrl = " + clientUrl);
                         myglobal.GLlog("tips = " + tips);
-                        UpdataStupe(versionStr, clientUrl, tips);
+                        CheckUpdate(versionStr, clientUrl, tips);
                     }
 
                 }
@@ -531,12 +531,12 @@ public class Recieve : MonoBehaviour {
     /// <summary>
     /// 更新
     /// </summary>
-    /// <param name="version"></param>
+    /// <param name="newVersion"></param>
     /// <param name="url"></param>
-    /// <param name="str"></param>
-    void UpdataStupe(string version,string url,string str)
+    /// <param name="tips"></param>
+    void CheckUpdate(string newVersion,string url,string tips)
     {
-        CallSDKFun("A_CheckUpdate", version, url, str);
+        CallSDKFun("A_CheckUpdate", newVersion, url, tips);
     }
 
     GameObject Loading;
