@@ -269,8 +269,7 @@ public class Recieve : MonoBehaviour {
         else
         {
             //登录失败！
-            string errStr =  ("!!! U3D_TryLogin SwitchAccount length = " + paramStrings.Length);
-            Debug.LogError( errStr);
+            Debug.LogError( "!!! U3D_TryLogin SwitchAccount length = " + paramStrings.Length);
             SwitchAccount();
         }
     }
@@ -332,20 +331,17 @@ public class Recieve : MonoBehaviour {
             catch
             { 
 
-                string errorStr = string.Format("!!! DoTryLogin catch error, text: {0}", resText);
-                Debug.LogError( errorStr);
+                Debug.LogError( string.Format("!!! DoTryLogin catch error, text: {0}", resText));
             }
         }
         else
         {
-            string errorStr = string.Format("!!! DoTryLogin www error: {0}", www.error);
-            Debug.LogError( errorStr);
+            Debug.LogError( string.Format("!!! DoTryLogin www error: {0}", www.error));
         }
 
         if (!isServerOk)
         {
-            string errorStr = string.Format("!!! DoTryLogin invalid, SwitchAccount mUid: {0}", _mUid);
-            Debug.LogError( errorStr);
+            Debug.LogError( string.Format("!!! DoTryLogin invalid, SwitchAccount mUid: {0}", _mUid));
             SwitchAccount();
         }
         www.Dispose();
