@@ -207,7 +207,7 @@ public class Board : MonoBehaviour {
     }
 
     GameObject NewObject(int x, int y, PieceColour colour, float above) {
-        GameObject go = (GameObject)Instantiate(piecePrefab);
+        GameObject go = Instantiate(piecePrefab);
         go.transform.parent = GameTransform;
         go.transform.localScale = candyScale;
         Vector2 v = GridPositions.GetVector(x, y);
@@ -466,7 +466,7 @@ public class Board : MonoBehaviour {
         foreach (GridPoint g in made) {
             checkScore(g.x, g.y, true, false);
             PieceScript ps = PlayingPieces[g.x, g.y].pieceScript;
-            ps.spcl_type = (spclType)(int)ps.state;
+            ps.spcl_type = (spclType)ps.state;
             ps.state = spclSta.spStaNormal;
             if (ps.spcl_type == spclType.spTypecolor) {
                 PlayingPieces[g.x, g.y].Type = ps._color = PieceColour.Special;
@@ -631,7 +631,7 @@ public class Board : MonoBehaviour {
         }
         PlayingPiece p = PlayingPieces[column, row];
         if (des && p != null) {
-            GameObject fx = (GameObject)Instantiate(pieceDestroyedEffect, p.Piece.transform.position, Quaternion.identity);
+            GameObject fx = Instantiate(pieceDestroyedEffect, p.Piece.transform.position, Quaternion.identity);
             fx.transform.localScale = generalScale;
             Destroy(fx, 1f);
             Destroy(p.Piece);
