@@ -380,8 +380,8 @@ public class SignLogicController : MonoBehaviour
 	void setGift ()
 	{
 		// Each entry is granted separately, so duplicate names stack. Unknown names grant nothing.
-		foreach (string s in gifts) {
-			switch (s) {
+		foreach (string gift in gifts) {
+			switch (gift) {
 			case "jinbi":
 				PlayerPrefs.SetInt ("coinNum", PlayerPrefs.GetInt ("coinNum") + 500);
 				break;
