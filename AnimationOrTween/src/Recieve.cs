@@ -29,7 +29,7 @@ public class Recieve : MonoBehaviour {
         }
     }
     RequestServer _RequestServer;
-    start_Scripts st;
+    start_Scripts startScripts;
     GameObject NetWorkTip;
     GameObject netTipInstantiate;
     Transform MainPanel;
@@ -38,7 +38,7 @@ public class Recieve : MonoBehaviour {
         MsgDispatch.AddListener((int)Define.EVENT_ID.RECHARGE, Recharge);
 
         _RequestServer = GetComponent<RequestServer>();
-        st = GameObject.Find("GameController").GetComponent<start_Scripts>();
+        startScripts = GameObject.Find("GameController").GetComponent<start_Scripts>();
         NetWorkTip = Resources.Load("NetWorkTip", typeof(GameObject)) as GameObject;
         MainPanel = GameObject.Find("MainPanel").transform;
 
@@ -183,7 +183,7 @@ public class Recieve : MonoBehaviour {
                         myglobal.GLlog("version = " + versionStr);
                         myglobal.GLlog("updataUrl = " + clientUrl);
                         myglobal.GLlog("tips = " + tips);
-                        UpdataStupe(versionStr, clientUrl, tips);
+                        CheckUpdate(versionStr, clientUrl, tips);
                     }
 
                 }
@@ -269,8 +269,7 @@ public class Recieve : MonoBehaviour {
         else
         {
             //登录失败！
-            string errStr =  ("!!! U3D_TryLogin SwitchAccount length = " + paramStrings.Length);
-            Debug.LogError( errStr);
+            Debug.LogError( "!!! U3D_TryLogin SwitchAccount length = " + paramStrings.Length);
             SwitchAccount();
         }
     }
@@ -332,20 +331,17 @@ public class Recieve : MonoBehaviour {
             catch
             { 
 
-                string errorStr = string.Format("!!! DoTryLogin catch error, text: {0}", resText);
-                Debug.LogError( errorStr);
+                Debug.LogError( string.Format("!!! DoTryLogin catch error, text: {0}", resText));
             }
         }
         else
         {
-            string errorStr = string.Format("!!! DoTryLogin www error: {0}", www.error);
-            Debug.LogError( errorStr);
+            Debug.LogError( string.Format("!!! DoTryLogin www error: {0}", www.error));
         }
 
         if (!isServerOk)
         {
-            string errorStr = string.Format("!!! DoTryLogin invalid, SwitchAccount mUid: {0}", _mUid);
-            Debug.LogError( errorStr);
+            Debug.LogError( string.Format("!!! DoTryLogin invalid, SwitchAccount mUid: {0}", _mUid));
             SwitchAccount();
         }
         www.Dispose();
@@ -531,12 +527,12 @@ public class Recieve : MonoBehaviour {
     /// <summary>
     /// 更新
     /// </summary>
-    /// <param name="version"></param>
+    /// <param name="newVersion"></param>
     /// <param name="url"></param>
-    /// <param name="str"></param>
-    void UpdataStupe(string version,string url,string str)
+    /// <param name="tips"></param>
+    void CheckUpdate(string newVersion,string url,string tips)
     {
-        CallSDKFun("A_CheckUpdate", version, url, str);
+        CallSDKFun("A_CheckUpdate", newVersion, url, tips);
     }
 
     GameObject Loading;
@@ -585,7 +581,7 @@ public class Recieve : MonoBehaviour {
         myglobal.loadScenes = 0;
         Map_loading.waitSecond = 1;
 
-        Application.LoadLevelAsync(3);
+        Application.LoadLevelAsync(Scenes.loadMap);
     }
     #endregion
 }

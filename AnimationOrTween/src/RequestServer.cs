@@ -110,7 +110,7 @@ public class RequestServer : MonoBehaviour
         int panelType = 1;
         if (GameObject.FindGameObjectWithTag("StorePanel") != null)
         {
-            panelType = 2;
+            panelType = NetworkAnomalyPanel.PROMPT_COIN;
         }
         if (type == SeverInfo.MsgType.PASS_LEVEL || type == SeverInfo.MsgType.LEVEL_RANK
             || type == SeverInfo.MsgType.INIT_DATA || type == SeverInfo.MsgType.INIT_SDK || type == SeverInfo.MsgType.EVERYDAY_SIGN)
@@ -155,12 +155,12 @@ public class RequestServer : MonoBehaviour
                     {
                         int color_num = 0, Bomb_num = 0, Brush_num = 0, Exchange_num = 0, addMove_num = 0, King_num = 0, Bottled_num = 0, coinNum = 0, lifeNum = 0;
 
-                        foreach (JsonData item2 in item["data"]["resources"])
+                        foreach (JsonData resource in item["data"]["resources"])
                         {
-                            if (item2["props_id"] != null)
+                            if (resource["props_id"] != null)
                             {
-                                int id = (int)item2["props_id"];
-                                int num = (int)item2["num"];
+                                int id = (int)resource["props_id"];
+                                int num = (int)resource["num"];
                                 switch (id)
                                 {
                                     case SeverInfo.CAISETANGGUO_LIBAO: color_num = num; break;
@@ -201,10 +201,10 @@ public class RequestServer : MonoBehaviour
                         {
                             PlayerPrefs.SetInt(i.ToString(), 0);
                         }
-                        foreach (KeyValuePair<string, JsonData> item2 in item["data"]["customs_data"])
+                        foreach (KeyValuePair<string, JsonData> level in item["data"]["customs_data"])
                         {
-                            string id = item2.Key;
-                            int score = int.Parse(item2.Value.ToJson());
+                            string id = level.Key;
+                            int score = int.Parse(level.Value.ToJson());
                             PlayerPrefs.SetInt(id, score);
                             levelok++;
                         }
@@ -248,8 +248,7 @@ public class RequestServer : MonoBehaviour
             }
             MsgDispatch.SendMsg(SeverInfo.INIT_LOCAL_MSG, null);
             myglobal.isInitSuccess = true;
-            float t3 = Time.realtimeSinceStartup - myglobal.debugTime;
-            Debug.LogError("Request Init Over!!!!! time ================== " + t3);
+            Debug.LogError("Request Init Over!!!!! time ================== " + (Time.realtimeSinceStartup - myglobal.debugTime));
         }
     }
     #endregion
@@ -394,8 +393,7 @@ public class RequestServer : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            string result = www.text.Trim();
-            JsonParse(result, type, msg);
+            JsonParse(www.text.Trim(), type, msg);
         }
         else
         {

@@ -32,7 +32,7 @@ public class start_Scripts : MonoBehaviour {
     bool SetClick = true;
     public GameObject loading;
 
-    string name = "PLAYER_ACCOUNT";
+    string accountKey = "PLAYER_ACCOUNT";
 
     public GameObject shareObj;
     public GameObject notification;
@@ -60,8 +60,8 @@ public class start_Scripts : MonoBehaviour {
         // Only one AF_Recieve object is created; revisiting this scene reuses the existing one.
         if (recieveGo == null)
         {
-            GameObject mObj = Instantiate(mRecieve) as GameObject;
-            mObj.name = "AF_Recieve";
+            GameObject recieveClone = Instantiate(mRecieve);
+            recieveClone.name = "AF_Recieve";
         }
     }
 
@@ -94,8 +94,8 @@ public class start_Scripts : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
-        // -1 keeps the screen from dimming while the title is shown.
-        Screen.sleepTimeout = -1;
+        // NeverSleep keeps the screen from dimming while the title is shown.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Stops any tween still running on the panel before it is reparented and moved, so two
         // moves never fight.
@@ -156,15 +156,15 @@ public class start_Scripts : MonoBehaviour {
         }
         else
         {
-            Application.LoadLevelAsync(3);
+            Application.LoadLevelAsync(Scenes.loadMap);
         }
     }
 
     void testSetName()
     {
-        if (!string.IsNullOrEmpty(PlayerPrefs.GetString(name)))
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString(accountKey)))
         {
-            testInput.text = PlayerPrefs.GetString(name);
+            testInput.text = PlayerPrefs.GetString(accountKey);
         }
     }
 
@@ -176,15 +176,15 @@ public class start_Scripts : MonoBehaviour {
         }
 
         Recieve.account = testInput.text;
-        PlayerPrefs.SetString(name, testInput.text);
+        PlayerPrefs.SetString(accountKey, testInput.text);
 
         lifeCtrl.initflag = false;
         myglobal.debugTime = Time.realtimeSinceStartup;
 
         Debug.LogError("start_Scripts: Request Init Test!!!!!!!!!!!!!!!!!!!!!!!!!!");
-        SeverInfo.MsgData d = new SeverInfo.MsgData();
-        d.type = SeverInfo.MsgType.INIT_DATA;
-        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, d, false);
+        SeverInfo.MsgData data = new SeverInfo.MsgData();
+        data.type = SeverInfo.MsgType.INIT_DATA;
+        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, data, false);
     }
 
     /// <summary>
@@ -457,9 +457,9 @@ public class start_Scripts : MonoBehaviour {
         myglobal.debugTime = Time.realtimeSinceStartup;
 
         Debug.LogError("start_Scripts: Request Init!!!!!!!!!!!!!!!!!!!!!!!!!!");
-        SeverInfo.MsgData d = new SeverInfo.MsgData();
-        d.type = SeverInfo.MsgType.INIT_DATA;
-        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, d, false);
+        SeverInfo.MsgData data = new SeverInfo.MsgData();
+        data.type = SeverInfo.MsgType.INIT_DATA;
+        MsgDispatch.SendMsg((int)SeverInfo.MsgType.NETWORK, data, false);
     }
 
     void ParseXML()
@@ -489,20 +489,20 @@ public class start_Scripts : MonoBehaviour {
             foreach (XmlNode node in nodes)
             {
 
-                XmlElement first = (XmlElement)node;
+                XmlElement element = (XmlElement)node;
 
-                switch (first.Name)
+                switch (element.Name)
                 {
 
                     case "position":
 
                         // int.Parse throws if maxLevel is missing or not a number.
-                        myglobal.maxLevel = int.Parse(first.GetAttribute("maxLevel"));
-                        str = first.GetAttribute("data");
+                        myglobal.maxLevel = int.Parse(element.GetAttribute("maxLevel"));
+                        str = element.GetAttribute("data");
 
                         // Entries are "x,y" pairs separated by ';'. For example "1.5,2;3,4" gives
                         // (1.5,2,0) and (3,4,0).
-                        string[] nodeStrArray = str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] entries = str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
                         // The list is cleared before refilling so that reparsing does not
                         // duplicate positions.
@@ -511,27 +511,27 @@ public class start_Scripts : MonoBehaviour {
                             myglobal.posList.Clear();
                         }
 
-                        for (int i = 0; i < nodeStrArray.Length; i++)
+                        for (int i = 0; i < entries.Length; i++)
                         {
 
-                            if (nodeStrArray[i] != string.Empty)
+                            if (entries[i] != string.Empty)
                             {
 
-                                string[] getStrList = nodeStrArray[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] coords = entries[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                                 float _x = 0;
                                 float _y = 0;
 
-                                if (getStrList[0] != string.Empty)
+                                if (coords[0] != string.Empty)
                                 {
-                                    _x = float.Parse(getStrList[0], System.Globalization.CultureInfo.InvariantCulture);
+                                    _x = float.Parse(coords[0], System.Globalization.CultureInfo.InvariantCulture);
                                 }
 
                                 // An entry with no comma makes index 1 out of range, so every
                                 // entry needs both x and y.
-                                if (getStrList[1] != string.Empty)
+                                if (coords[1] != string.Empty)
                                 {
-                                    _y = float.Parse(getStrList[1], System.Globalization.CultureInfo.InvariantCulture);
+                                    _y = float.Parse(coords[1], System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 myglobal.posList.Add(new Vector3(_x, _y, 0));
                             }
