@@ -160,14 +160,14 @@ public class GameController : MonoBehaviour {
 
     private bool finishResetDesPos = true;  //强行回位的那一瞬间有可能会触发onPage方法  所以加一个变量来验证能否滚动
 
-    private int i_num = 1; //说明计数
+    private int explainPage = 1; //说明计数
 
     //道具按钮布局
     public bool isColor_Click = true;
     public bool isKing_Click = true;
     public bool isBottled_Click = true;
 
-    int[] _arr = new int[3];
+    int[] chosenTools = new int[3];
     private string buy_id = string.Empty;		// 付款标记
 
     private static Dictionary<string, int> cn;
@@ -376,7 +376,7 @@ public class GameController : MonoBehaviour {
         {
             if (sd.jd != null && myglobal.JsonDataContainsKey(sd.jd, "data"))
             {
-                // Only the PROP_LIFE reply is handled. hasEngin is true when the server reports
+                // Only the PROP_LIFE reply is handled. hasLife is true when the server reports
                 // num greater than 0, though CallLevels does not read it in the shown code.
                 JsonData dt = sd.jd["data"];
                 if (dt != null && myglobal.JsonDataContainsKey(dt, "props_id"))
@@ -385,15 +385,15 @@ public class GameController : MonoBehaviour {
                     switch (props_id)
                     {
                         case (int)PropsType.NeedNum.PROP_LIFE:
-                            bool hasEngin = false;
+                            bool hasLife = false;
                             if (myglobal.JsonDataContainsKey(dt, "num"))
                             {
                                 int num = (int)dt["num"];
                                 if (num > 0)
-                                    hasEngin = true;
+                                    hasLife = true;
                             }
                             if (sd.msg != null)
-                                CallLevels((int)sd.msg, hasEngin);
+                                CallLevels((int)sd.msg, hasLife);
                             break;
                     }
                 }
@@ -504,17 +504,17 @@ public class GameController : MonoBehaviour {
         // All three pending flags are set by the checks below before the final test. Starting
         // right away is therefore only possible when no booster was chosen, and otherwise ParseMsg
         // starts the game after the replies arrive.
-        if (_arr[0] != 0)
+        if (chosenTools[0] != 0)
         {
             isCaiSeQiu = true;
             SendMsg((int)PropsType.NeedNum.PROP_COLOR, 1);
         }
-        if (_arr[1] != 0)
+        if (chosenTools[1] != 0)
         {
             isZuHeQiu = true;
             SendMsg((int)PropsType.NeedNum.PROP_FREE_BOTTLENECK, 1);
         }
-        if (_arr[2] != 0)
+        if (chosenTools[2] != 0)
         {
             isCLuoGuiLai = true;
             SendMsg((int)PropsType.NeedNum.PROP_KING, 1);
@@ -522,14 +522,14 @@ public class GameController : MonoBehaviour {
 
         if (!isCLuoGuiLai && !isCaiSeQiu && !isZuHeQiu)
         {
-            _arr[0] = 0;
-            _arr[1] = 0;
-            _arr[2] = 0;
+            chosenTools[0] = 0;
+            chosenTools[1] = 0;
+            chosenTools[2] = 0;
             StartGame();
         }
     }
 
-    void SetBtnState(bool isTrue)		// 设置btn状态
+    void SetBtnState(bool isWaiting)		// 设置btn状态
     {
     }
 
@@ -555,9 +555,9 @@ public class GameController : MonoBehaviour {
     void ConntionTimedOut()			// 定时器超时
     {
         myglobal.Alert("[ff0000]网络异常，本局道具不可用", -185f, -145f, "zhadanNum");
-        _arr[0] = 0;
-        _arr[1] = 0;
-        _arr[2] = 0;
+        chosenTools[0] = 0;
+        chosenTools[1] = 0;
+        chosenTools[2] = 0;
         Invoke("StartGame", 2);
     }
 
@@ -577,9 +577,9 @@ public class GameController : MonoBehaviour {
         PlayerPrefs.SetInt("player_cur", _boardNumbe);
         myglobal.loadBoardNum = _boardNumbe;
         lifeCtrl.lifeenter();
-        // The array itself is handed over, so later writes to _arr from this screen would also be
+        // The array itself is handed over, so later writes to chosenTools from this screen would also be
         // seen through myglobal.Tool_arr.
-        myglobal.Tool_arr = _arr;
+        myglobal.Tool_arr = chosenTools;
         myglobal.loadScenes = 2;
         Map_loading.waitSecond = 0;
         Application.LoadLevelAsync((int)Scenes.loadMap);
@@ -587,8 +587,8 @@ public class GameController : MonoBehaviour {
     /// <summary>
     /// 开始点击reset按钮，发送点击消息
     /// </summary>
-    /// <param name="_num"></param>
-    public void Levels(int _num)
+    /// <param name="level"></param>
+    public void Levels(int level)
     {
         // Parsed as (!isRespon && touchCount > 1 && playerMoveOver) || isPlayerGame, so a level
         // tap is dropped once a start is in progress, or while a pinch is active and scale input
@@ -603,23 +603,23 @@ public class GameController : MonoBehaviour {
         ser.props_id = (int)PropsType.NeedNum.PROP_LIFE;
         // The level number travels in msg and comes back on the PROPS_SHOWPROP reply, where it is
         // cast back to int and handed to CallLevels.
-        ser.msg = _num;
+        ser.msg = level;
         MsgDispatch.SendMsg((int)MsgField.LOGIC, ser, false);
     }
 
     /// <summary>
     /// 点击调用脚本
     /// </summary>
-    /// <param name="_num"></param>
-    private void CallLevels(int _num, bool hasEngin)
+    /// <param name="level"></param>
+    private void CallLevels(int level, bool hasLife)
     {
-        best_Score = PlayerPrefs.GetInt(_num.ToString());
-        UIController.ShowLevelNumPanel(best_Score, _num);
+        best_Score = PlayerPrefs.GetInt(level.ToString());
+        UIController.ShowLevelNumPanel(best_Score, level);
         // The panel shows the 1-based level number, but _boardNumbe is stored one lower because
         // playloading increments it before saving. For example, a tap on level 5 stores 4, and
         // playloading then writes 5 to "player_cur".
-        _num--;
-        _boardNumbe = _num;
+        level--;
+        _boardNumbe = level;
     }
 
     /// <summary>
@@ -668,17 +668,17 @@ public class GameController : MonoBehaviour {
     }
     void Out_OverTimePanel()
     {
-        GameObject score = GameObject.Find("overTimePanel(Clone)");
+        GameObject panel = GameObject.Find("overTimePanel(Clone)");
         UIController.databg_str = "out";
-        score.GetComponent<overTimePanel>().outPanel();
+        panel.GetComponent<overTimePanel>().outPanel();
         isClick = false;
         set_button_true();
     }
 
     void sound_in()
     {
-        GameObject score = GameObject.Find("sound_in");
-        score.GetComponent<AudioSource>().Play();
+        GameObject sound = GameObject.Find("sound_in");
+        sound.GetComponent<AudioSource>().Play();
     }
 
     /// <summary>
@@ -1030,24 +1030,24 @@ public class GameController : MonoBehaviour {
     void nextExplain()
     {
         // Each step moves one page out and brings the next one in. After the fourth step,
-        // deExplain puts i_num back to 1 and restores the level colliders.
-        if (i_num == 1)
+        // deExplain puts explainPage back to 1 and restores the level colliders.
+        if (explainPage == 1)
         {
             explain_one.MoveTo(new object[] { "position", new Vector3(22.5f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
             explain_two.MoveTo(new object[] { "position", new Vector3(-2491.47f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
-            i_num = 2;
+            explainPage = 2;
         }
-        else if (i_num == 2)
+        else if (explainPage == 2)
         {
             explain_two.MoveTo(new object[] { "position", new Vector3(22.5f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
             explain_three.MoveTo(new object[] { "position", new Vector3(-2491.47f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
-            i_num = 3;
+            explainPage = 3;
         }
-        else if (i_num == 3)
+        else if (explainPage == 3)
         {
             explain_three.MoveTo(new object[] { "position", new Vector3(22.5f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
             explain_four.MoveTo(new object[] { "position", new Vector3(-2491.47f, -2.5f, -100f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
-            i_num = 4;
+            explainPage = 4;
         }
         else
         {
@@ -1063,7 +1063,7 @@ public class GameController : MonoBehaviour {
         {
             UIController.Level_arr[i].GetComponent<Collider>().enabled = true;
         }
-        i_num = 1;
+        explainPage = 1;
         UIController.databg_str = "out";
         Destroy(GameObject.Find("explainPanel(Clone)"));
         Resources.UnloadUnusedAssets();
@@ -1141,7 +1141,7 @@ public class GameController : MonoBehaviour {
             {
                 GameObject KingTrue = GameObject.Find("KingTrue");
                 KingTrue.GetComponent<UISprite>().enabled = true;
-                _arr[2] = 1;
+                chosenTools[2] = 1;
                 isKing_Click = false;
             }
             else
@@ -1154,7 +1154,7 @@ public class GameController : MonoBehaviour {
         {
             GameObject KingTrue = GameObject.Find("KingTrue");
             KingTrue.GetComponent<UISprite>().enabled = false;
-            _arr[2] = 0;
+            chosenTools[2] = 0;
             isKing_Click = true;
         }
     }
@@ -1171,7 +1171,7 @@ public class GameController : MonoBehaviour {
             {
                 GameObject ColorTrue = GameObject.Find("ColorTrue");
                 ColorTrue.GetComponent<UISprite>().enabled = true;
-                _arr[0] = 1;
+                chosenTools[0] = 1;
                 isColor_Click = false;
             }
             else
@@ -1184,7 +1184,7 @@ public class GameController : MonoBehaviour {
         {
             GameObject ColorTrue = GameObject.Find("ColorTrue");
             ColorTrue.GetComponent<UISprite>().enabled = false;
-            _arr[0] = 0;
+            chosenTools[0] = 0;
             isColor_Click = true;
         }
     }
@@ -1201,7 +1201,7 @@ public class GameController : MonoBehaviour {
             {
                 GameObject BottledTrue = GameObject.Find("BottledTrue");
                 BottledTrue.GetComponent<UISprite>().enabled = true;
-                _arr[1] = 1;
+                chosenTools[1] = 1;
                 isBottled_Click = false;
             }
             else
@@ -1214,7 +1214,7 @@ public class GameController : MonoBehaviour {
         {
             GameObject BottledTrue = GameObject.Find("BottledTrue");
             BottledTrue.GetComponent<UISprite>().enabled = false;
-            _arr[1] = 0;
+            chosenTools[1] = 0;
             isBottled_Click = true;
         }
     }
