@@ -176,9 +176,9 @@ public class GameController : MonoBehaviour {
     void Awake()
     {
         //控制道具兑换
-        MsgDispatch.AddListener((int)MsgType.PROPS_GOLDWIN, CovertProp);
-        MsgDispatch.AddListener((int)MsgType.PROPS_DEDUCT, ParseMsg);
-        MsgDispatch.AddListener((int)MsgType.MSG_NETWOEK_ANOMALY, NetAnomaly);
+        MsgDispatch.AddListener(MsgType.PROPS_GOLDWIN, CovertProp);
+        MsgDispatch.AddListener(MsgType.PROPS_DEDUCT, ParseMsg);
+        MsgDispatch.AddListener(MsgType.MSG_NETWOEK_ANOMALY, NetAnomaly);
 
         uiDrag = levelPanel.GetComponent<UIDraggablePanel>();
         screenMinWp = Camera.main.ScreenToWorldPoint(Vector3.zero);
@@ -232,9 +232,9 @@ public class GameController : MonoBehaviour {
     {
         // These must match the AddListener calls in Awake, or the dispatcher keeps calling into
         // this destroyed component.
-        MsgDispatch.RemoveListener((int)MsgType.PROPS_GOLDWIN, CovertProp);
-        MsgDispatch.RemoveListener((int)MsgType.PROPS_DEDUCT, ParseMsg);
-        MsgDispatch.RemoveListener((int)MsgType.MSG_NETWOEK_ANOMALY, NetAnomaly);
+        MsgDispatch.RemoveListener(MsgType.PROPS_GOLDWIN, CovertProp);
+        MsgDispatch.RemoveListener(MsgType.PROPS_DEDUCT, ParseMsg);
+        MsgDispatch.RemoveListener(MsgType.MSG_NETWOEK_ANOMALY, NetAnomaly);
     }
 
     private void CovertProp(object param)		// 金币兑换
@@ -252,35 +252,35 @@ public class GameController : MonoBehaviour {
         switch ((string)param)
         {
             case "addMove_num":
-                ser.props_id = (int)PropsType.NeedNum.PROP_ADD_STEP;
+                ser.props_id = PropsType.NeedNum.PROP_ADD_STEP;
                 break;
             case "Color_num":
-                ser.props_id = (int)PropsType.NeedNum.PROP_COLOR;
+                ser.props_id = PropsType.NeedNum.PROP_COLOR;
                 break;
             case "zhadantang":
-                ser.props_id = (int)PropsType.NeedNum.PROP_BOMB;
+                ser.props_id = PropsType.NeedNum.PROP_BOMB;
                 break;
             case "Exchange_num":
-                ser.props_id = (int)PropsType.NeedNum.PROP_EXCHANGE;
+                ser.props_id = PropsType.NeedNum.PROP_EXCHANGE;
                 break;
             case "Bottled_num":
-                ser.props_id = (int)PropsType.NeedNum.PROP_FREE_BOTTLENECK;
+                ser.props_id = PropsType.NeedNum.PROP_FREE_BOTTLENECK;
                 break;
             case "King_num":
-                ser.props_id = (int)PropsType.NeedNum.PROP_KING;
+                ser.props_id = PropsType.NeedNum.PROP_KING;
                 break;
             case "Brush_num1":
-                ser.props_id = (int)PropsType.NeedNum.PROP_WATER;
+                ser.props_id = PropsType.NeedNum.PROP_WATER;
                 break;
             case "Life":
-                ser.props_id = (int)PropsType.NeedNum.PROP_LIFE;
+                ser.props_id = PropsType.NeedNum.PROP_LIFE;
                 break;
             default:
                 break;
         }
         ser.type = SeverInfo.MsgType.PROPS_CONVERT;
 
-        MsgDispatch.SendMsg((int)MsgField.LOGIC, ser, false);
+        MsgDispatch.SendMsg(MsgField.LOGIC, ser, false);
     }
 
     private void ParseMsg(object param)			// 关卡道具开关回调
@@ -314,13 +314,13 @@ public class GameController : MonoBehaviour {
             myglobal.GLlogError(sd.jd.ToJson());
             switch (props_id)
             {
-                case (int)PropsType.NeedNum.PROP_KING:
+                case PropsType.NeedNum.PROP_KING:
                     isCLuoGuiLai = false;
                     break;
-                case (int)PropsType.NeedNum.PROP_FREE_BOTTLENECK:
+                case PropsType.NeedNum.PROP_FREE_BOTTLENECK:
                     isZuHeQiu = false;
                     break;
-                case (int)PropsType.NeedNum.PROP_COLOR:
+                case PropsType.NeedNum.PROP_COLOR:
                     isCaiSeQiu = false;
                     break;
                 default:
@@ -348,18 +348,18 @@ public class GameController : MonoBehaviour {
                     int props_id = (int)dt["props_id"];
                     switch (props_id)
                     {
-                        case (int)PropsType.NeedNum.PROP_LIFE:
+                        case PropsType.NeedNum.PROP_LIFE:
                             // The addend passed here does not matter for these ids, because
                             // SaveData replaces it: 3 for boosters and 0 for Life.
                             SaveData("Life", 3);
                             break;
-                        case (int)PropsType.NeedNum.PROP_KING:
+                        case PropsType.NeedNum.PROP_KING:
                             SaveData("King_num", 3);
                             break;
-                        case (int)PropsType.NeedNum.PROP_COLOR:
+                        case PropsType.NeedNum.PROP_COLOR:
                             SaveData("Color_num", 3);
                             break;
-                        case (int)PropsType.NeedNum.PROP_FREE_BOTTLENECK:
+                        case PropsType.NeedNum.PROP_FREE_BOTTLENECK:
                             SaveData("Bottled_num", 3);
                             break;
                     }
@@ -368,7 +368,7 @@ public class GameController : MonoBehaviour {
                     //兑换成功，更新本地金币数量
                     PlayerPrefs.SetInt("coinNum", total_gold);
 
-                    MsgDispatch.SendMsg((int)MsgField.UI, null, false);
+                    MsgDispatch.SendMsg(MsgField.UI, null, false);
                 }
             }
         }
@@ -384,7 +384,7 @@ public class GameController : MonoBehaviour {
                     int props_id = (int)dt["props_id"];
                     switch (props_id)
                     {
-                        case (int)PropsType.NeedNum.PROP_LIFE:
+                        case PropsType.NeedNum.PROP_LIFE:
                             bool hasLife = false;
                             if (myglobal.JsonDataContainsKey(dt, "num"))
                             {
@@ -507,17 +507,17 @@ public class GameController : MonoBehaviour {
         if (chosenTools[0] != 0)
         {
             isCaiSeQiu = true;
-            SendMsg((int)PropsType.NeedNum.PROP_COLOR, 1);
+            SendMsg(PropsType.NeedNum.PROP_COLOR, 1);
         }
         if (chosenTools[1] != 0)
         {
             isZuHeQiu = true;
-            SendMsg((int)PropsType.NeedNum.PROP_FREE_BOTTLENECK, 1);
+            SendMsg(PropsType.NeedNum.PROP_FREE_BOTTLENECK, 1);
         }
         if (chosenTools[2] != 0)
         {
             isCLuoGuiLai = true;
-            SendMsg((int)PropsType.NeedNum.PROP_KING, 1);
+            SendMsg(PropsType.NeedNum.PROP_KING, 1);
         }
 
         if (!isCLuoGuiLai && !isCaiSeQiu && !isZuHeQiu)
@@ -545,7 +545,7 @@ public class GameController : MonoBehaviour {
         ser.props_id = id;
         ser.num = num;
         ser.msg = "EnterGame";
-        MsgDispatch.SendMsg((int)MsgField.LOGIC, ser, false);
+        MsgDispatch.SendMsg(MsgField.LOGIC, ser, false);
     }
 
     /// <summary>
@@ -582,7 +582,7 @@ public class GameController : MonoBehaviour {
         myglobal.Tool_arr = chosenTools;
         myglobal.loadScenes = 2;
         Map_loading.waitSecond = 0;
-        Application.LoadLevelAsync((int)Scenes.loadMap);
+        Application.LoadLevelAsync(Scenes.loadMap);
     }
     /// <summary>
     /// 开始点击reset按钮，发送点击消息
@@ -600,11 +600,11 @@ public class GameController : MonoBehaviour {
         SeverInfo.MsgData ser;
         ser = new SeverInfo.MsgData();
         ser.type = SeverInfo.MsgType.PROPS_SHOWPROP;		// 获取关卡道具		
-        ser.props_id = (int)PropsType.NeedNum.PROP_LIFE;
+        ser.props_id = PropsType.NeedNum.PROP_LIFE;
         // The level number travels in msg and comes back on the PROPS_SHOWPROP reply, where it is
         // cast back to int and handed to CallLevels.
         ser.msg = level;
-        MsgDispatch.SendMsg((int)MsgField.LOGIC, ser, false);
+        MsgDispatch.SendMsg(MsgField.LOGIC, ser, false);
     }
 
     /// <summary>
@@ -654,7 +654,7 @@ public class GameController : MonoBehaviour {
         BackBtn();
         myglobal.loadScenes = 0;
         Map_loading.waitSecond = 1;
-        Application.LoadLevelAsync((int)Scenes.loadMap);
+        Application.LoadLevelAsync(Scenes.loadMap);
     }
     void SelectAccount()		// 账号选择		
     {
@@ -744,7 +744,7 @@ public class GameController : MonoBehaviour {
         {
             UIController.databg_str = "in";
             UIController.databg.SetActive(true);
-            GameObject storePanel = (GameObject)Instantiate(Resources.Load("Store"));
+            Instantiate(Resources.Load("Store"));
             Store_open = true;
             for (int i = 0; i < UIController.Level_arr.Count; i++)
             {
@@ -1263,7 +1263,7 @@ public class GameController : MonoBehaviour {
         // Both checks passed, so the purchase goes out as a PROPS_GOLDWIN message, which Awake
         // routes to CovertProp.
         isStoreClcik = false;
-        MsgDispatch.SendMsg((int)MsgType.PROPS_GOLDWIN, "Color_num", false);
+        MsgDispatch.SendMsg(MsgType.PROPS_GOLDWIN, "Color_num", false);
     }
 
     private void store_King()
@@ -1289,7 +1289,7 @@ public class GameController : MonoBehaviour {
             return;
         }
         isStoreClcik = false;
-        MsgDispatch.SendMsg((int)MsgType.PROPS_GOLDWIN, "King_num", false);
+        MsgDispatch.SendMsg(MsgType.PROPS_GOLDWIN, "King_num", false);
     }
 
     private void store_Bottled()
@@ -1316,7 +1316,7 @@ public class GameController : MonoBehaviour {
         }
 
         isStoreClcik = false;
-        MsgDispatch.SendMsg((int)MsgType.PROPS_GOLDWIN, "Bottled_num", false);
+        MsgDispatch.SendMsg(MsgType.PROPS_GOLDWIN, "Bottled_num", false);
     }
 
     private void store_Life()
@@ -1351,7 +1351,7 @@ public class GameController : MonoBehaviour {
             return;
         }
         isStoreClcik = false;
-        MsgDispatch.SendMsg((int)MsgType.PROPS_GOLDWIN, "Life", false);
+        MsgDispatch.SendMsg(MsgType.PROPS_GOLDWIN, "Life", false);
     }
 
     private void out_storePanel()
@@ -1409,7 +1409,7 @@ public class GameController : MonoBehaviour {
         myglobal.isOneAnimation = false;
         myglobal.fromScenes = 1;
         Map_loading.waitSecond = 0;
-        Application.LoadLevelAsync((int)Scenes.loadMap);
+        Application.LoadLevelAsync(Scenes.loadMap);
     }
     public void set_button_false()
     {
