@@ -56,7 +56,7 @@ public	class	GameController1:	MonoBehaviour
 		
 		private GameObject BrivaNia;
 		
-		private	int	i_num	=	1;
+		private	int	explainPage	=	1;
 		
 		public	bool	Win;
 		
@@ -87,8 +87,8 @@ public	class	GameController1:	MonoBehaviour
 
 		public GameObject tool_Light;
 
-		private float toop_pos_x;
-		private float toop_pos_y;
+		private float toolPanel_x;
+		private float toolPanel_y;
 		 
 
 		public bool openTool;
@@ -386,8 +386,8 @@ public	class	GameController1:	MonoBehaviour
 				if(!showPanel)
 				{
 						GameObject toolpanel = GameObject.Find("ToolPanel");
-						toop_pos_x = toolpanel.transform.localPosition.x;
-						toop_pos_y = toolpanel.transform.localPosition.y;
+						toolPanel_x = toolpanel.transform.localPosition.x;
+						toolPanel_y = toolpanel.transform.localPosition.y;
 						
 						UIController_Game.ShowSetPanel();
 						showPanel = true;
@@ -426,12 +426,12 @@ public	class	GameController1:	MonoBehaviour
 				
 				board.board_true();
 				
-				i_num = 1;
+				explainPage = 1;
 		}
 		
 		private	void	nextExplain()
 		{
-				if(i_num == 1)
+				if(explainPage == 1)
 				{
 						GSTweenExtends.MoveTo(explain_one, new object[]{
 								"position",new Vector3(-1310f,-3680f,-550f),
@@ -444,9 +444,9 @@ public	class	GameController1:	MonoBehaviour
 								"EaseType",iTween.EaseType.linear
 						});
 						
-						i_num = 2;
+						explainPage = 2;
 				}
-				else if(i_num == 2)
+				else if(explainPage == 2)
 				{
 						GSTweenExtends.MoveTo(explain_two, new object[]{
 								"position",new Vector3(-1310f,-3680f,-550f),
@@ -459,9 +459,9 @@ public	class	GameController1:	MonoBehaviour
 								"EaseType",iTween.EaseType.linear
 						});
 						
-						i_num = 3;
+						explainPage = 3;
 				}
-				else if(i_num == 3)
+				else if(explainPage == 3)
 				{
 						GSTweenExtends.MoveTo(explain_three, new object[]{
 								"position",new Vector3(-1310f,-3680f,-550f),
@@ -474,7 +474,7 @@ public	class	GameController1:	MonoBehaviour
 								"EaseType",iTween.EaseType.linear
 						});
 						
-						i_num = 4;
+						explainPage = 4;
 				}else{
 						
 						UIController_Game.button_set_true();
@@ -493,7 +493,7 @@ public	class	GameController1:	MonoBehaviour
 								"oncomplete","deExplain",
 								"oncompletetarget",gameObject
 						});
-						i_num	=	1;
+						explainPage	=	1;
 				}
 		}
 		
@@ -875,10 +875,10 @@ public	class	GameController1:	MonoBehaviour
 		private	void				outOverPanel()
 		{
 
-				GameObject _hehePanel = GameObject.Find("HexLosePanel(Clone)");
+				GameObject _losePanel = GameObject.Find("HexLosePanel(Clone)");
 
-				if(_hehePanel != null){
-						GSTweenExtends.MoveTo(_hehePanel,new object[]{
+				if(_losePanel != null){
+						GSTweenExtends.MoveTo(_losePanel,new object[]{
 								"position",new Vector3(68.54f,-800f,-300f),
 								"time",1.7f
 						});
@@ -896,9 +896,9 @@ public	class	GameController1:	MonoBehaviour
 		}
 
 		//与服务器交互时,设置按钮状态
-		private void SetBtnState(bool isTrue)
+		private void SetBtnState(bool isWaiting)
 		{
-				start_toolButton.SetActive(!isTrue);
+				start_toolButton.SetActive(!isWaiting);
 		}
 
 		private	void	Bomb_Click()
@@ -952,7 +952,7 @@ public	class	GameController1:	MonoBehaviour
 								}
 						}
 						
-						int	num	=	UnityEngine.Random.Range(0,canbomb.Count);
+						int	pick	=	UnityEngine.Random.Range(0,canbomb.Count);
 						
 						GameObject	bomb_spr	=	(GameObject)(Instantiate(Resources.Load("BombSprite")))	as	GameObject;
 						
@@ -969,9 +969,9 @@ public	class	GameController1:	MonoBehaviour
 						});
 						
 						if(canbomb.Count !=0 ){
-								bomb_spr.transform.localPosition	=	new Vector3(Board.PlayingPieces[canbomb[num].x,	canbomb[num].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canbomb[num].x,	canbomb[num].y].pieceScript.gameObject.transform.localPosition.y,-17f);
+								bomb_spr.transform.localPosition	=	new Vector3(Board.PlayingPieces[canbomb[pick].x,	canbomb[pick].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canbomb[pick].x,	canbomb[pick].y].pieceScript.gameObject.transform.localPosition.y,-17f);
 								
-								GSTweenExtends.ScaleTo(Board.PlayingPieces[canbomb[num].x,	canbomb[num].y].pieceScript.gameObject,new object[]{
+								GSTweenExtends.ScaleTo(Board.PlayingPieces[canbomb[pick].x,	canbomb[pick].y].pieceScript.gameObject,new object[]{
 										"scale",new Vector3(Board.candyScale.x + Board.candyScale.x * 0.5f,Board.candyScale.y + Board.candyScale.y * 0.5f,Board.candyScale.z),
 										"time",0.2f,
 										"EaseType",iTween.EaseType.linear
@@ -979,8 +979,8 @@ public	class	GameController1:	MonoBehaviour
 								
 								istool_piece = true;
 								
-								tool_Effect_x	=	canbomb[num].x;
-								tool_Effect_y	=	canbomb[num].y;
+								tool_Effect_x	=	canbomb[pick].x;
+								tool_Effect_y	=	canbomb[pick].y;
 								
 								Invoke("tool_Effect",0.5f);
 						}
@@ -992,10 +992,10 @@ public	class	GameController1:	MonoBehaviour
 		
 		private	void	tool_Effect()
 		{
-				GameObject	addMoveEffect	=	(GameObject)(Instantiate(Resources.Load("FX Fireworks 2")))	as	GameObject;
-				addMoveEffect.transform.localPosition	=	Board.PlayingPieces[tool_Effect_x,	tool_Effect_y].pieceScript.gameObject.transform.localPosition;
-				addMoveEffect.transform.localScale	=	Vector3.one;
-				addMoveEffect.layer=8;
+				GameObject	fireworks	=	(GameObject)(Instantiate(Resources.Load("FX Fireworks 2")))	as	GameObject;
+				fireworks.transform.localPosition	=	Board.PlayingPieces[tool_Effect_x,	tool_Effect_y].pieceScript.gameObject.transform.localPosition;
+				fireworks.transform.localScale	=	Vector3.one;
+				fireworks.layer=8;
 		}
 		
 		private	void	outBombPanel()
@@ -1097,9 +1097,9 @@ public	class	GameController1:	MonoBehaviour
 						_addMoveEffect = null;
 				}
 				
-				GameObject score  = GameObject.Find("MoveNum");
+				GameObject moveNum  = GameObject.Find("MoveNum");
 
-				score.GetComponent<LabelShake>()._Shake();
+				moveNum.GetComponent<LabelShake>()._Shake();
 
 				Destroy(addMoveButton);
 				
@@ -1157,10 +1157,10 @@ public	class	GameController1:	MonoBehaviour
 				}
 		}
 		
-		public IEnumerator waitPromp(bool boo){
+		public IEnumerator waitPromp(bool resume){
 				yield	return	new	WaitForSeconds(0.4f);
 				
-				if(boo==true){
+				if(resume==true){
 						board.win2 = true;
 						board.reward.MoveNumber	=	-1;
 						board.showTimeOverBo = false;
@@ -1281,7 +1281,7 @@ public	class	GameController1:	MonoBehaviour
 						}
 						
 						
-						int	num	=	UnityEngine.Random.Range(0,canbrush.Count);
+						int	pick	=	UnityEngine.Random.Range(0,canbrush.Count);
 						
 						Brush_spr	=	(GameObject)(Instantiate(Resources.Load("Brush_spr"))) as GameObject;
 						
@@ -1294,9 +1294,9 @@ public	class	GameController1:	MonoBehaviour
 								Brush_spr.transform.localPosition	=	new Vector3(66.43357f,-331.9f,-17f);
 						}else{
 								
-								Brush_spr.transform.localPosition	=	new Vector3(Board.PlayingPieces[canbrush[num].x,	canbrush[num].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canbrush[num].x,	canbrush[num].y].pieceScript.gameObject.transform.localPosition.y - 2,-17f);
+								Brush_spr.transform.localPosition	=	new Vector3(Board.PlayingPieces[canbrush[pick].x,	canbrush[pick].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canbrush[pick].x,	canbrush[pick].y].pieceScript.gameObject.transform.localPosition.y - 2,-17f);
 								
-								GSTweenExtends.ScaleTo(Board.PlayingPieces[canbrush[num].x,	canbrush[num].y].pieceScript.gameObject,new object[]{
+								GSTweenExtends.ScaleTo(Board.PlayingPieces[canbrush[pick].x,	canbrush[pick].y].pieceScript.gameObject,new object[]{
 										"scale",new Vector3(Board.candyScale.x + Board.candyScale.x * 0.2f,Board.candyScale.y + Board.candyScale.y * 0.2f,Board.candyScale.z),
 										"time",0.2f,
 										"EaseType",iTween.EaseType.linear
@@ -1318,9 +1318,9 @@ public	class	GameController1:	MonoBehaviour
 						_moveBar();
 						
 						if(canbrush.Count != 0){
-								tool_Effect_x	=	canbrush[num].x;
+								tool_Effect_x	=	canbrush[pick].x;
 								
-								tool_Effect_y	=	canbrush[num].y;
+								tool_Effect_y	=	canbrush[pick].y;
 								
 								Invoke("tool_Effect",0.5f);
 						}
@@ -1402,18 +1402,18 @@ public	class	GameController1:	MonoBehaviour
 										   &&	Board.PlayingPieces[x,y].Type	!=	PieceColour.Null 
 										   && Board.PlayingPieces[x,y].pieceScript.isAddTime == false)
 										{
-												GridPoint	_canbrush	=	new GridPoint();
+												GridPoint	_canchange	=	new GridPoint();
 												
-												_canbrush.x	=	x;
+												_canchange.x	=	x;
 												
-												_canbrush.y	=	y;
+												_canchange.y	=	y;
 												
-												canchange.Add(_canbrush);
+												canchange.Add(_canchange);
 										}
 								}
 						}
 						
-						int	num	=	UnityEngine.Random.Range(0,canchange.Count);
+						int	pick	=	UnityEngine.Random.Range(0,canchange.Count);
 						
 
 						
@@ -1423,7 +1423,7 @@ public	class	GameController1:	MonoBehaviour
 								light_frame_spr.name = "Light_frame";
 								light_frame_spr.transform.parent 				= board.GameTransform;
 								light_frame_spr.transform.localScale				= new Vector3(Board.candyScale.x + 0.5f, Board.candyScale.y + 0.5f);
-								light_frame_spr.transform.localPosition = new Vector3(Board.PlayingPieces[canchange[num].x,canchange[num].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canchange[num].x,canchange[num].y].pieceScript.gameObject.transform.localPosition.y,-0.5f);
+								light_frame_spr.transform.localPosition = new Vector3(Board.PlayingPieces[canchange[pick].x,canchange[pick].y].pieceScript.gameObject.transform.localPosition.x,Board.PlayingPieces[canchange[pick].x,canchange[pick].y].pieceScript.gameObject.transform.localPosition.y,-0.5f);
 								
 								iTween.ScaleTo(light_frame_spr,iTween.Hash("scale",new Vector3(Board.candyScale.x + 0.2f, Board.candyScale.y + 0.2f),"time",1,"LoopType",iTween.LoopType.pingPong,"EaseType",iTween.EaseType.linear));
 								
@@ -1491,7 +1491,7 @@ public	class	GameController1:	MonoBehaviour
 				GameObject toolpanel = GameObject.Find("ToolPanel");
 				
 				GSTweenExtends.MoveTo(toolpanel,new object[]{
-						"position",new Vector3(toop_pos_x,toop_pos_y + 70F + myglobal.GetIphoneXOffect(2),3.8f),
+						"position",new Vector3(toolPanel_x,toolPanel_y + 70F + myglobal.GetIphoneXOffect(2),3.8f),
 						"time",0.2f,
 						"EaseType",iTween.EaseType.linear
 				});
@@ -1539,7 +1539,7 @@ public	class	GameController1:	MonoBehaviour
 				
 				GameObject toolpanel = GameObject.Find("ToolPanel");
 				GSTweenExtends.MoveTo(toolpanel,new object[]{
-						"position",new Vector3(toop_pos_x,toop_pos_y,3.8f),
+						"position",new Vector3(toolPanel_x,toolPanel_y,3.8f),
 						"time",0.3f,
 						"EaseType",iTween.EaseType.linear
 				});
@@ -1553,7 +1553,7 @@ public	class	GameController1:	MonoBehaviour
 				{
 						
 						GSTweenExtends.MoveTo(board.timeBarMesh,new object[]{
-								"position",new Vector3(-128.6593f * myglobal.mUIFactor,toop_pos_y - 52f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
+								"position",new Vector3(-128.6593f * myglobal.mUIFactor,toolPanel_y - 52f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
 
 								"time",0.3f,
 								"EaseType",iTween.EaseType.linear
@@ -1562,14 +1562,14 @@ public	class	GameController1:	MonoBehaviour
 				else if(Board.levelStyle == LevelType.collectpass)
 				{
 						GSTweenExtends.MoveTo(board.TopBar,new object[]{
-								"position",new Vector3(88.92109f,toop_pos_y - 25F * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
+								"position",new Vector3(88.92109f,toolPanel_y - 25F * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
 
 								"time",0.3f,
 								"EaseType",iTween.EaseType.linear
 						});
 				}else{
 						GSTweenExtends.MoveTo(board.timeBarMesh,new object[]{
-								"position",new Vector3(108.2922f,toop_pos_y - 24F  * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
+								"position",new Vector3(108.2922f,toolPanel_y - 24F  * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1),0),
 
 								"time",0.3f,
 								"EaseType",iTween.EaseType.linear
