@@ -159,7 +159,7 @@ public	class	GameController1:	MonoBehaviour
 
 				
 				float screenHeight = Screen.height * 800 / 1280F;
-				float width= (float)Screen.width / screenHeight ;//这个width可以理解为适配模式下的UI宽度
+				float width= Screen.width / screenHeight ;//这个width可以理解为适配模式下的UI宽度
 				mUIWith = width * 1f;//mUIWith是我们在iphone手机下看到的NGUI面板宽度，可以认为是ngui panel-------------
 				
 				tool_Light.transform.localScale = new Vector3( tool_Light.transform.localScale.x * mUIWith +38 , tool_Light.transform.localScale.y , tool_Light.transform.localScale.z);
@@ -408,7 +408,7 @@ public	class	GameController1:	MonoBehaviour
 				}
 				UIController_Game.button_set_false();
 				
-				GameObject	ex	=	(GameObject)(Instantiate(Resources.Load("explainPanel")))	as GameObject;
+				GameObject	ex	=	(GameObject)Instantiate(Resources.Load("explainPanel"));
 				
 				ex.transform.parent = GameObject.Find("MainPanel").transform;
 				ex.transform.localPosition = new Vector3(2771.598f, 3670.499f, -80f);
@@ -656,7 +656,7 @@ public	class	GameController1:	MonoBehaviour
 				
 				board.board_true();
 				
-				BrivaNia	=	(GameObject)(Instantiate(Resources.Load("BrivaNiaPanel")))	as GameObject;
+				BrivaNia	=	(GameObject)Instantiate(Resources.Load("BrivaNiaPanel"));
 				BrivaNia.transform.parent	=	GameObject.Find("MainPanel").transform;
 				BrivaNia.transform.localPosition	=	new Vector3(68.54f,800f, -200f);
 				BrivaNia.transform.localScale	=	new Vector3(1f,1f,1f);
@@ -713,7 +713,7 @@ public	class	GameController1:	MonoBehaviour
 		
 		private	void	Exit_Click()
 		{
-				GameObject	Ex	=	(GameObject)(Instantiate(Resources.Load("OutPanel")))	as GameObject;
+				GameObject	Ex	=	(GameObject)Instantiate(Resources.Load("OutPanel"));
 				Ex.transform.parent	=	GameObject.Find("MainPanel").transform;
 				Ex.transform.localPosition	=	new Vector3(68.54f,795f, 0);
 				Ex.transform.localScale	=	new Vector3(0.814f,0.814f,0.814f);
@@ -954,7 +954,7 @@ public	class	GameController1:	MonoBehaviour
 						
 						int	pick	=	UnityEngine.Random.Range(0,canbomb.Count);
 						
-						GameObject	bomb_spr	=	(GameObject)(Instantiate(Resources.Load("BombSprite")))	as	GameObject;
+						GameObject	bomb_spr	=	(GameObject)Instantiate(Resources.Load("BombSprite"));
 						
 						bomb_spr.transform.parent	=	board.GameTransform;
 						bomb_spr.transform.localScale	=	new Vector3(Board.generalScale.x	*	0.88f,Board.generalScale.y,Board.generalScale.z);
@@ -992,7 +992,7 @@ public	class	GameController1:	MonoBehaviour
 		
 		private	void	tool_Effect()
 		{
-				GameObject	fireworks	=	(GameObject)(Instantiate(Resources.Load("FX Fireworks 2")))	as	GameObject;
+				GameObject	fireworks	=	(GameObject)Instantiate(Resources.Load("FX Fireworks 2"));
 				fireworks.transform.localPosition	=	Board.PlayingPieces[tool_Effect_x,	tool_Effect_y].pieceScript.gameObject.transform.localPosition;
 				fireworks.transform.localScale	=	Vector3.one;
 				fireworks.layer=8;
@@ -1168,7 +1168,7 @@ public	class	GameController1:	MonoBehaviour
 				}
 				
 				GameObject _MoveNum	=	GameObject.Find("MoveNum");
-				GameObject _PrompaddMoveEffect	=	(GameObject)(Instantiate(PrompaddMoveEffect))	as	GameObject;
+				GameObject _PrompaddMoveEffect	=	Instantiate(PrompaddMoveEffect);
 				
 				GameObject tool_sound  = GameObject.Find("sound_tool");
 				tool_sound.GetComponent<AudioSource>().Play();
@@ -1283,7 +1283,7 @@ public	class	GameController1:	MonoBehaviour
 						
 						int	pick	=	UnityEngine.Random.Range(0,canbrush.Count);
 						
-						Brush_spr	=	(GameObject)(Instantiate(Resources.Load("Brush_spr"))) as GameObject;
+						Brush_spr	=	(GameObject)Instantiate(Resources.Load("Brush_spr"));
 						
 						Brush_spr.transform.parent	=	board.GameTransform;
 						
@@ -1962,8 +1962,7 @@ public	class	GameController1:	MonoBehaviour
 				
 				if(_MoveOverPanel != null)
 				{
-						MoveOverPanel finsh=  _MoveOverPanel.GetComponent<MoveOverPanel>();
-						finsh.buyFailure();
+						_MoveOverPanel.GetComponent<MoveOverPanel>().buyFailure();
 				}
 
 				SetAddMoveNumState(false);
