@@ -139,7 +139,7 @@ public	class	GameController1:	MonoBehaviour
 						_toolPanel.transform.localPosition = new Vector3(_toolPanel.transform.localPosition.x,_toolPanel.transform.localPosition.y - myglobal.GetIphoneXOffect(1),_toolPanel.transform.localPosition.z);
 				}
 				
-				Screen.sleepTimeout	=	-1;
+				Screen.sleepTimeout	=	SleepTimeout.NeverSleep;
 				
 				BombOpen = false;
 				
@@ -190,28 +190,28 @@ public	class	GameController1:	MonoBehaviour
 				
 				switch(param.ToString()){
 						case	"addMove_num":
-								Data.props_id	=	2101706;
+								Data.props_id	=	SeverInfo.MsgProps.addMove;
 								break;
 						case	"Color_num":
-								Data.props_id	=	2101704;
+								Data.props_id	=	SeverInfo.MsgProps.color;
 								break;
 						case	"zhadantang":
-								Data.props_id	=	2101703;
+								Data.props_id	=	SeverInfo.MsgProps.bomb;
 								break;
 						case	"Exchange_num":
-								Data.props_id	=	2101707;
+								Data.props_id	=	SeverInfo.MsgProps.change;
 								break;
 						case	"Bottled_num":
-								Data.props_id	=	2101705;
+								Data.props_id	=	SeverInfo.MsgProps.full;
 								break;
 						case	"King_num":
-								Data.props_id	=	2101701;
+								Data.props_id	=	SeverInfo.MsgProps.king;
 								break;
 						case	"Brush_num1":
-								Data.props_id	=	2101708;
+								Data.props_id	=	SeverInfo.MsgProps.brush;
 								break;
 						case	"Life":
-								Data.props_id	=	2101702;
+								Data.props_id	=	SeverInfo.MsgProps.life;
 								break;
 						default:
 								break;
@@ -254,16 +254,16 @@ public	class	GameController1:	MonoBehaviour
 										{
 												switch((int)serverData.jd["data"]["props_id"])
 												{
-														case 2101707:
+														case SeverInfo.MsgProps.change:
 																PlayerPrefs.SetInt("Exchange_num",(int)serverData.jd["data"]["num"]);
 																break;
-														case 2101708:
+														case SeverInfo.MsgProps.brush:
 																PlayerPrefs.SetInt("Brush_num",(int)serverData.jd["data"]["num"]);
 																break;
-														case 2101703:
+														case SeverInfo.MsgProps.bomb:
 																PlayerPrefs.SetInt("Bomb_num",(int)serverData.jd["data"]["num"]);
 																break;
-														case 2101706:
+														case SeverInfo.MsgProps.addMove:
 																PlayerPrefs.SetInt("addMove_num",(int)serverData.jd["data"]["num"]);
 																break;
 												}
@@ -330,7 +330,7 @@ public	class	GameController1:	MonoBehaviour
 				{
 						myglobal.Alert("[ff0000]"+data["msg"],-185f,-145f,"zhadanNum");
 						
-						if(pId == 2101706)
+						if(pId == SeverInfo.MsgProps.addMove)
 						{
 								CheckaddMoveNum(false);
 						}
@@ -341,7 +341,7 @@ public	class	GameController1:	MonoBehaviour
 				
 				switch((int)data["data"]["props_id"])
 				{
-						case	2101703:
+						case	SeverInfo.MsgProps.bomb:
 								if(data["code"] !=null && (int)data["code"] == 1)
 								{
 										board.BombTool(_tool_x, _tool_y);
@@ -350,7 +350,7 @@ public	class	GameController1:	MonoBehaviour
 										myglobal.Alert("[ff0000]"+data["msg"],-185f,-145f,"zhadanNum");
 								}
 								break;
-						case	2101707:
+						case	SeverInfo.MsgProps.change:
 								if(data["code"] !=null && (int)data["code"] == 1)
 								{
 										board.start_Exchange();
@@ -358,7 +358,7 @@ public	class	GameController1:	MonoBehaviour
 										myglobal.Alert("[ff0000]"+data["msg"],-185f,-145f,"zhadanNum");
 								}
 								break;
-						case	2101706:
+						case	SeverInfo.MsgProps.addMove:
 								if(data["code"] !=null && (int)data["code"] == 1)
 								{
 										CheckaddMoveNum(true);//增加步数
@@ -754,7 +754,7 @@ public	class	GameController1:	MonoBehaviour
 				myglobal.openNext	=	false;
 				myglobal.loadScenes	=	1;
 				Map_loading.waitSecond = 0;
-				Application.LoadLevelAsync(3);
+				Application.LoadLevelAsync(Scenes.loadMap);
 				Resources.UnloadUnusedAssets();
 				GC.Collect();
 		}
@@ -818,7 +818,7 @@ public	class	GameController1:	MonoBehaviour
 		private	IEnumerator			Return_NextWait()
 		{
 				yield	return	new	WaitForSeconds(0.5f);
-				Application.LoadLevelAsync(3);
+				Application.LoadLevelAsync(Scenes.loadMap);
 		}
 		
 		private	void	Level_Click()
@@ -869,7 +869,7 @@ public	class	GameController1:	MonoBehaviour
 		private	IEnumerator			waitLoading()
 		{
 				yield	return	new	WaitForSeconds(0.7f);
-				Application.LoadLevelAsync(3);
+				Application.LoadLevelAsync(Scenes.loadMap);
 		}
 		
 		private	void				outOverPanel()
@@ -1039,7 +1039,7 @@ public	class	GameController1:	MonoBehaviour
 						
 						Data.type	=	SeverInfo.MsgType.PROPS_DEDUCT;
 						
-						Data.props_id	=	2101706;
+						Data.props_id	=	SeverInfo.MsgProps.addMove;
 						Data.num	=	1;
 						
 						MsgDispatch.SendMsg(MsgEnum.SHOW_UI_TIPS,Data,false);
@@ -1624,13 +1624,13 @@ public	class	GameController1:	MonoBehaviour
 				SetBtnState(true);
 				
 				if(BombOpen == true){
-						SendMsg(2101703);
+						SendMsg(SeverInfo.MsgProps.bomb);
 				}
 				else if(openBrush== true){
-						SendMsg(2101708);
+						SendMsg(SeverInfo.MsgProps.brush);
 				}
 				else if(openExchange == true){
-						SendMsg(2101707);
+						SendMsg(SeverInfo.MsgProps.change);
 				} 
 
 		}
@@ -1647,7 +1647,7 @@ public	class	GameController1:	MonoBehaviour
 				
 				SeverInfo.MsgData Data = new SeverInfo.MsgData();
 				
-				if(id == 2101708)
+				if(id == SeverInfo.MsgProps.brush)
 				{
 						Data.type = SeverInfo.MsgType.PROPS_SHOWPROP;
 						Data.props_id = id;
@@ -1932,7 +1932,7 @@ public	class	GameController1:	MonoBehaviour
 						
 						Data.type	=	SeverInfo.MsgType.PROPS_SHOWPROP;
 						
-						Data.props_id	=	2101708;
+						Data.props_id	=	SeverInfo.MsgProps.brush;
 						
 						Data.msg = 1;//请求标识
 						
@@ -1947,7 +1947,7 @@ public	class	GameController1:	MonoBehaviour
 				myglobal.fromScenes = 2;
 				Map_loading.waitSecond = 0;
 				
-				Application.LoadLevelAsync(3);
+				Application.LoadLevelAsync(Scenes.loadMap);
 		}
 
 		private void BtnSetAct()
