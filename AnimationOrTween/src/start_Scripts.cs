@@ -40,7 +40,7 @@ public class start_Scripts : MonoBehaviour {
 
     public GameObject testObj;
     public UIInput testInput;
-    int i_num = 1;
+    int explainPage = 1;
     GameObject explain_one, explain_two, explain_three, explain_four;
     public bool startSign;
     public static bool isStart;
@@ -352,28 +352,28 @@ public class start_Scripts : MonoBehaviour {
         ItemUIManager.canSign = false;
     }
     /// <summary>
-    /// i_num counts pages 1 to 4. Each tap slides the current page out and the next one in; a tap
+    /// explainPage counts pages 1 to 4. Each tap slides the current page out and the next one in; a tap
     /// on page 4 closes the panel and resets the counter in deExplain.
     /// </summary>
     void nextExplain()
     {
-        if (i_num == 1)
+        if (explainPage == 1)
         {
             GSTweenExtends.MoveTo(explain_one, "position", new Vector3(22.5f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
             GSTweenExtends.MoveTo(explain_two, "position", new Vector3(-2491.47f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
-            i_num = 2;
+            explainPage = 2;
         }
-        else if (i_num == 2)
+        else if (explainPage == 2)
         {
             GSTweenExtends.MoveTo(explain_two, "position", new Vector3(22.5f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
             GSTweenExtends.MoveTo(explain_three, "position", new Vector3(-2491.47f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
-            i_num = 3;
+            explainPage = 3;
         }
-        else if (i_num == 3)
+        else if (explainPage == 3)
         {
             GSTweenExtends.MoveTo(explain_three, "position", new Vector3(22.5f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
             GSTweenExtends.MoveTo(explain_four, "position", new Vector3(-2491.47f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
-            i_num = 4;
+            explainPage = 4;
         }
         else
         {
@@ -384,7 +384,7 @@ public class start_Scripts : MonoBehaviour {
     }
     void deExplain()
     {
-        i_num = 1;
+        explainPage = 1;
         ItemUIManager.canSign = true;
         // Looked up by the default clone name that Instantiate gives the panel.
         Destroy(GameObject.Find("explainPanel(Clone)"));
