@@ -160,31 +160,31 @@ public class PieceScript : MonoBehaviour {
     }
     /// <summary>
     /// iTween calls this on the neighbour piece, not on the dragged one, when the neighbour's move
-    /// tween completes. tmp_arr holds the dragged piece's column, its row, and a direction code: 1
+    /// tween completes. swapInfo holds the dragged piece's column, its row, and a direction code: 1
     /// = left (x-1), 2 = right (x+1), 3 = y-1, 4 = y+1. The board array has not been swapped yet at
     /// this point; each branch swaps it only when the move is accepted.
     /// </summary>
-    public void finish(int[] tmp_arr){
+    public void finish(int[] swapInfo){
         // Direction 1: the partner cell is x-1. Each direction block tries three outcomes in
         // order: special combo, ordinary match, then revert.
-        if (tmp_arr[2] == 1) {
+        if (swapInfo[2] == 1) {
             // Combo rule: both cells are occupied, and neither piece is a hexapod or Vines. In
             // addition, either both pieces are specials, or at least one is a colour special. A
             // colour special pairs with a plain piece here, so this check has to come before the
             // match check.
-            if (tmp_arr[0] - 1 >= 0 && Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]] != null && Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null && (((Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].Type != PieceColour.Vines) || (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].Type != PieceColour.Vines))) {
+            if (swapInfo[0] - 1 >= 0 && Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]] != null && Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null && (((Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].Type != PieceColour.Vines) || (Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].Type != PieceColour.Vines))) {
                 // The effect type is chosen from the two special types, passed as ints in the
                 // order (dragged cell, partner cell).
-                specialEffect.setEffect ((int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript.spcl_type));
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]] = tmp;
+                specialEffect.setEffect ((int)(Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript.spcl_type));
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]] = tmp;
                 // After the array swap, effect_one is the partner cell and effect_two is the
                 // dragged cell. The effect code uses these coordinates.
-                Board.effect_one_x = tmp_arr [0] - 1;
-                Board.effect_one_y = tmp_arr [1];
-                Board.effect_two_x = tmp_arr [0];
-                Board.effect_two_y = tmp_arr [1];
+                Board.effect_one_x = swapInfo [0] - 1;
+                Board.effect_one_y = swapInfo [1];
+                Board.effect_two_x = swapInfo [0];
+                Board.effect_two_y = swapInfo [1];
                 // An accepted swap costs one move. On timepass levels the counter still drops, but
                 // the move label is not shaken.
                 Board.MoveNum--;
@@ -199,11 +199,11 @@ public class PieceScript : MonoBehaviour {
                 // Bomb lookup happens after the array swap, so it sees the pieces in their new
                 // cells.
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
@@ -211,14 +211,14 @@ public class PieceScript : MonoBehaviour {
                 }
                 // Returning here skips the revert animation at the end of this block.
                 return;
-            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1], tmp_arr [0] - 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchX (tmp_arr [0] - 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1], tmp_arr [0] - 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0] - 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1], tmp_arr [0] - 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchX4 (tmp_arr [0] - 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1], tmp_arr [0] - 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0] - 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1))) {
+            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1], swapInfo [0] - 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchX (swapInfo [0] - 1, swapInfo [1], swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1], swapInfo [0] - 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0] - 1, swapInfo [1], swapInfo [0], swapInfo [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1], swapInfo [0] - 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchX4 (swapInfo [0] - 1, swapInfo [1], swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1], swapInfo [0] - 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0] - 1, swapInfo [1], swapInfo [0], swapInfo [1], 1))) {
                 // Marks both pieces as swapped before the array swap, while the indices still
                 // point at their pre-swap cells.
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]] = tmp;
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]] = tmp;
                 // Clears the active selection and locks input until the board has resolved.
                 Board.ActivePiece.x = -1;
                 Board.PlayerCanMove = false;
@@ -233,11 +233,11 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0] - 1, tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0] - 1, swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
@@ -249,7 +249,7 @@ public class PieceScript : MonoBehaviour {
             // drawn positions are animated back to their own cells.
             _PiecesMoveing = false;
             // This object is the neighbour, so it returns to its own cell at x-1.
-            destination = new Vector3(GridPositions.GetVector(tmp_arr[0] - 1, tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0] - 1, tmp_arr[1]).y, transform.position.z);
+            destination = new Vector3(GridPositions.GetVector(swapInfo[0] - 1, swapInfo[1]).x, GridPositions.GetVector(swapInfo[0] - 1, swapInfo[1]).y, transform.position.z);
             Hashtable args = new Hashtable();
             args.Add("position", destination);
             args.Add("time", 0.18f);
@@ -258,10 +258,10 @@ public class PieceScript : MonoBehaviour {
             // The dragged piece is still in the array at its original cell, so it is fetched from
             // there and sent back. Its tween completion calls finish2, which releases the drag
             // lock.
-            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            PlayingPiece dragged = Board.PlayingPieces[swapInfo[0], swapInfo[1]];
             if (dragged != null) {
                 dragged.pieceScript._PiecesMoveing = false;
-                destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
+                destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1]).x, GridPositions.GetVector(swapInfo[0], swapInfo[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
@@ -277,16 +277,16 @@ public class PieceScript : MonoBehaviour {
 
         // Direction 2: same three outcomes as direction 1, with the partner at x+1 and bounded by
         // columns.
-        if (tmp_arr[2] == 2) {
-            if (tmp_arr[0] + 1 < columns && Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]] != null && Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null && (((Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].Type != PieceColour.Vines) || (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].Type != PieceColour.Vines))) {
-                specialEffect.setEffect ((int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript.spcl_type));
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]] = tmp;
-                Board.effect_one_x = tmp_arr [0] + 1;
-                Board.effect_one_y = tmp_arr [1];
-                Board.effect_two_x = tmp_arr [0];
-                Board.effect_two_y = tmp_arr [1];
+        if (swapInfo[2] == 2) {
+            if (swapInfo[0] + 1 < columns && Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]] != null && Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null && (((Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].Type != PieceColour.Vines) || (Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].Type != PieceColour.Vines))) {
+                specialEffect.setEffect ((int)(Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript.spcl_type));
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]] = tmp;
+                Board.effect_one_x = swapInfo [0] + 1;
+                Board.effect_one_y = swapInfo [1];
+                Board.effect_two_x = swapInfo [0];
+                Board.effect_two_y = swapInfo [1];
                 Board.MoveNum--;
                 UnEnterAddMove ();
                 board.clearCnt = 0;
@@ -295,23 +295,23 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
                     go.GetComponent<LabelShake> ()._Shake ();
                 }
                 return;
-            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1], tmp_arr [0] + 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchX (tmp_arr [0] + 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1], tmp_arr [0] + 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0] + 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1], tmp_arr [0] + 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchX4 (tmp_arr [0] + 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1], tmp_arr [0] + 1, tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0] + 1, tmp_arr [1], tmp_arr [0], tmp_arr [1], 1))) {
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]] = tmp;
+            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1], swapInfo [0] + 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchX (swapInfo [0] + 1, swapInfo [1], swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1], swapInfo [0] + 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0] + 1, swapInfo [1], swapInfo [0], swapInfo [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1], swapInfo [0] + 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchX4 (swapInfo [0] + 1, swapInfo [1], swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1], swapInfo [0] + 1, swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0] + 1, swapInfo [1], swapInfo [0], swapInfo [1], 1))) {
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]] = tmp;
                 Board.ActivePiece.x = -1;
                 Board.PlayerCanMove = false;
                 dragDelay = 0;
@@ -325,11 +325,11 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0] + 1, tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0] + 1, swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
@@ -338,16 +338,16 @@ public class PieceScript : MonoBehaviour {
                 return;
             }
             _PiecesMoveing = false;
-            destination = new Vector3(GridPositions.GetVector(tmp_arr[0] + 1, tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0] + 1, tmp_arr[1]).y, transform.position.z);
+            destination = new Vector3(GridPositions.GetVector(swapInfo[0] + 1, swapInfo[1]).x, GridPositions.GetVector(swapInfo[0] + 1, swapInfo[1]).y, transform.position.z);
             Hashtable args = new Hashtable();
             args.Add("position", destination);
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            PlayingPiece dragged = Board.PlayingPieces[swapInfo[0], swapInfo[1]];
             if (dragged != null) {
                 dragged.pieceScript._PiecesMoveing = false;
-                destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
+                destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1]).x, GridPositions.GetVector(swapInfo[0], swapInfo[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
@@ -362,16 +362,16 @@ public class PieceScript : MonoBehaviour {
 
         // Direction 3: the partner is at y-1. Move sends a positive screen dir.y here, so grid
         // rows grow opposite to world y.
-        if (tmp_arr[2] == 3) {
-            if (tmp_arr[1] - 1 >= 0 && Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1] != null && Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null && (((Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].Type != PieceColour.Vines) || (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].Type != PieceColour.Vines))) {
-                specialEffect.setEffect ((int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript.spcl_type));
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1] = tmp;
-                Board.effect_one_x = tmp_arr [0];
-                Board.effect_one_y = tmp_arr [1] - 1;
-                Board.effect_two_x = tmp_arr [0];
-                Board.effect_two_y = tmp_arr [1];
+        if (swapInfo[2] == 3) {
+            if (swapInfo[1] - 1 >= 0 && Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1] != null && Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null && (((Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].Type != PieceColour.Vines) || (Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].Type != PieceColour.Vines))) {
+                specialEffect.setEffect ((int)(Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript.spcl_type));
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1] = tmp;
+                Board.effect_one_x = swapInfo [0];
+                Board.effect_one_y = swapInfo [1] - 1;
+                Board.effect_two_x = swapInfo [0];
+                Board.effect_two_y = swapInfo [1];
                 Board.MoveNum--;
                 UnEnterAddMove ();
                 board.clearCnt = 0;
@@ -380,23 +380,23 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
                     go.GetComponent<LabelShake> ()._Shake ();
                 }
                 return;
-            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] - 1, 1) || Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1] - 1, tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] - 1, 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1] - 1, tmp_arr [0], tmp_arr [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] - 1, 1) || Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1] - 1, tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] - 1, 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1] - 1, tmp_arr [0], tmp_arr [1], 1))) {
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript.state = spclSta.spStaswapped;
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1] = tmp;
+            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] - 1, 1) || Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1] - 1, swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] - 1, 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1] - 1, swapInfo [0], swapInfo [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] - 1, 1) || Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1] - 1, swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] - 1, 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1] - 1, swapInfo [0], swapInfo [1], 1))) {
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript.state = spclSta.spStaswapped;
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1] = tmp;
                 Board.ActivePiece.x = -1;
                 Board.PlayerCanMove = false;
                 dragDelay = 0;
@@ -410,11 +410,11 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1] - 1].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1] - 1].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
@@ -423,16 +423,16 @@ public class PieceScript : MonoBehaviour {
                 return;
             }
             _PiecesMoveing = false;
-            destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1] - 1).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1] - 1).y, transform.position.z);
+            destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1] - 1).x, GridPositions.GetVector(swapInfo[0], swapInfo[1] - 1).y, transform.position.z);
             Hashtable args = new Hashtable();
             args.Add("position", destination);
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            PlayingPiece dragged = Board.PlayingPieces[swapInfo[0], swapInfo[1]];
             if (dragged != null) {
                 dragged.pieceScript._PiecesMoveing = false;
-                destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
+                destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1]).x, GridPositions.GetVector(swapInfo[0], swapInfo[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
@@ -446,16 +446,16 @@ public class PieceScript : MonoBehaviour {
         }
 
         // Direction 4: the partner is at y+1, bounded by rows.
-        if (tmp_arr[2] == 4) {
-            if (tmp_arr[1] + 1 < rows && Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1] != null && Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null && (((Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].Type != PieceColour.Vines) || (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].Type != PieceColour.Vines))) {
-                specialEffect.setEffect ((int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript.spcl_type));
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1] = tmp;
-                Board.effect_one_x = tmp_arr [0];
-                Board.effect_one_y = tmp_arr [1] + 1;
-                Board.effect_two_x = tmp_arr [0];
-                Board.effect_two_y = tmp_arr [1];
+        if (swapInfo[2] == 4) {
+            if (swapInfo[1] + 1 < rows && Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1] != null && Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null && (((Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type != spclType.spTypenull) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript.spcl_type != spclType.spTypenull)) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].Type != PieceColour.Vines) || (Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type == spclType.spTypecolor || Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript.spcl_type == spclType.spTypecolor) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].Type != PieceColour.hexapodPiece) && (Board.PlayingPieces [swapInfo [0], swapInfo [1]].Type != PieceColour.Vines) && (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].Type != PieceColour.Vines))) {
+                specialEffect.setEffect ((int)(Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.spcl_type), (int)(Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript.spcl_type));
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1] = tmp;
+                Board.effect_one_x = swapInfo [0];
+                Board.effect_one_y = swapInfo [1] + 1;
+                Board.effect_two_x = swapInfo [0];
+                Board.effect_two_y = swapInfo [1];
                 Board.MoveNum--;
                 UnEnterAddMove ();
                 board.clearCnt = 0;
@@ -464,23 +464,23 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
                     go.GetComponent<LabelShake> ()._Shake ();
                 }
                 return;
-            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] + 1, 1) || Board.Instance.CheckTileMatchX (tmp_arr [0], tmp_arr [1] + 1, tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] + 1, 1) || Board.Instance.CheckTileMatchY (tmp_arr [0], tmp_arr [1] + 1, tmp_arr [0], tmp_arr [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] + 1, 1) || Board.Instance.CheckTileMatchX4 (tmp_arr [0], tmp_arr [1] + 1, tmp_arr [0], tmp_arr [1], 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1], tmp_arr [0], tmp_arr [1] + 1, 1) || Board.Instance.CheckTileMatchY4 (tmp_arr [0], tmp_arr [1] + 1, tmp_arr [0], tmp_arr [1], 1))) {
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript.state = spclSta.spStaswapped;
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript.state = spclSta.spStaswapped;
-                PlayingPiece tmp = Board.PlayingPieces [tmp_arr [0], tmp_arr [1]];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] = Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1];
-                Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1] = tmp;
+            } else if (Board.Instance.isMatch4 == false && (Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] + 1, 1) || Board.Instance.CheckTileMatchX (swapInfo [0], swapInfo [1] + 1, swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] + 1, 1) || Board.Instance.CheckTileMatchY (swapInfo [0], swapInfo [1] + 1, swapInfo [0], swapInfo [1], 1)) || Board.Instance.isMatch4 == true && (Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] + 1, 1) || Board.Instance.CheckTileMatchX4 (swapInfo [0], swapInfo [1] + 1, swapInfo [0], swapInfo [1], 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1], swapInfo [0], swapInfo [1] + 1, 1) || Board.Instance.CheckTileMatchY4 (swapInfo [0], swapInfo [1] + 1, swapInfo [0], swapInfo [1], 1))) {
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript.state = spclSta.spStaswapped;
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript.state = spclSta.spStaswapped;
+                PlayingPiece tmp = Board.PlayingPieces [swapInfo [0], swapInfo [1]];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1]] = Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1];
+                Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1] = tmp;
                 Board.ActivePiece.x = -1;
                 Board.PlayerCanMove = false;
                 dragDelay = 0;
@@ -494,11 +494,11 @@ public class PieceScript : MonoBehaviour {
                     Board.addHexapodRound++;
                 }
                 Board.FindBomb ();
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1]] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1]].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1]] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1]].pieceScript._PiecesMoveing = false;
                 }
-                if (Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1] != null) {
-                    Board.PlayingPieces [tmp_arr [0], tmp_arr [1] + 1].pieceScript._PiecesMoveing = false;
+                if (Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1] != null) {
+                    Board.PlayingPieces [swapInfo [0], swapInfo [1] + 1].pieceScript._PiecesMoveing = false;
                 }
                 if (Board.levelStyle != LevelType.timepass) {
                     var go = GameObject.Find ("MoveNum");
@@ -507,16 +507,16 @@ public class PieceScript : MonoBehaviour {
                 return;
             }
             _PiecesMoveing = false;
-            destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1] + 1).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1] + 1).y, transform.position.z);
+            destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1] + 1).x, GridPositions.GetVector(swapInfo[0], swapInfo[1] + 1).y, transform.position.z);
             Hashtable args = new Hashtable();
             args.Add("position", destination);
             args.Add("time", 0.18f);
             args.Add("EaseType", iTween.EaseType.linear);
             iTween.MoveTo(gameObject, args);
-            PlayingPiece dragged = Board.PlayingPieces[tmp_arr[0], tmp_arr[1]];
+            PlayingPiece dragged = Board.PlayingPieces[swapInfo[0], swapInfo[1]];
             if (dragged != null) {
                 dragged.pieceScript._PiecesMoveing = false;
-                destination = new Vector3(GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).x, GridPositions.GetVector(tmp_arr[0], tmp_arr[1]).y, transform.position.z);
+                destination = new Vector3(GridPositions.GetVector(swapInfo[0], swapInfo[1]).x, GridPositions.GetVector(swapInfo[0], swapInfo[1]).y, transform.position.z);
                 Hashtable args1 = new Hashtable();
                 args1.Add("position", destination);
                 args1.Add("time", 0.18f);
